@@ -1,0 +1,372 @@
+using Microsoft.Win32;
+using Microsoft.Win32.SafeHandles;
+using System;
+using System.IO;
+using System.IO.Ports;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Security.Cryptography.X509Certificates;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.TextFormatting;
+using WpfApp;
+
+namespace SmartConfig_WPF
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+
+              
+
+        #region "Cellular Config"
+
+      
+
+       
+
+        private void btnCellularSearchProvider_Click(object sender, RoutedEventArgs e)
+        {
+            // Only Yes starts the network scan. No and Cancel send nothing.
+            MessageBoxResult _ret = MessageBox.Show($"This operation usually takes between 2 to 5 minutes,\nSwitching the device off during this operation can cause damage.", "Please confirm!", MessageBoxButton.YesNoCancel, MessageBoxImage.Information);
+            if (_ret == MessageBoxResult.Yes)
+            {
+                string _textline = $"cel,com,AT+COPS=?";
+                SendToSampler(_textline);
+            }
+        }
+
+        private void btnCellularChooseProvider_Click(object sender, RoutedEventArgs e)
+        {
+            // An empty ID never reaches the modem; the user gets a hint instead.
+            if (tbCellularProviderID.Text.Length> 0)
+            {
+                MessageBoxResult _ret = MessageBox.Show($"Applies operator ID {tbCellularProviderID.Text} to the module", "Please confirm!", MessageBoxButton.YesNoCancel);
+                if(_ret == MessageBoxResult.Yes)
+                {
+                    // Mode 1 selects the operator by hand and format 2 gives it as a numeric ID.
+                    // The text is sent as typed; the only check is that it is not empty.
+                    string _textline = $"cel,com,AT+COPS=1,2,{tbCellularProviderID.Text}";
+                    SendToSampler(_textline);
+                }
+            }
+            else
+            {
+                MessageBox.Show($"Please provide an operator ID\nUsually a 5 to 6 digit number", "Information!", MessageBoxButton.OK, MessageBoxImage.Information);
+            }
+         }
+
+        private void btnCellularChooseProviderAutomaitc_Click(object sender, RoutedEventArgs e)
+        {
+            MessageBoxResult _ret = MessageBox.Show($"Set operator selection to automatic ", "Please confirm!", MessageBoxButton.YesNoCancel);
+            if (_ret == MessageBoxResult.Yes)
+            {
+                string _textline = $"cel,com,AT+COPS=0";
+                SendToSampler(_textline);
+            }
+        }
+
+           private void btnCheckConnectedProvider_Click(object sender, RoutedEventArgs e)
+        {
+                string _textline = $"cel,com,AT+COPS?";
+                SendToSampler(_textline);
+        }
+
+        private void btnCellularApplyAPN_Click(object sender, RoutedEventArgs e)
+        {
+            // Sets PDP context 1 to type IP with the APN from the text box. It is sent as typed,
+            // even when empty.
+            string _textline = $"cel,com,AT+CGDCONT=1,IP,{tbTempAPN.Text}";
+            SendToSampler(_textline);
+        }
+
+        private void btnCellularSetFlightMode_Click(object sender, RoutedEventArgs e)
+        {
+            // AT+CFUN=4 turns the radio off while the module stays powered. AT+CFUN=1 turns it
+            // back on.
+            string _textline = $"cel,com,AT+CFUN=4";
+            SendToSampler(_textline);
+        }
+
+        private void btnCellularSetFullFunctionallity_Click(object sender, RoutedEventArgs e)
+        {
+            string _textline = $"cel,com,AT+CFUN=1";
+            SendToSampler(_textline);
+        }
+
+        private void btnCellularCheckConnection_Click(object sender, RoutedEventArgs e)
+        {
+            // Asks for the EPS network registration status.
+            string _textline = $"cel,com,AT+CEREG?";
+            SendToSampler(_textline);
+        }
+
+        private void btnCellularCheckSignal_Click(object sender, RoutedEventArgs e)
+        {
+            // Asks for signal strength and bit error rate.
+            string _textline = $"cel,com,AT+CSQ";
+            SendToSampler(_textline);
+        }
+
+        private void cbCellulaConfig_Changed(object sender, RoutedEventArgs e)
+        {
+        }
+
+    
+        private void btnCellularConfigLoad_Click(object sender, RoutedEventArgs e)
+        {
+            dataOUT = Program.EEPROMread;
+            // A read is the prefix plus the address alone. A write adds a comma and the value, as
+            // in "144,<value>".
+            dataOUT += $"186";
+            SendToSampler(dataOUT);
+            pbCellularConfig.Value = 0.0;
+        }
+
+
+        private void btnCellularConfigSave_Click(object sender, RoutedEventArgs e)
+        {
+           
+        }
+
+
+
+        #endregion
+
+
+        #region "Config Advanced"
+
+        private void LoadSettingsAdvanced()
+        {
+            cbStartType.Items.Add("Instant start");
+            cbStartType.SelectedIndex = 0;
+
+            cbTrigger.Items.Add("Time triggered");
+            cbTrigger.SelectedIndex = 0;
+
+        }
+        private void ClearProgressBarSettingsAdavanced()
+        {
+            // Sets every progress bar in this section back to zero and clears the system config
+            // ticks.
+            pbLowVoltage.Value = 0;
+            pbDisablePowerDown.Value = 0;
+            pbSystemConfig.Value = 0;
+            pbTrigger.Value = 0;
+            pbStartType.Value = 0;
+            ClearSystemConfig();
+        }
+        private void btnLowVoltageSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbLowVoltage.Value = 0;
+            dataOUT = Program.EEPROMwrite;
+            dataOUT += $"144,";
+            dataOUT += $"{tbLowVoltage.Text}";
+            SendToSampler(dataOUT);
+        }
+
+        private void btnLowVoltageLoad_Click(object sender, RoutedEventArgs e)
+        {
+            pbLowVoltage.Value = 0;
+            dataOUT = Program.EEPROMread;
+            dataOUT += $"144";
+            SendToSampler(dataOUT);
+        }
+
+        private void tbLowVoltage_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            // Editing a value sets its bar back to zero, so the bar never shows a finished
+            // transfer for a value changed since.
+            pbLowVoltage.Value = 0;     
+        }
+
+        private void btnDisablePowerDownSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbDisablePowerDown.Value = 0;
+            dataOUT = Program.EEPROMwrite;
+            dataOUT += $"194,";
+            dataOUT += $"{UpdateDisablePowerDown()}";
+            SendToSampler(dataOUT);
+        }
+        private int UpdateDisablePowerDown()
+        {
+            // Checkboxes 0 to 4 map to bits 0 to 4, so the result is 0 to 31. Example: boxes 0 and
+            // 2 ticked give 1 + 4 = 5.
+            int _value = 0;
+            if (cbDisablePowerDown_0.IsChecked == true)
+                _value += 0x00000001;
+            if (cbDisablePowerDown_1.IsChecked == true)
+                _value += 0x00000002;
+            if (cbDisablePowerDown_2.IsChecked == true)
+                _value += 0x00000004;
+            if (cbDisablePowerDown_3.IsChecked == true)
+                _value += 0x00000008;
+            if (cbDisablePowerDown_4.IsChecked == true)
+                _value += 0x00000010;
+            return _value;
+        }
+        private void btnDisablePowerDownLoad_Click(object sender, RoutedEventArgs e)
+        {
+            pbDisablePowerDown.Value = 0;
+            dataOUT = Program.EEPROMread;
+            dataOUT += $"194";
+            SendToSampler(dataOUT);
+        }
+
+        private void btnSystemConfigLoad_Click(object sender, RoutedEventArgs e)
+        {
+            pbSystemConfig.Value = 0;
+            // Ticks are cleared before the read goes out, so none from an earlier load or edit
+            // stay on screen while the reply is pending.
+            ClearSystemConfig();
+            dataOUT = Program.EEPROMread;
+            dataOUT += $"170";
+            SendToSampler(dataOUT);
+        }
+
+        private void btnSystemConfigSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbSystemConfig.Value = 0;
+            dataOUT = Program.EEPROMwrite;
+            dataOUT += $"170,";
+            dataOUT += $"{UpdateSystemConfig()}";
+            // The bitmask is already in dataOUT at this point, so clearing the boxes here does not
+            // change what is sent. Moving the clear above the UpdateSystemConfig call would always
+            // send 0.
+            ClearSystemConfig();
+            SendToSampler(dataOUT);
+        }
+
+        private int UpdateSystemConfig()
+        {
+            // Checkboxes 0 to 4 map to bits 0 to 4, giving 0 to 31. Example: all five ticked give
+            // 31.
+            int _value = 0;
+            if (cbSystemConfig_0.IsChecked == true)
+                _value += 0x00000001;
+            if (cbSystemConfig_1.IsChecked == true)
+                _value += 0x00000002;
+            if (cbSystemConfig_2.IsChecked == true)
+                _value += 0x00000004;
+            if (cbSystemConfig_3.IsChecked == true)
+                _value += 0x00000008;
+            if (cbSystemConfig_4.IsChecked == true)
+                _value += 0x00000010;
+            return _value;
+        }
+
+        private void ClearSystemConfig()
+        {
+            cbSystemConfig_0.IsChecked = false;
+            cbSystemConfig_1.IsChecked = false;
+            cbSystemConfig_2.IsChecked = false;
+            cbSystemConfig_3.IsChecked = false;
+            cbSystemConfig_4.IsChecked = false;
+        }
+
+        private void cbSystemConfig_Changed(object sender, RoutedEventArgs e)
+        {
+            pbSystemConfig.Value = 0;
+        }
+
+        private void cbDisablePowerDown_Changed(object sender, RoutedEventArgs e)
+        {
+            pbDisablePowerDown.Value = 0;
+        }
+
+        private void cbStartType_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            pbStartType.Value = 0;
+        }
+
+        private void btnStartTypeLoad_Click(object sender, RoutedEventArgs e)
+        {
+            pbStartType.Value = 0;
+            pbTrigger.Value = 0;
+            dataOUT = Program.EEPROMread;
+            dataOUT += $"172";
+            SendToSampler(dataOUT);
+        }
+
+        private void btnStartTypeSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbStartType.Value = 0;
+            pbTrigger.Value = 0;
+            dataOUT = Program.EEPROMwrite;
+            dataOUT += $"172,";
+            // Trigger and start type indexes are joined with no separator between them, so the
+            // device reads them by position; with both at index 0 the line ends in "172,00".
+            dataOUT += $"{cbTrigger.SelectedIndex}";
+            dataOUT += $"{cbStartType.SelectedIndex}";
+            SendToSampler(dataOUT);
+        }
+
+        private void cbTrigger_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            pbTrigger.Value = 0;
+        }
+
+        private void btnSettingsImport_Click(object sender, RoutedEventArgs e)
+        {
+            dataOUT = "settings,import,";
+            string _serial = lblFooterSerialNumber.Content.ToString();
+            // Default name "yyyy_MM_dd_<serial>_settings", built from today's date and the serial
+            // number shown in the footer.
+            string _filename = DateTime.Now.ToString("yyyy_MM_dd") + "_" + _serial + "_settings";
+            showImportDialog(dataOUT, _filename);
+        }
+        private void showImportDialog(string SendToSerial, string _fileName)
+        {
+            OpenFileDialog _dlg = new OpenFileDialog();
+            _dlg.FileName = _fileName; // Default file name
+            _dlg.Title = "Open file";
+            _dlg.Filter = "TXT files|*.txt|CSV files|*.csv";
+
+            if (_dlg.ShowDialog() == true)
+            {
+                path = _dlg.FileName;
+                MessageBoxResult _ret = MessageBox.Show($"{_dlg.FileName.ToString()}", "Import", MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                // The file is checked again here, because OK only confirms the chosen name.
+                if ((_ret == MessageBoxResult.OK) && File.Exists(path))
+                {
+                    // Only the first line of the file is sent, after the import prefix. An empty
+                    // file gives null and nothing is sent.
+                    var _dataX = File.ReadAllLines(path).Skip(0).Take(1).FirstOrDefault();
+                    if (_dataX != null)
+                        SendToSampler(SendToSerial + _dataX);
+                }
+            }
+          }
+
+        private void btnSettingsExport_Click(object sender, RoutedEventArgs e)
+        {
+            dataOUT = "settings,export";
+            string _serial = lblFooterSerialNumber.Content.ToString();
+            string _filename = DateTime.Now.ToString("yyyy_MM_dd") + "_" + _serial + "_settings";
+            showSaveDialog(dataOUT, _filename);
+        }
+
+       private void btnSettingsReset_Click(object sender, RoutedEventArgs e)
+        {
+            // With the port closed, the click does nothing and no prompt appears.
+            if (Program.SerialPortCommunicator.SerialPort.IsOpen)
+            {
+                MessageBoxResult _ret = MessageBox.Show($"Do you realy like to reset the sampler?", "Warning", MessageBoxButton.OKCancel, MessageBoxImage.Warning);
+                if (_ret == MessageBoxResult.OK)
+                {
+                    SendToSampler("settings,reset");
+                }
+            }
+        }
+
+        private void btnModuleSettings_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        #endregion
+
+
+    }
+}

@@ -1,0 +1,718 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Drawing;
+using System.IO.Ports;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Net.Http;
+
+using ScottPlot;
+using ScottPlot.Plottables;
+
+using teencore;
+
+namespace SmartConfig_WPF
+{
+	/// <summary>
+	/// Interaction logic for MainWindow.xaml
+	/// </summary>
+	public partial class MainWindow : Window
+	{
+		/// <summary>
+		/// Enter sends the typed text unchanged as the calibration value for analogPort8. Any other
+		/// key resets the progress bar, so an edited, unsent value shows as not confirmed.
+		/// </summary>
+		private void tbSettingsAnalogVoltage3_2_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.Key == Key.Enter)
+			{
+				dataOUT = "calibrate,analogPort8,";
+				dataOUT += tbSettingsAnalogVoltage3_2.Text;                // Set analog voltage to ANALYTICS 3 connector
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				pbSettingsAnalogVoltage3_2.Value = 0;
+			}
+		}
+
+		private void tbSettingsAnalogVoltage3_3_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.Key == Key.Enter)
+			{
+				// Same pattern as above, for analogPort9. Ports 8 to 14 each have their own text
+				// box and progress bar.
+				dataOUT = "calibrate,analogPort9,";
+				dataOUT += tbSettingsAnalogVoltage3_3.Text;                // Set analog voltage to 4-20mA 3 connector
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				pbSettingsAnalogVoltage3_3.Value = 0;
+			}
+		}
+
+		private void tbSettingsAnalogVoltageAnalytics1_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.Key == Key.Enter)
+			{
+				dataOUT = "calibrate,analogPort10,";
+				dataOUT += tbSettingsAnalogVoltageAnalytics1.Text;         // Set analog voltage to ANALYTICS 1 connector
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				pbSettingsAnalogVoltageAnalytics1.Value = 0;
+			}
+		}
+		private void tbSettingsAnalogVoltageAnalytics2_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.Key == Key.Enter)
+			{
+				dataOUT = "calibrate,analogPort11,";
+				dataOUT += tbSettingsAnalogVoltageAnalytics2.Text;         // Set analog voltage to ANALYTICS 2 connector
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				pbSettingsAnalogVoltageAnalytics2.Value = 0;
+			}
+		}
+		private void tbSettingsAnalogVoltageAnalytics3_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.Key == Key.Enter)
+			{
+				dataOUT = "calibrate,analogPort12,";
+				dataOUT += tbSettingsAnalogVoltageAnalytics3.Text;         // Set analog voltage to ANALYTICS 3 connector
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				pbSettingsAnalogVoltageAnalytics3.Value = 0;
+			}
+		}
+		private void tbSettingsAnalogVoltageAnalytics4_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.Key == Key.Enter)
+			{
+				dataOUT = "calibrate,analogPort13,";
+				dataOUT += tbSettingsAnalogVoltageAnalytics4.Text;         // Set analog voltage to ANALYTICS+2 main connector
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				pbSettingsAnalogVoltageAnalytics4.Value = 0;
+			}
+		}
+		private void tbSettingsAnalogVoltageAnalytics5_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.Key == Key.Enter)
+			{
+				dataOUT = "calibrate,analogPort14,";
+				dataOUT += tbSettingsAnalogVoltageAnalytics5.Text;         // Set analog voltage to ANALYTICS+2 secondary connector
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				pbSettingsAnalogVoltageAnalytics5.Value = 0;
+			}
+		}
+
+		/// <summary>
+		/// Clears every toggle except the given one, so at most one of the six stays on. Numbers
+		/// 7..9 match none of them, so all six are cleared.
+		/// </summary>
+		private void uncheckCalibration(int _whichOne)
+		{
+			if (_whichOne != 1)
+				tsSettingsSensorsLiveViewAnalog1_1.IsChecked = false;
+			if (_whichOne != 2)
+				tsSettingsSensorsLiveViewAnalog1_2.IsChecked = false;
+			if (_whichOne != 3)
+				tsSettingsSensorsLiveViewAnalog1_3.IsChecked = false;
+			if (_whichOne != 4)
+				tsSettingsSensorsLiveViewAnalog2_1.IsChecked = false;
+			if (_whichOne != 5)
+				tsSettingsSensorsLiveViewAnalog2_2.IsChecked = false;
+			if (_whichOne != 6)
+				tsSettingsSensorsLiveViewAnalog2_3.IsChecked = false;
+		}
+		private void tsSettingsSensorsLiveViewAnalog1_1_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			// The other toggles are cleared before this one's command is sent.
+			uncheckCalibration(1);
+
+			if (tsSettingsSensorsLiveViewAnalog1_1.IsChecked == true)
+			{
+				dataOUT = "calibrate,output,1";
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				// Switching a toggle off sends output 0 rather than its own number.
+				dataOUT = "calibrate,output,0";
+				SendToSampler(dataOUT);
+			}
+		}
+
+		private void tsSettingsSensorsLiveViewAnalog1_2_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			uncheckCalibration(2);
+			if (tsSettingsSensorsLiveViewAnalog1_2.IsChecked == true)
+			{
+				dataOUT = "calibrate,output,2";
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				dataOUT = "calibrate,output,0";
+				SendToSampler(dataOUT);
+			}
+		}
+
+		private void tsSettingsSensorsLiveViewAnalog1_3_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			uncheckCalibration(3);
+			if (tsSettingsSensorsLiveViewAnalog1_3.IsChecked == true)
+			{
+				dataOUT = "calibrate,output,3";
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				dataOUT = "calibrate,output,0";
+				SendToSampler(dataOUT);
+			}
+		}
+
+		private void tsSettingsSensorsLiveViewAnalog2_1_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			uncheckCalibration(4);
+			if (tsSettingsSensorsLiveViewAnalog2_1.IsChecked == true)
+			{
+				dataOUT = "calibrate,output,4";
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				dataOUT = "calibrate,output,0";
+				SendToSampler(dataOUT);
+			}
+		}
+		private void tsSettingsSensorsLiveViewAnalog2_2_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			uncheckCalibration(5);
+			if (tsSettingsSensorsLiveViewAnalog2_2.IsChecked == true)
+			{
+				dataOUT = "calibrate,output,5";
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				dataOUT = "calibrate,output,0";
+				SendToSampler(dataOUT);
+			}
+		}
+		private void tsSettingsSensorsLiveViewAnalog2_3_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			uncheckCalibration(6);
+			if (tsSettingsSensorsLiveViewAnalog2_3.IsChecked == true)
+			{
+				dataOUT = "calibrate,output,6";
+				Program.SerialPortCommunicator.SerialPort.WriteLine(dataOUT);
+			}
+			else
+			{
+				dataOUT = "calibrate,output,0";
+				Program.SerialPortCommunicator.SerialPort.WriteLine(dataOUT);
+			}
+		}
+		private void tsSettingsSensorsLiveViewAnalog3_1_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			uncheckCalibration(7);
+			if (tsSettingsSensorsLiveViewAnalog3_1.IsChecked == true)
+			{
+				dataOUT = "calibrate,output,7";
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				dataOUT = "calibrate,output,0";
+				SendToSampler(dataOUT);
+			}
+		}
+
+		private void tsSettingsSensorsLiveViewAnalog3_2_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			uncheckCalibration(8);
+			if (tsSettingsSensorsLiveViewAnalog3_2.IsChecked == true)
+			{
+				dataOUT = "calibrate,output,8";
+				SendToSampler(dataOUT);
+			}
+			else
+			{
+				dataOUT = "calibrate,output,0";
+				SendToSampler(dataOUT);
+			}
+		}
+
+		private void tsSettingsSensorsLiveViewAnalog3_3_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			uncheckCalibration(9);
+			if (tsSettingsSensorsLiveViewAnalog3_3.IsChecked == true)
+			{
+				dataOUT = "calibrate,output,9";
+				Program.SerialPortCommunicator.SerialPort.WriteLine(dataOUT);
+			}
+			else
+			{
+				dataOUT = "calibrate,output,0";
+				Program.SerialPortCommunicator.SerialPort.WriteLine(dataOUT);
+			}
+		}
+
+
+
+		/// <summary>
+		/// A packet is "port,v1[,v2[,v3[,v4]]]". Field 0 names the port, and fields 1..4 go to
+		/// series 1..4 (unit, unit avg, mV, mV avg). Packets with no comma, or with more than five
+		/// fields, are ignored.
+		/// </summary>
+		void HandleLiveViewData()
+		{
+			if (dataIN.Length > 0)
+			{
+				string[] tmp;
+				tmp = dataIN.Split(',');
+				int total = tmp.Length;
+
+				// Check if received packet is in correct order
+				if (total > 1 && total < 6)
+				{
+					lblSettingsAnalogCalibrationReadingPort.Content = tmp[0];
+
+					for (byte i = 1; i < total; i++)
+					{
+						string legendTextTmp = "";
+						switch (i)
+						{
+							case 1:
+								legendTextTmp = tmp[0] + " unit";
+								break;
+							case 2:
+								legendTextTmp = tmp[0] + " unit avg";
+								break;
+							case 3:
+								legendTextTmp = tmp[0] + " mV";
+								break;
+							case 4:
+								legendTextTmp = tmp[0] + " mV avg";
+								break;
+						}
+						AddToChart((byte)i, rt, legendTextTmp, tmp[i]);
+					}
+					// The X position advances once per packet, not once per value, so all series
+					// from one packet share the same X.
+					rt++;
+
+					//Update chart
+					if (Logger1.HasNewData || Logger2.HasNewData || Logger3.HasNewData || Logger4.HasNewData)
+					{
+						spAnalogLiveView.Refresh();
+
+						// Update chart axis - right
+						AxisLimits xAxis1 = Logger1.GetAxisLimits();
+						// Bottom and Top are the vertical data limits. The right axis spans the
+						// combined range of series 1 and 2.
+						AxisLimits xAxis2 = Logger2.GetAxisLimits();
+						double xAxisMin = Math.Min(xAxis1.Bottom, xAxis2.Bottom);
+						double xAxisMax = Math.Max(xAxis1.Top, xAxis2.Top);
+						double maxX = Math.Max(xAxis1.Right, xAxis2.Right);
+						spAnalogLiveView.Plot.Axes.Right.Min = xAxisMin;
+						spAnalogLiveView.Plot.Axes.Right.Max = xAxisMax;
+
+						// Update chart axis - left
+						AxisLimits xAxis3 = Logger3.GetAxisLimits();
+						// The left axis spans the combined range of series 3 and 4.
+						AxisLimits xAxis4 = Logger4.GetAxisLimits();
+						xAxisMin = Math.Min(xAxis3.Bottom, xAxis4.Bottom);
+						xAxisMax = Math.Max(xAxis3.Top, xAxis4.Top);
+						maxX = Math.Max(xAxis3.Right, xAxis4.Right);
+						spAnalogLiveView.Plot.Axes.Left.Min = xAxisMin;
+						spAnalogLiveView.Plot.Axes.Left.Max = xAxisMax;
+
+						// Refresh
+						spAnalogLiveView.Refresh();
+					}
+				}
+			}
+		}
+		/// <summary>
+		/// Every value is appended to dataX, including NaN for text that fails to parse. The series
+		/// and labels change only when parsing succeeds. Axis values outside 1..4 are dropped.
+		/// </summary>
+		private void AddToChart(byte Axis, double Position, string SeriesName, string value)
+		{
+			double IntValue = Double.NaN;
+			// Double.TryParse uses the current culture, so the decimal separator it accepts
+			// follows the PC's regional settings.
+			bool parsed = Double.TryParse(value, out IntValue);
+			// Concat plus ToArray copies the whole array on every call, so each value costs time
+			// that grows with the length of the recording.
+			dataX = dataX.Concat(new double[] { IntValue }).ToArray();
+
+			if (parsed)
+			{
+				if (Axis == 1)
+				{
+					lblSensorAnalogLiveViewUnit.Content = value;
+					Logger1.Add(Position, IntValue);
+					Logger1.LegendText = SeriesName;                                                            // Change Serie Name - Touchpanel
+					lblSettingsAnalogCalibrationSeries1.Content = SeriesName;
+				}
+				else if (Axis == 2)
+				{
+					lblSensorAnalogLiveViewUnitAvg.Content = value;
+					Logger2.Add(Position, IntValue);
+					Logger2.LegendText = SeriesName;                                                            // Change Serie Name - Touchpanel
+					lblSettingsAnalogCalibrationSeries2.Content = SeriesName;
+				}
+				else if (Axis == 3)
+				{
+					lblSensorAnalogLiveViewMv.Content = value;
+					Logger3.Add(Position, IntValue);
+					Logger3.LegendText = SeriesName;                                                            // Change Serie Name - Touchpanel
+					lblSettingsAnalogCalibrationSeries3.Content = SeriesName;
+				}
+				else if (Axis == 4)
+				{
+					lblSensorAnalogLiveViewMvAvg.Content = value;
+					Logger4.Add(Position, IntValue);
+					Logger4.LegendText = SeriesName;                                                            // Change Serie Name - Touchpanel
+					lblSettingsAnalogCalibrationSeries4.Content = SeriesName;
+				}
+				else
+					return;
+			}
+		}
+		private void btnSettingsAnalogCalibrationLoad_Click(object sender, RoutedEventArgs e)
+		{
+			// The fields are cleared before the request so that after loading, only values
+			// returned by the device are shown.
+			ClearCalibration();
+			dataOUT = "calibrate,readAnalogCalibration";
+			SendToSampler(dataOUT);
+		}
+
+
+
+		private void tsSettingsSensorsLiveViewSerie1_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			// Hiding a series only makes it transparent. Its data keeps being added while it is
+			// hidden and shows again when switched back on.
+			if (tsSettingsSensorsLiveViewSerie1.IsChecked == true)
+				Logger1.Color = CollorSeries1;
+			else
+				Logger1.Color = CollorSeriesTransparent;
+
+			spAnalogLiveView.Refresh();
+		}
+		private void tsSettingsSensorsLiveViewSerie2_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			// Series 2 shares the colour of series 1, and series 4 shares that of series 3.
+			if (tsSettingsSensorsLiveViewSerie2.IsChecked == true)
+				Logger2.Color = CollorSeries1;
+			else
+				Logger2.Color = CollorSeriesTransparent;
+
+			spAnalogLiveView.Refresh();
+		}
+		private void tsSettingsSensorsLiveViewSerie3_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			if (tsSettingsSensorsLiveViewSerie3.IsChecked == true)
+				Logger3.Color = CollorSeries3;
+			else
+				Logger3.Color = CollorSeriesTransparent;
+
+			spAnalogLiveView.Refresh();
+		}
+		private void tsSettingsSensorsLiveViewSerie4_CheckedChanged(object sender, RoutedEventArgs e)
+		{
+			if (tsSettingsSensorsLiveViewSerie4.IsChecked == true)
+				Logger4.Color = CollorSeries3;
+			else
+				Logger4.Color = CollorSeriesTransparent;
+
+			spAnalogLiveView.Refresh();
+		}
+
+		//---------------------//
+		//     CALIBRATION     //
+		//---------------------//
+		private void ClearCalibration()
+		{
+			pbSettingsAnalogCalLowVol1_1.Value = 0;
+			pbSettingsAnalogCalLowVal1_1.Value = 0;
+			pbSettingsAnalogCalMidVol1_1.Value = 0;
+			pbSettingsAnalogCalMidVal1_1.Value = 0;
+			pbSettingsAnalogCalHighVol1_1.Value = 0;
+			pbSettingsAnalogCalHighVal1_1.Value = 0;
+			pbSettingsAnalogCalLowVol1_2.Value = 0;
+			pbSettingsAnalogCalLowVal1_2.Value = 0;
+			pbSettingsAnalogCalMidVol1_2.Value = 0;
+			pbSettingsAnalogCalMidVal1_2.Value = 0;
+			pbSettingsAnalogCalHighVol1_2.Value = 0;
+			pbSettingsAnalogCalHighVal1_2.Value = 0;
+			pbSettingsAnalogCalLowVol1_3.Value = 0;
+			pbSettingsAnalogCalLowVal1_3.Value = 0;
+			pbSettingsAnalogCalMidVol1_3.Value = 0;
+			pbSettingsAnalogCalMidVal1_3.Value = 0;
+			pbSettingsAnalogCalHighVol1_3.Value = 0;
+			pbSettingsAnalogCalHighVal1_3.Value = 0;
+
+			pbSettingsAnalogCalLowVol2_1.Value = 0;
+			pbSettingsAnalogCalLowVal2_1.Value = 0;
+			pbSettingsAnalogCalMidVol2_1.Value = 0;
+			pbSettingsAnalogCalMidVal2_1.Value = 0;
+			pbSettingsAnalogCalHighVol2_1.Value = 0;
+			pbSettingsAnalogCalHighVal2_1.Value = 0;
+			pbSettingsAnalogCalLowVol2_2.Value = 0;
+			pbSettingsAnalogCalLowVal2_2.Value = 0;
+			pbSettingsAnalogCalMidVol2_2.Value = 0;
+			pbSettingsAnalogCalMidVal2_2.Value = 0;
+			pbSettingsAnalogCalHighVol2_2.Value = 0;
+			pbSettingsAnalogCalHighVal2_2.Value = 0;
+			pbSettingsAnalogCalLowVol2_3.Value = 0;
+			pbSettingsAnalogCalLowVal2_3.Value = 0;
+			pbSettingsAnalogCalMidVol2_3.Value = 0;
+			pbSettingsAnalogCalMidVal2_3.Value = 0;
+			pbSettingsAnalogCalHighVol2_3.Value = 0;
+			pbSettingsAnalogCalHighVal2_3.Value = 0;
+
+			tbSettingsAnalogCalLowVol1_1.Text = "";
+			tbSettingsAnalogCalLowVal1_1.Text = "";
+			tbSettingsAnalogCalMidVol1_1.Text = "";
+			tbSettingsAnalogCalMidVal1_1.Text = "";
+			tbSettingsAnalogCalHighVol1_1.Text = "";
+			tbSettingsAnalogCalHighVal1_1.Text = "";
+			tbSettingsAnalogCalLowVol1_2.Text = "";
+			tbSettingsAnalogCalLowVal1_2.Text = "";
+			tbSettingsAnalogCalMidVol1_2.Text = "";
+			tbSettingsAnalogCalMidVal1_2.Text = "";
+			tbSettingsAnalogCalHighVol1_2.Text = "";
+			tbSettingsAnalogCalHighVal1_2.Text = "";
+			tbSettingsAnalogCalLowVol1_3.Text = "";
+			tbSettingsAnalogCalLowVal1_3.Text = "";
+			tbSettingsAnalogCalMidVol1_3.Text = "";
+			tbSettingsAnalogCalMidVal1_3.Text = "";
+			tbSettingsAnalogCalHighVol1_3.Text = "";
+			tbSettingsAnalogCalHighVal1_3.Text = "";
+
+			tbSettingsAnalogCalLowVol2_1.Text = "";
+			tbSettingsAnalogCalLowVal2_1.Text = "";
+			tbSettingsAnalogCalMidVol2_1.Text = "";
+			tbSettingsAnalogCalMidVal2_1.Text = "";
+			tbSettingsAnalogCalHighVol2_1.Text = "";
+			tbSettingsAnalogCalHighVal2_1.Text = "";
+			tbSettingsAnalogCalLowVol2_2.Text = "";
+			tbSettingsAnalogCalLowVal2_2.Text = "";
+			tbSettingsAnalogCalMidVol2_2.Text = "";
+			tbSettingsAnalogCalMidVal2_2.Text = "";
+			tbSettingsAnalogCalHighVol2_2.Text = "";
+			tbSettingsAnalogCalHighVal2_2.Text = "";
+			tbSettingsAnalogCalLowVol2_3.Text = "";
+			tbSettingsAnalogCalLowVal2_3.Text = "";
+			tbSettingsAnalogCalMidVol2_3.Text = "";
+			tbSettingsAnalogCalMidVal2_3.Text = "";
+			tbSettingsAnalogCalHighVol2_3.Text = "";
+			tbSettingsAnalogCalHighVal2_3.Text = "";
+		}
+
+		//---------------------//
+		//          RS232      //
+		//---------------------//
+		private void LoadSettingsSensorRS232()
+		{
+			AddDelimiter(cbSettingsSensorRS232Delimiter);
+			AddDelimiter(cbSettingsSensorUart1Delimiter);
+			AddDelimiter(cbSettingsSensorUart2Delimiter);
+
+			// Runs through the Dispatcher so the labels are cleared on the UI thread.
+			this.Dispatcher.Invoke(() =>
+			{
+				ClearRS232Labels();
+			});
+		}
+		private void AddDelimiter(ComboBox _which)
+		{
+			// The order here is the delimiter code written to the device (0 comma, 1 semicolon, 2
+			// tab, 3 space, 4 dot). Reordering or inserting items changes what gets saved.
+			_which.Items.Add(", (Comma)");
+			_which.Items.Add("; (Semicolon)");
+			_which.Items.Add("    (Tab)");
+			_which.Items.Add("  (Space)");
+			_which.Items.Add(". (Dot)");
+			_which.SelectedIndex = 0;
+		}
+		private void ClearProgressBarSettingsSensorRS232()
+		{
+			pbSettingsRS232BaudRate.Value = 0;
+			pbSettingsRS232ExoVariables.Value = 0;
+			pbSettingsSensorRS232Delimiter.Value = 0;
+			pbSettingsSensorRS232StringConfig.Value = 0;
+		}
+		private void cbSettingsSensorRS232Delimiter_SelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			// Changing the delimiter or value count resets the progress bar until it is saved
+			// again.
+			pbSettingsSensorRS232Delimiter.Value = 0;
+		}
+		private void tbSettingsSensorRS232ValuesToSave_TextChanged(object sender, TextChangedEventArgs e)
+		{
+			pbSettingsSensorRS232Delimiter.Value = 0;
+		}
+		private void btnSettingsSensorRS232DelimiterSave_Click(object sender, RoutedEventArgs e)
+		{
+			SaveSensorRS232Delimiter();
+		}
+		/// <summary>
+		/// Packs both delimiter settings into one 16-bit value written to address 184. After
+		/// Array.Reverse the array is {0, 0, delimiter, count}, and ToInt16 at offset 2 reads the
+		/// delimiter as the low byte and the value count as the high byte on a little-endian PC.
+		/// Example: 3 values with Semicolon (index 1) gives 3*256+1 = 769.
+		/// </summary>
+		private void SaveSensorRS232Delimiter()
+		{
+			byte[] tmp = new byte[] { 0, 0, 0, 0 };
+
+			pbSettingsSensorRS232Delimiter.Value = 0;
+			dataOUT = Program.EEPROMwrite;
+			dataOUT += "184" + ",";
+
+			// The combo index is stored as the delimiter code, so the item order in AddDelimiter
+			// defines the codes.
+			tmp[1] = Convert.ToByte(cbSettingsSensorRS232Delimiter.SelectedIndex);
+
+			// Check if it is empty
+			if (tbSettingsSensorRS232ValuesToSave.Text.Length == 0)
+			{
+				MessageBox.Show("Please select valid value size", "Info", MessageBoxButton.OKCancel, MessageBoxImage.Question);
+				return;
+			}
+
+			int ReadComboBoxTmp = 0;
+			// Non-numeric text parses as 0 and is sent as a count of 0. Numbers outside 0..255
+			// throw in Convert.ToByte.
+			Int32.TryParse(tbSettingsSensorRS232ValuesToSave.Text, out ReadComboBoxTmp);
+			tmp[0] = Convert.ToByte(ReadComboBoxTmp);
+
+			Array.Reverse(tmp);                                                                                     // Array From High To Low Bytes
+			int ConvertBytesToInt = BitConverter.ToInt16(tmp, 2);                                                   // Convert Bytes To Int
+			dataOUT += ConvertBytesToInt;                                           // Send
+
+			// Check if it is empty
+			if (cbSettingsSensorRS232Delimiter.SelectedIndex < 0)
+			{
+				MessageBox.Show("Please select valid settings", "Info", MessageBoxButton.OKCancel, MessageBoxImage.Question);
+				return;
+			}
+
+			SendToSampler(dataOUT);
+		}
+		private void btnSettingsSensorRS232DelimiterLoad_Click(object sender, RoutedEventArgs e)
+		{
+			pbSettingsSensorRS232Delimiter.Value = 0;
+			dataOUT = Program.EEPROMread;
+			// Reads the same address that SaveSensorRS232Delimiter writes. The value comes back
+			// packed with the count in the high byte.
+			dataOUT += "184";
+			SendToSampler(dataOUT);
+		}
+		private void tbSettingsSensorRS232ValuesStart_TextChanged(object sender, TextChangedEventArgs e)
+		{
+		}
+		private void btnSettingsSensorRS232StringConfigSave_Click(object sender, RoutedEventArgs e)
+		{
+			pbSettingsSensorRS232StringConfig.Value = 0;
+			SaveRS232Position();
+		}
+		/// <summary>
+		/// Packs the start position and value count into one 16-bit value at address 186. Here the
+		/// start is the high byte and the count is the low byte, the opposite of the delimiter
+		/// layout. Example: start 2 with 5 values gives 2*256+5 = 517.
+		/// </summary>
+		private void SaveRS232Position()
+		{
+			if (tbSettingsSensorRS232ValuesStart.Text.Length == 0 || tbSettingsSensorRS232ValuesXValues.Text.Length == 0)
+			{
+				MessageBox.Show("Values to save should not be empty", "Info", MessageBoxButton.OKCancel, MessageBoxImage.Question);
+				return;
+			}
+
+			byte[] tmp = new byte[] { 0, 0, 0, 0 };
+			pbSettingsSensorRS232StringConfig.Value = 0;
+			dataOUT = Program.EEPROMwrite;
+			dataOUT += "186" + ",";
+
+			int ReadComboBoxTmp = 0;
+			// Text that fails to parse leaves 0. Convert.ToByte throws OverflowException for
+			// numbers outside 0..255.
+			Int32.TryParse(tbSettingsSensorRS232ValuesStart.Text, out ReadComboBoxTmp);
+			int ReadComboBoxTmp1 = 0;
+			Int32.TryParse(tbSettingsSensorRS232ValuesXValues.Text, out ReadComboBoxTmp1);
+			tmp[0] = Convert.ToByte(ReadComboBoxTmp);
+			tmp[1] = Convert.ToByte(ReadComboBoxTmp1);
+
+			Array.Reverse(tmp);                                     // Array From High To Low Bytes
+			int ConvertBytesToInt = BitConverter.ToInt16(tmp, 2);   // Convert Bytes To Int
+			dataOUT += ConvertBytesToInt;                           // Send
+
+			SendToSampler(dataOUT);
+		}
+		private void btnSettingsSensorRS232StringConfigLoad_Click(object sender, RoutedEventArgs e)
+		{
+			pbSettingsSensorRS232StringConfig.Value = 0;
+			dataOUT = Program.EEPROMread;
+			// Reads the same address that SaveRS232Position writes. The value comes back packed
+			// with the start in the high byte.
+			dataOUT += "186";
+			SendToSampler(dataOUT);
+		}
+
+		private void btnSettingsSensorRS232ExoRequestData_Click(object sender, RoutedEventArgs e)
+		{
+			SendToSampler("RS232,EXO,data");
+		}
+
+		private void btnSettingsSensorRS232ExoWipe_Click(object sender, RoutedEventArgs e)
+		{
+			SendToSampler("RS232,EXO,wipe");
+		}
+
+		private void ClearRS232Labels()
+		{
+			lblSettingsSensorRS232Value_1.Content = "";
+			lblSettingsSensorRS232Value_2.Content = "";
+			lblSettingsSensorRS232Value_3.Content = "";
+			lblSettingsSensorRS232Value_4.Content = "";
+			lblSettingsSensorRS232Value_5.Content = "";
+			lblSettingsSensorRS232Value_6.Content = "";
+			lblSettingsSensorRS232Value_7.Content = "";
+			lblSettingsSensorRS232Value_8.Content = "";
+			lblSettingsSensorRS232Value_9.Content = "";
+			lblSettingsSensorRS232Value_10.Content = "";
+			lblSettingsSensorRS232Value_11.Content = "";
+			lblSettingsSensorRS232Value_12.Content = "";
+			lblSettingsSensorRS232Value_13.Content = "";
+			lblSettingsSensorRS232Value_14.Content = "";
+			lblSettingsSensorRS232Value_15.Content = "";
+			lblSettingsSensorRS232Value_16.Content = "";
+		}
+	}
+}
