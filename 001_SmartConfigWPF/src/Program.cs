@@ -17,6 +17,15 @@ internal static class Program
     /// </summary>
     public static List<string> Alias { get; set; } = new List<string>();
     public static List<string> Token { get; set; } = new List<string>();
+    /// <summary>
+    /// The device list under the names DeviceSelector uses: MqttAlias and MqttToken are Alias and
+    /// Token, and the other three hold the remaining fields of the same lines of the tokens file.
+    /// </summary>
+    public static List<string> MqttAlias => Alias;
+    public static List<string> MqttToken => Token;
+    public static List<string> MqttUserName { get; } = new List<string>();
+    public static List<string> MqttPassword { get; } = new List<string>();
+    public static List<string> MqttServer { get; } = new List<string>();
     public static List<string> Ports { get; } = new List<string>();
     /// <summary>
     /// Index into Alias and Token; -1 means no device was chosen.
@@ -138,8 +147,8 @@ internal static class Program
     };
 
     /// <summary>
-    /// Appends every line of the tokens file to Alias and Token without clearing them first, so
-    /// callers that reload must clear both lists.
+    /// Appends every line of the tokens file to the device lists without clearing them first, so
+    /// callers that reload must clear them.
     /// </summary>
     public static void RequestToken()
     {
@@ -154,10 +163,13 @@ internal static class Program
             foreach( string l in File.ReadAllLines(filePath))
             {
                 // Each line must contain a comma. "lab,abc123" gives alias "lab" and token
-                // "abc123", and fields after the second are ignored.
+                // "abc123"; user name, password and server follow where DeviceSelector wrote them.
                 var li = l.Trim().Split(new[] { ',' } );
                 Alias.Add(li[0]);
                 Token.Add(li[1]);
+                MqttUserName.Add(li.Length > 2 ? li[2] : "");
+                MqttPassword.Add(li.Length > 3 ? li[3] : "");
+                MqttServer.Add(li.Length > 4 ? li[4] : "");
             }
         }
         else
@@ -179,6 +191,9 @@ internal static class Program
                 var li = l.Trim().Split(new[] { ',' });
                 Alias.Add(li[0]);
                 Token.Add(li[1]);
+                MqttUserName.Add(li.Length > 2 ? li[2] : "");
+                MqttPassword.Add(li.Length > 3 ? li[3] : "");
+                MqttServer.Add(li.Length > 4 ? li[4] : "");
             }
         }
         else
