@@ -9,7 +9,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.TextFormatting;
-using WpfApp;
 
 namespace SmartConfig_WPF
 {

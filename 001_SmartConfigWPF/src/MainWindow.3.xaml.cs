@@ -4,7 +4,6 @@ using System.IO.Ports;
 using System.Linq;
 using System.IO;
 using ScottPlot;
-using ScottPlot.Renderable;
 using System.Text.RegularExpressions;
 using System.Windows.Controls;
 using System.Windows.Media.TextFormatting;
@@ -19,65 +18,8 @@ namespace SmartConfig_WPF
 
         #region Connection
 
-        private void Connect(string _comPort)
-        {
-            ClearProgressBar();
-            if (Program.Connect(_comPort, false))
-            {
-                try
-                {
-                    Program.SerialPortCommunicator.SerialPort.NewLine = "\n";
-
-                    btnsubMenuConnect.Content = "Disconnect";
-                    lblFooterStatus.Content = "Connected";
-                    // Discards input buffered before connecting so it is not parsed as a reply.
-                    Program.SerialPortCommunicator.SerialPort.ReadExisting();
-                    lblfooterComPort.Content = Program.SerialPortCommunicator.SerialPort.PortName;
-                    // Attached before LoadAllSettings sends its request, so the replies go through
-                    // HandleData.
-                    Program.SerialPortCommunicator.SerialPort.DataReceived += DataReceivedHandler;
-
-                    // Starts in message parsing, so a download left unfinished earlier does not
-                    // swallow new messages.
-                    serialState = 0;
-
-                    LoadAllSettings();
-                }
-                catch (Exception _e)
-                {
-                    MessageBox.Show(_e.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                }
-            }
-            else
-            {
-                btnsubMenuConnect.Content = "Connect";
-                // Reached whenever Program.Connect returns false. Detaching a handler that was
-                // never attached has no effect.
-                Program.SerialPortCommunicator.SerialPort.DataReceived -= DataReceivedHandler;
-                UpdateComPorts();
-                tsCellularCustomMode.IsChecked = false;
-                lblfooterComPort.Content = "";
-                lblFooterStatus.Content = "Disconnected";
-                serialState = 0;
-            }
-        }
-
         #endregion Kytkentä
         #region Serial
-
-        public void DataReceivedHandler(
-                                        object sender,
-                                        SerialDataReceivedEventArgs e)
-        {
-            // DataReceived is raised on a thread-pool thread, so every UI update below goes
-            // through Dispatcher.Invoke. ReadExisting returns whatever is buffered, so a chunk can
-            // hold part of a line, several lines, or a header followed by file data.
-            dataIN = Program.SerialPortCommunicator.SerialPort.ReadExisting();
-            if (dataIN.Length != 0)
-            {
-                HandleData();
-            }
-        }
 
         private void HandleData()
         {
@@ -257,29 +199,6 @@ namespace SmartConfig_WPF
 
         #region SD & Config.csv
         // ---------------------: SD & Progress Bar :---------------------
-        private void UpdateProgressBar()
-        {
-            uint percent = 0;
-            try
-            {
-                // Both sizes are reduced to whole kilobytes before multiplying, which keeps 100 *
-                // received within uint range for large files. For example, 512,000 of 1,024,000
-                // gives 100 * 512 / 1024 = 50. A fileSize below 1000 divides by zero and lands in
-                // the catch.
-                percent = 100 * ((uint)receivedFileSize / 1000) / ((uint)fileSize / 1000);
-            }
-            catch
-            {
-                percent = 100; // the file size was under 1 kb
-            }
-
-            
-            Dispatcher.Invoke(() =>
-            {
-                lblDownloadProgress.Content = percent.ToString() + " %";
-                pbDownloadProgress.Value = (int)percent;
-            });
-        }
         private void ResetProgressBar()
         {
             Dispatcher.Invoke(() =>
@@ -504,23 +423,6 @@ namespace SmartConfig_WPF
             }
         }
 
-        private void UpdateSerialNumber(string _value)
-        {
-            Dispatcher.Invoke(() =>
-            {
-                lblFooterSerialNumber.Content = _value;
-                lblSubMenuSerialNumber.Content = _value;
-            });
-        }
-
-        private void UpdateFirmware(string _value)
-        {
-            Dispatcher.Invoke(() =>
-            {
-                lblSubMenuFirmware.Content = _value;
-                lblFooterFirmware.Content = _value;
-            });
-        }
         private void AddToDataArray(string _message)
         {
             // This reads the dataIN field rather than _message. The field must still hold the full
@@ -608,22 +510,6 @@ namespace SmartConfig_WPF
             });
         }
 
-        private void AddToSerial(string _message)
-        {
-            Dispatcher.Invoke(() =>
-            {
-
-                CheckTime();
-                tbSerialMonitor.AppendText(_message + "\r\n");
-                if ((bool)tsAutoScrollSerial.IsChecked)
-                {
-                    tbSerialMonitor.ScrollToEnd();
-                }
-                //serialmessage in the footer
-                lblFooterSerialMessage.Text = _message;
-            });
-        }
-
         private void AddToDataSerial(string _message)
         {
             Dispatcher.Invoke(() =>
@@ -637,85 +523,13 @@ namespace SmartConfig_WPF
         }
 
 
-        private void AddToCellularSerial(string _message)
-        {
-            Dispatcher.Invoke(() =>
-            {
-                tbSerialMonitorCellular.AppendText(_message + "\r\n");
-                if ((bool)tsAutoScrollCellular.IsChecked) // if the scroll is toggled
-                {
-                    tbSerialMonitorCellular.ScrollToEnd();
-                }
-            });
-        }
         #endregion
         #region Loading configuration from Sampler on Connection
         //**************************************************************
-        private void LoadAllSettings()
-        {
-            if (Program.SerialPortCommunicator.SerialPort.IsOpen)
-            {
-                string _data;
-                string SEP = "\n*****************************************************************************************\n";
-                _data = SEP + "                                 Fetching data from Sampler" + SEP + "\n"; 
-
-                Dispatcher.Invoke(() =>
-                {
-                    tbSerialMonitor.Text = _data + "\r\n";
-                    tbSerialMonitorCellular.Clear();
-                    tbSerialMonitorData.Clear();
-                });
-
-                Program.SerialPortCommunicator.SerialPort.WriteLine("tryToConnect");
-            }
-        }
         #endregion
         #region Timers
 
-        /// <summary>
-        /// DispatcherTimer ticks on the UI thread, so the tick handler can update controls and call
-        /// Connect directly.
-        /// </summary>
-        private void AddSerialTimer()
-        {
-            DispatcherTimer timerSerialclock = new DispatcherTimer();
-            timerSerialclock.Tick += new System.EventHandler(serialTimer_tick);
-            timerSerialclock.Interval = new TimeSpan(0, 0, 1); // every second
-            timerSerialclock.Start();
-        }
-
         //--------------: Called every second by serialClockTimer :--------------
-        private void serialTimer_tick(object sender, EventArgs e)
-        {
-            // Only fast downloads are refreshed here. The slow path updates the bar only in
-            // FinishSD.
-            if (serialState == 1)
-            {
-                // Waits until the header size and the first data have both arrived.
-                if (fileSize != 0 && receivedFileSize != 0)
-                {
-                    UpdateProgressBar();
-                } // end of validating download progress
-            }
-
-            if (Program.connected)
-            {
-                // The port closed while still flagged as connected. Both branches tear down the
-                // UI, but only an unrequested loss is reported.
-                if(Program.SerialPortCommunicator.SerialPort.IsOpen == false)
-                {
-                    if (Program.callDisconnect)
-                    {
-                        Connect("");
-                    }
-                    else // if we lost our connection, but disconnect wasn't requested.
-                    {
-                        Connect("");
-                        MessageBox.Show("Lost serial connection", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                    }
-                }
-            }
-        }
         #endregion
 
 

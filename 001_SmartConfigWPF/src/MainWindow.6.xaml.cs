@@ -14,7 +14,6 @@ using System.Net.Http;
 using ScottPlot;
 using ScottPlot.Plottables;
 
-using teencore;
 
 namespace SmartConfig_WPF
 {
@@ -54,72 +53,6 @@ namespace SmartConfig_WPF
 			else
 			{
 				pbSettingsAnalogVoltage3_3.Value = 0;
-			}
-		}
-
-		private void tbSettingsAnalogVoltageAnalytics1_KeyDown(object sender, KeyEventArgs e)
-		{
-			if (e.Key == Key.Enter)
-			{
-				dataOUT = "calibrate,analogPort10,";
-				dataOUT += tbSettingsAnalogVoltageAnalytics1.Text;         // Set analog voltage to ANALYTICS 1 connector
-				SendToSampler(dataOUT);
-			}
-			else
-			{
-				pbSettingsAnalogVoltageAnalytics1.Value = 0;
-			}
-		}
-		private void tbSettingsAnalogVoltageAnalytics2_KeyDown(object sender, KeyEventArgs e)
-		{
-			if (e.Key == Key.Enter)
-			{
-				dataOUT = "calibrate,analogPort11,";
-				dataOUT += tbSettingsAnalogVoltageAnalytics2.Text;         // Set analog voltage to ANALYTICS 2 connector
-				SendToSampler(dataOUT);
-			}
-			else
-			{
-				pbSettingsAnalogVoltageAnalytics2.Value = 0;
-			}
-		}
-		private void tbSettingsAnalogVoltageAnalytics3_KeyDown(object sender, KeyEventArgs e)
-		{
-			if (e.Key == Key.Enter)
-			{
-				dataOUT = "calibrate,analogPort12,";
-				dataOUT += tbSettingsAnalogVoltageAnalytics3.Text;         // Set analog voltage to ANALYTICS 3 connector
-				SendToSampler(dataOUT);
-			}
-			else
-			{
-				pbSettingsAnalogVoltageAnalytics3.Value = 0;
-			}
-		}
-		private void tbSettingsAnalogVoltageAnalytics4_KeyDown(object sender, KeyEventArgs e)
-		{
-			if (e.Key == Key.Enter)
-			{
-				dataOUT = "calibrate,analogPort13,";
-				dataOUT += tbSettingsAnalogVoltageAnalytics4.Text;         // Set analog voltage to ANALYTICS+2 main connector
-				SendToSampler(dataOUT);
-			}
-			else
-			{
-				pbSettingsAnalogVoltageAnalytics4.Value = 0;
-			}
-		}
-		private void tbSettingsAnalogVoltageAnalytics5_KeyDown(object sender, KeyEventArgs e)
-		{
-			if (e.Key == Key.Enter)
-			{
-				dataOUT = "calibrate,analogPort14,";
-				dataOUT += tbSettingsAnalogVoltageAnalytics5.Text;         // Set analog voltage to ANALYTICS+2 secondary connector
-				SendToSampler(dataOUT);
-			}
-			else
-			{
-				pbSettingsAnalogVoltageAnalytics5.Value = 0;
 			}
 		}
 
@@ -401,38 +334,9 @@ namespace SmartConfig_WPF
 					return;
 			}
 		}
-		private void btnSettingsAnalogCalibrationLoad_Click(object sender, RoutedEventArgs e)
-		{
-			// The fields are cleared before the request so that after loading, only values
-			// returned by the device are shown.
-			ClearCalibration();
-			dataOUT = "calibrate,readAnalogCalibration";
-			SendToSampler(dataOUT);
-		}
 
 
 
-		private void tsSettingsSensorsLiveViewSerie1_CheckedChanged(object sender, RoutedEventArgs e)
-		{
-			// Hiding a series only makes it transparent. Its data keeps being added while it is
-			// hidden and shows again when switched back on.
-			if (tsSettingsSensorsLiveViewSerie1.IsChecked == true)
-				Logger1.Color = CollorSeries1;
-			else
-				Logger1.Color = CollorSeriesTransparent;
-
-			spAnalogLiveView.Refresh();
-		}
-		private void tsSettingsSensorsLiveViewSerie2_CheckedChanged(object sender, RoutedEventArgs e)
-		{
-			// Series 2 shares the colour of series 1, and series 4 shares that of series 3.
-			if (tsSettingsSensorsLiveViewSerie2.IsChecked == true)
-				Logger2.Color = CollorSeries1;
-			else
-				Logger2.Color = CollorSeriesTransparent;
-
-			spAnalogLiveView.Refresh();
-		}
 		private void tsSettingsSensorsLiveViewSerie3_CheckedChanged(object sender, RoutedEventArgs e)
 		{
 			if (tsSettingsSensorsLiveViewSerie3.IsChecked == true)
@@ -455,84 +359,6 @@ namespace SmartConfig_WPF
 		//---------------------//
 		//     CALIBRATION     //
 		//---------------------//
-		private void ClearCalibration()
-		{
-			pbSettingsAnalogCalLowVol1_1.Value = 0;
-			pbSettingsAnalogCalLowVal1_1.Value = 0;
-			pbSettingsAnalogCalMidVol1_1.Value = 0;
-			pbSettingsAnalogCalMidVal1_1.Value = 0;
-			pbSettingsAnalogCalHighVol1_1.Value = 0;
-			pbSettingsAnalogCalHighVal1_1.Value = 0;
-			pbSettingsAnalogCalLowVol1_2.Value = 0;
-			pbSettingsAnalogCalLowVal1_2.Value = 0;
-			pbSettingsAnalogCalMidVol1_2.Value = 0;
-			pbSettingsAnalogCalMidVal1_2.Value = 0;
-			pbSettingsAnalogCalHighVol1_2.Value = 0;
-			pbSettingsAnalogCalHighVal1_2.Value = 0;
-			pbSettingsAnalogCalLowVol1_3.Value = 0;
-			pbSettingsAnalogCalLowVal1_3.Value = 0;
-			pbSettingsAnalogCalMidVol1_3.Value = 0;
-			pbSettingsAnalogCalMidVal1_3.Value = 0;
-			pbSettingsAnalogCalHighVol1_3.Value = 0;
-			pbSettingsAnalogCalHighVal1_3.Value = 0;
-
-			pbSettingsAnalogCalLowVol2_1.Value = 0;
-			pbSettingsAnalogCalLowVal2_1.Value = 0;
-			pbSettingsAnalogCalMidVol2_1.Value = 0;
-			pbSettingsAnalogCalMidVal2_1.Value = 0;
-			pbSettingsAnalogCalHighVol2_1.Value = 0;
-			pbSettingsAnalogCalHighVal2_1.Value = 0;
-			pbSettingsAnalogCalLowVol2_2.Value = 0;
-			pbSettingsAnalogCalLowVal2_2.Value = 0;
-			pbSettingsAnalogCalMidVol2_2.Value = 0;
-			pbSettingsAnalogCalMidVal2_2.Value = 0;
-			pbSettingsAnalogCalHighVol2_2.Value = 0;
-			pbSettingsAnalogCalHighVal2_2.Value = 0;
-			pbSettingsAnalogCalLowVol2_3.Value = 0;
-			pbSettingsAnalogCalLowVal2_3.Value = 0;
-			pbSettingsAnalogCalMidVol2_3.Value = 0;
-			pbSettingsAnalogCalMidVal2_3.Value = 0;
-			pbSettingsAnalogCalHighVol2_3.Value = 0;
-			pbSettingsAnalogCalHighVal2_3.Value = 0;
-
-			tbSettingsAnalogCalLowVol1_1.Text = "";
-			tbSettingsAnalogCalLowVal1_1.Text = "";
-			tbSettingsAnalogCalMidVol1_1.Text = "";
-			tbSettingsAnalogCalMidVal1_1.Text = "";
-			tbSettingsAnalogCalHighVol1_1.Text = "";
-			tbSettingsAnalogCalHighVal1_1.Text = "";
-			tbSettingsAnalogCalLowVol1_2.Text = "";
-			tbSettingsAnalogCalLowVal1_2.Text = "";
-			tbSettingsAnalogCalMidVol1_2.Text = "";
-			tbSettingsAnalogCalMidVal1_2.Text = "";
-			tbSettingsAnalogCalHighVol1_2.Text = "";
-			tbSettingsAnalogCalHighVal1_2.Text = "";
-			tbSettingsAnalogCalLowVol1_3.Text = "";
-			tbSettingsAnalogCalLowVal1_3.Text = "";
-			tbSettingsAnalogCalMidVol1_3.Text = "";
-			tbSettingsAnalogCalMidVal1_3.Text = "";
-			tbSettingsAnalogCalHighVol1_3.Text = "";
-			tbSettingsAnalogCalHighVal1_3.Text = "";
-
-			tbSettingsAnalogCalLowVol2_1.Text = "";
-			tbSettingsAnalogCalLowVal2_1.Text = "";
-			tbSettingsAnalogCalMidVol2_1.Text = "";
-			tbSettingsAnalogCalMidVal2_1.Text = "";
-			tbSettingsAnalogCalHighVol2_1.Text = "";
-			tbSettingsAnalogCalHighVal2_1.Text = "";
-			tbSettingsAnalogCalLowVol2_2.Text = "";
-			tbSettingsAnalogCalLowVal2_2.Text = "";
-			tbSettingsAnalogCalMidVol2_2.Text = "";
-			tbSettingsAnalogCalMidVal2_2.Text = "";
-			tbSettingsAnalogCalHighVol2_2.Text = "";
-			tbSettingsAnalogCalHighVal2_2.Text = "";
-			tbSettingsAnalogCalLowVol2_3.Text = "";
-			tbSettingsAnalogCalLowVal2_3.Text = "";
-			tbSettingsAnalogCalMidVol2_3.Text = "";
-			tbSettingsAnalogCalMidVal2_3.Text = "";
-			tbSettingsAnalogCalHighVol2_3.Text = "";
-			tbSettingsAnalogCalHighVal2_3.Text = "";
-		}
 
 		//---------------------//
 		//          RS232      //

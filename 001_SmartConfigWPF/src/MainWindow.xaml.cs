@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using ScottPlot.Plottables;
 using MQTTnet;
-using MQTTnet.Client;
 
 namespace SmartConfig_WPF
 {
@@ -16,92 +15,13 @@ namespace SmartConfig_WPF
     public partial class MainWindow : Window
     {
         // assiged variables
-        bool connectedMqtt;
-        readonly DataLogger Logger1;
-        readonly DataLogger Logger2;
         readonly DataLogger Logger3;
         readonly DataLogger Logger4;
-        MqttFactory mqttFactory;
-        IMqttClient mqttClient;
-        string dataOUT;
-        string dataIN;
-        string path;
-        byte serialState;
-        string fileName;
-        int fileSize;
-        int receivedFileSize;
         byte fastRead;                   // set to 1 to display small data chunks of Serial data for debugging / control purpose
         int dataStorageIndex;
         double rt;
 
         # region MainWindow 
-        public MainWindow()
-        {
-            InitializeComponent();
-
-            // sets footer with port, serial number, compatibility, version
-            lblFooterFirmware.Content = "Firmware: na";
-            lblFooterSerialNumber.Content = "Serial Number: na";
-
-            dataIN = "";
-            dataOUT = "";
-            serialState = 0;
-
-            // clears serial buffers
-            SerialPort.DiscardInBuffer();
-            SerialPort.DiscardOutBuffer();
-
-            // Started after dataIN, dataOUT and serialState are initialised and the port buffers
-            // are cleared.
-            worker.RunWorkerAsync();
-
-            // Finds internal paths for storing data locally and change path accordingly
-            path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            // Ends with a backslash so a file name can be appended directly, e.g.
-            // LocalApplicationData + "\SmartConfig\" + name.
-            path = path + @"\SmartConfig\";
-
-            // Clears all non important buffers and text boxes
-            tbSerialMonitor.Clear();
-            tbSerialMonitorData.Clear();
-
-            // Event handler to clear serial buffer if port is changed
-            cbSubMenuComport.SelectionChanged += OnSelection;
-
-            // Initalize for Datalogger
-            rt = 0;
-
-            // The four loggers share one plot, and legend entries follow the order they are added
-            // here.
-            Logger1 = spAnalogLiveView.Plot.Add.DataLogger();
-            Logger1.LegendText = "Analog 1";
-            Logger1.Color = ScottPlot.Colors.Blue;
-            Logger1.LineWidth = 2;
-
-            Logger2 = spAnalogLiveView.Plot.Add.DataLogger();
-            Logger2.LegendText = "Analog 2";
-            Logger2.Color = ScottPlot.Colors.Green;
-            Logger2.LineWidth = 2;
-
-            Logger3 = spAnalogLiveView.Plot.Add.DataLogger();
-            Logger3.LegendText = "Power [mV]";
-            Logger3.Color = ScottPlot.Colors.Red;
-            Logger3.LineWidth = 2;
-
-            Logger4 =  spAnalogLiveView.Plot.Add.DataLogger();
-            Logger4.LegendText = "AVG Power [mV]";
-            Logger4.Color = ScottPlot.Colors.DarkRed;
-            Logger4.LineWidth = 2;
-
-            // Initalize for Mqtt connection
-            mqttFactory = new MqttFactory();
-            connectedMqtt = false;
-            mqttClient = mqttFactory.CreateMqttClient();
-
-            // Initalize for Mqtt connection
-            mqttFactory = new MqttFactory();
-            connectedMqtt = false;
-        }
         #endregion
 
         #region File drop

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Xml.Linq;
-using static LibTeensySharp.Api;
 using static System.Collections.Specialized.BitVector32;
 using static System.Net.Mime.MediaTypeNames;
 using Color = System.Windows.Media.Color;
@@ -311,43 +310,6 @@ namespace SmartConfig_WPF
 
         private void tsSensor_CheckedChanged(object sender, RoutedEventArgs e)
         {
-            EnableSensorConfig();
-        }
-
-        /// <summary>
-        /// Analog 1 and UART 1 exclude each other. Turning Analog 1 off also clears its three
-        /// sub-channels, so bit0-bit2 are never sent without the master switch.
-        /// </summary>
-        private void tsSensorAnalog1_Changed(object sender, RoutedEventArgs e)
-        {
-            if ((bool)!tsSensorAnalog1.IsChecked)
-            {
-                tsSettingsSensorAnalog1_1.IsChecked = false;
-                tsSettingsSensorAnalog1_2.IsChecked = false;
-                tsSettingsSensorAnalog1_3.IsChecked = false;
-            }
-            else
-            {
-                tsSensorUART1.IsChecked = false;
-            }
-            EnableSensorConfig();
-        }
-
-        /// <summary>
-        /// Same rule as Analog 1, applied to Analog 2 and UART 2.
-        /// </summary>
-        private void tsSensorAnalog2_Changed(object sender, RoutedEventArgs e)
-        {
-            if ((bool)!tsSensorAnalog2.IsChecked)
-            {
-                tsSettingsSensorAnalog2_1.IsChecked = false;
-                tsSettingsSensorAnalog2_2.IsChecked = false;
-                tsSettingsSensorAnalog2_3.IsChecked = false;
-            }
-            else
-            {
-                tsSensorUART2.IsChecked = false;
-            }
             EnableSensorConfig();
         }
 

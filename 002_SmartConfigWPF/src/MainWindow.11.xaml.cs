@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using libTeensySharp;
 using lunOptics.libTeensySharp;
 using System.Reflection;
 using System.Net.NetworkInformation;
@@ -18,15 +17,12 @@ using ScottPlot;
 using ScottPlot.Colormaps;
 using ScottPlot.DataSources;
 using ScottPlot.DataGenerators;
-using ScottPlot.WPF.Styles;
-using SmartCode;
 
 // Assembly Information........
 using System.Reflection;
 
 using System.Security.Cryptography.X509Certificates;
 using MQTTnet;
-using MQTTnet.Client;
 using MQTTnet.Packets;
 using System.Text.Json;
 using System.Diagnostics.Eventing.Reader;

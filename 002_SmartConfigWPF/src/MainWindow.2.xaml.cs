@@ -1,4 +1,3 @@
-using MQTTnet.Client;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,8 +19,7 @@ using ScottPlot;
 using ScottPlot.Plottables;
 using ScottPlot.PlotStyles;
 using System.Windows.Media.Animation;
-using OpenTK.Graphics.OpenGL;
-using static Program;
+using static SmartConfig_WPF.Program;
 using ScottPlot.AxisPanels;
 using System.Windows.Documents;
 using System.Text.Json;
@@ -81,10 +79,15 @@ namespace SmartConfig_WPF
             else
                 ChangePicsBk();
 
+            AddClockTimer();
             InitialMenuBar();
             LoadSettings();
             ResetSmartConfig();
             InitializePlots();
+            CollapseExpander();
+            // Series 3 and 4 of the live view are data loggers beside the two scatter series.
+            Logger3 = spAnalogLiveView.Plot.Add.DataLogger();
+            Logger4 = spAnalogLiveView.Plot.Add.DataLogger();
             // The 200 ms delay lets the mouse cross from the preview to the popup without the
             // popup closing.
             _closeTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(200) };

@@ -416,7 +416,7 @@ namespace SmartConfig_WPF
             lblFooterSerialMessage.Text = "";
             // SynchronizationContext.Current is read here, so InitialMenuBar must run on the UI
             // thread.
-            Program.watcher = new libTeensySharp.TeensyWatcher(SynchronizationContext.Current);
+            Program.watcher = new lunOptics.libTeensySharp.TeensyWatcher(SynchronizationContext.Current);
             Program.watcher.ConnectedTeensies.CollectionChanged += ConnectedTeensiesChanged;
 
             tbPlaceHolderCustom.Text = "Custom Parameter: A,B,C,D,E,G,H,J,K,L,M,N\nTemporary Storage:\n                 U --> 1    |   V --> 2\n                 W --> 3    |   X --> 4\n                 Y --> 5    |   Z --> 6\nResult of calculation: R or r";

@@ -7,10 +7,6 @@ namespace SmartConfig_WPF;
 
 public partial class MainWindow : Window
 {
-    private GroupBox[] gbData;
-    private const double ModbusDataBoxMinimumHeight = 75;
-    private readonly List<GroupBox> modbusDataBoxes = new();
-    private string[] modbusDataHeaders;
 
     private void UpdateModbusValues(string[] values)
     {

@@ -19,10 +19,8 @@ using ScottPlot;
 using ScottPlot.Plottables;
 using MQTTnet;
 using System.Text.Json;
-using SmartConfig2;
 using ToggleSwitch;
 using Microsoft.Win32;
-using libTeensySharp;
 using static System.Net.Mime.MediaTypeNames;
 
 //setup interface mangeement functions

@@ -27,7 +27,6 @@ global using ToggleSwitch;
 using Color = System.Windows.Media.Color;
 using ColorConverter = System.Windows.Media.ColorConverter;
 
-using OpenTK.Graphics.OpenGL;
 using ScottPlot;
 using SkiaSharp;
 

@@ -5,7 +5,6 @@ namespace SmartConfig_WPF
 {
     public partial class MainWindow : Window
     {
-        private bool _treeFluxAdressSynced = false;
 
         private void tbSettingsBasicTreeFluxMaxRelease_TextChanged(object sender, TextChangedEventArgs e)
         {

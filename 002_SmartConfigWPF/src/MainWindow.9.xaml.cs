@@ -1,21 +1,7 @@
-using BMP280;
-using MiscFunctions;
 using MQTTnet;
-using MQTTnet.Client;
 using MQTTnet.Formatter;
-using SCD30;
 using ScottPlot.Plottables;
-using SFM3000;
-using SGPC3;
-using SHT31;
-using SmartCode;
-using SmartCode2;
-using SmartConfig_WPF.SettingWindows;
 using SmartConfig_WPF.UserControls;
-using SmartConfig2._1.Models;
-using SmartConfig2._1.Services;
-using SoftwareUpdate_WPF;
-using Squirrel;
 using System.Buffers.Binary;
 using System.IO.Ports;
 using System.Numerics;
@@ -29,11 +15,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Shapes;
 using ToggleSwitch;
-using static MiscFunctions.MiscFunctions;
-using static SmartCode.SmartCode;
-using static SmartCode2.SmartCode;
-using static SmartConfig_WPF.PopUp;
-using static SmartConfig2._1.Services.ConfigParser;
 
 namespace SmartConfig_WPF
 {

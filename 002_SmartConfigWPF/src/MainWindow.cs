@@ -1,4 +1,3 @@
-using SmartCode2;
 using System;
 using System.Linq;
 using System.Windows;
@@ -22,12 +21,12 @@ namespace SmartConfig_WPF
 
         private static ScottPlot.Plottables.SignalXY plotPressureExtSeries = new ScottPlot.Plottables.SignalXY();
 
-        private static ScottPlot.Plottables.Line plotPressureLineStatic = new ScottPlot.Plottables.Line();
-        private static ScottPlot.Plottables.Line plotPressureExtLineStatic = new ScottPlot.Plottables.Line();
-        private static ScottPlot.Plottables.Line plotPressureLineTrigger = new ScottPlot.Plottables.Line();
-        private static ScottPlot.Plottables.Line plotPressureExtLineTrigger = new ScottPlot.Plottables.Line();
+        private static ScottPlot.Plottables.LinePlot plotPressureLineStatic = new ScottPlot.Plottables.LinePlot();
+        private static ScottPlot.Plottables.LinePlot plotPressureExtLineStatic = new ScottPlot.Plottables.LinePlot();
+        private static ScottPlot.Plottables.LinePlot plotPressureLineTrigger = new ScottPlot.Plottables.LinePlot();
+        private static ScottPlot.Plottables.LinePlot plotPressureExtLineTrigger = new ScottPlot.Plottables.LinePlot();
 
-        private static ScottPlot.Plottables.Line plotPressurePmpActiveSeries = new ScottPlot.Plottables.Line();
+        private static ScottPlot.Plottables.LinePlot plotPressurePmpActiveSeries = new ScottPlot.Plottables.LinePlot();
 
 
         private static ScottPlot.Plottables.Scatter plotDPSSeries = new ScottPlot.Plottables.Scatter();
@@ -46,93 +45,6 @@ namespace SmartConfig_WPF
         private static ScottPlot.Color CollorSeries1 = new ScottPlot.Color(0, 0, 255, 255);
         private static ScottPlot.Color CollorSeries2 = new ScottPlot.Color(255, 128, 0, 255);
         private static ScottPlot.Color CollorSeriesTransparent = new ScottPlot.Color(0, 0, 0, 0);
-
-        /// <summary>
-        /// These numeric values are compared against the raw byte in data[1]. Renumbering or
-        /// reordering members changes how incoming messages are decoded.
-        /// </summary>
-        enum SamplerSubCommand
-        {
-            SAMPLER_CMD_STOP = 0,
-            SAMPLER_CMD_START = 1,
-            SAMPLER_CMD_START1 = 2,
-            SAMPLER_CMD_START2 = 3,
-            SAMPLER_CMD_START3 = 4,
-            SAMPLER_CMD_START4 = 5,
-            SAMPLER_CMD_START_UPDATE = 6,
-            SAMPLER_CMD_SERIAL = 7,
-            SAMPLER_CMD_FIRMWARE = 8,
-            SAMPLER_CMD_FIRMWARE_DATE = 9,
-            SAMPLER_CMD_DATE_OF_PRODUTCION = 10,
-            SAMPLER_CMD_PRODUCT_VERSION = 11,
-            SAMPLER_CMD_STATE = 12,
-            SAMPLER_CMD_LICENSE = 13,
-            SAMPLER_CMD_DEBUG = 14,
-            SAMPLER_CMD_INFO = 15,
-            SAMPLER_CMD_MODE = 16,
-            SAMPLER_CMD_CONNECT = 17,
-            SAMPLER_CMD_CUSTOM = 18,
-            SAMPLER_CMD_ERR_LIC = 19,
-            /// <summary>
-            /// ACK and NACK sit at the top of the byte range, apart from the sequential codes, so
-            /// new codes can be appended without colliding.
-            /// </summary>
-            SAMPLER_CMD_ACK  = 0xFE,
-            SAMPLER_CMD_NACK = 0xFF,
-        }
-        enum EepromSubCommand
-        {
-            EEPROM_CMD_READ_ALL = 0,
-            EEPROM_CMD_READ = 1,
-            EEPROM_CMD_WRITE = 2,
-            EEPROM_CMD_EXPORT = 3,
-            EEPROM_CMD_IMPORT = 4,
-        }
-        enum ClockSubCommand
-        {
-            CLOCK_CMD_CURRENT = 0,
-            CLOCK_CMD_SET_START = 1,
-        }
-        enum SdSubCommand
-        {
-            SD_CMD_GET_FILE_LIST = 0,
-            SD_CMD_GET_SAVE_FILE = 1,
-            SD_CMD_GET_TRANSFER_PROGRESS = 2,
-            SD_CMD_SEND_FILE_SIZE = 3,
-            SD_CMD_INFO = 4,
-            SD_CMD_DONE = 5,
-            SD_CMD_ACK = 0xFE,
-            SD_CMD_NACK = 0xFF,
-        }
-        enum OutputSubCommand
-        {
-            OUTPUT_CMD_SWITCH_ON = 0,
-            OUTPUT_CMD_SWITCH_OFF= 1,
-            OUTPUT_CMD_SWITCH_TOGGLE = 2,
-            OUTPUT_CMD_STATUS = 3,
-            OUTPUT_CMD_CHANGE_PWM = 4,
-        }
-
-        enum CellSubCommand
-        {
-            CELL_CMD_STATE = 0,
-            CELL_CMD_IMEI = 1,
-            CELL_CMD_FW = 2,
-            CELL_CMD_ID = 3,
-            CELL_CMD_INFO = 4,
-            CELL_CMD_SEND = 5,
-            CELL_CMD_SIGNAL = 6,
-            CELL_CMD_ADVANCED = 7,
-            CELL_CMD_COMMAND = 8,
-            CELL_CMD_POWER = 9,
-            CELL_CMD_LIVE = 10,
-            CELL_CMD_GPS_FIX = 11,
-            CELL_CMD_GPS_ALT = 12,
-            CELL_CMD_GPS_POS = 13,
-            CELL_CMD_GPS_POS_NMEA = 14,
-            CELL_CMD_GPS_TIME = 15,
-            CELL_CMD_SEARCH_PROVIDER = 16,
-        }
 
         /// <summary>
         /// Handles one decoded message from the device. The subcommand is always read from data[1],
@@ -351,7 +263,7 @@ namespace SmartConfig_WPF
                     SdSubCommand sdSubCmd = (SdSubCommand)data[1];
                     switch (sdSubCmd)
                     {
-                        case SdSubCommand.SD_CMD_DONE:
+                        case SdSubCommand.SD_CMD_DOWNLOAD_END:
                             // The byte counts are logged before the check, so the log shows the
                             // mismatch even when the warning box appears.
                             AddToSdInfo($"\nReceived bytes: {receivedFileSize} of {fileSize}", false);
@@ -368,9 +280,9 @@ namespace SmartConfig_WPF
                                 MessageBox.Show("Warning: Received file size does not match expected file size!", "SD file saved with warnings", MessageBoxButton.OK, MessageBoxImage.Warning);
                             }
                             break;
-                        case SdSubCommand.SD_CMD_SEND_FILE_SIZE:
+                        case SdSubCommand.SD_CMD_SIZE:
                             // This reply has to arrive before the file data. It sets the expected
-                            // size and resets the received counter that SD_CMD_DONE later compares
+                            // size and resets the received counter that SD_CMD_DOWNLOAD_END later compares
                             // against.
                             fileSize = ExtractUInt32(data, 2);
                             pbDownloadProgress.Value = 0;
@@ -391,7 +303,7 @@ namespace SmartConfig_WPF
                             receivedFileSize = 0;
                             AddToSdInfo($"Download of file {fileName} started!\nFile size: {fileSizeInKBStr} KB", true);
                             break;
-                        case SdSubCommand.SD_CMD_INFO:
+                        case SdSubCommand.SD_CMD_FORMAT:
                             UInt16 result = ExtractUInt16(data, 2);
                             switch (result)
                             {

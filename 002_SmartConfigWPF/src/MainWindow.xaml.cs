@@ -29,8 +29,8 @@ namespace SmartConfig_WPF
         ScottPlot.Plottables.Scatter Logger1;
         ScottPlot.Plottables.Scatter Logger2;
 
-        MQTTnet.MqttFactory mqttFactory;
-        MQTTnet.Client.IMqttClient mqttClient;
+        MQTTnet.MqttClientFactory mqttFactory;
+        MQTTnet.IMqttClient mqttClient;
 
         string dataOUT;
         string dataIN;
