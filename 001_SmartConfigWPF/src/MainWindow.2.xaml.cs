@@ -22,7 +22,7 @@ namespace SmartConfig_WPF
         {
             // custom series
             // define right axis series
-            RightAxis rightAxis = spAnalogLiveView.Plot.Axes.Right;
+            RightAxis rightAxis = (RightAxis)spAnalogLiveView.Plot.Axes.Right;
             // Series 1 and 2 share the right axis and one color, and series 3 and 4 share the left
             // axis and another. The dashed pattern is what tells the two members of each pair
             // apart.
@@ -38,7 +38,7 @@ namespace SmartConfig_WPF
             rightAxis.Color(Logger1.Color);
 
             // define left axis series
-            LeftAxis leftAxis = spAnalogLiveView.Plot.Axes.Left;
+            LeftAxis leftAxis = (LeftAxis)spAnalogLiveView.Plot.Axes.Left;
             Logger3.Axes.YAxis = leftAxis;
             Logger4.Axes.YAxis = leftAxis;
 

@@ -47,7 +47,7 @@ namespace SmartConfig_WPF
                             // The length reaches past the "\n", and int.TryParse accepts trailing
                             // whitespace. If ";" or "\n" is missing, Substring throws and fileSize
                             // keeps its previous value. A non-numeric size sets fileSize to 0.
-                            int.TryParse(dataIN.Substring(dataIN.IndexOf(";") + 1, dataIN.IndexOf("\n") - dataIN.IndexOf(";")), out fileSize);
+                            uint.TryParse(dataIN.Substring(dataIN.IndexOf(";") + 1, dataIN.IndexOf("\n") - dataIN.IndexOf(";")), out fileSize);
                             receivedFileSize = 0;
                         }
                         catch { }
@@ -57,7 +57,7 @@ namespace SmartConfig_WPF
                         dataIN = dataIN.Substring(dataIN.IndexOf("\n") + 1);
                         // Counts characters, not bytes. The size checks assume one character per
                         // byte received.
-                        receivedFileSize = dataIN.Length;
+                        receivedFileSize = (uint)dataIN.Length;
                         WriteToFile(dataIN);
 
                         // The default applies when fastRead is 0. Values outside 1 to 3 also keep
@@ -99,7 +99,7 @@ namespace SmartConfig_WPF
 
                                 // Counts characters, not bytes. The loop ends only once this count
                                 // reaches fileSize.
-                                receivedFileSize += _input.Length;
+                                receivedFileSize += (uint)_input.Length;
 
                             } while (receivedFileSize < fileSize);
                             FinishSD();
@@ -144,7 +144,7 @@ namespace SmartConfig_WPF
                             // The "finished" marker and anything after it in the chunk are
                             // dropped.
                             dataIN = dataIN.Substring(0, dataIN.IndexOf("finished"));
-                            receivedFileSize += dataIN.Length;
+                            receivedFileSize += (uint)dataIN.Length;
                             WriteToFile(dataIN);
 
                             FinishSD();
@@ -153,7 +153,7 @@ namespace SmartConfig_WPF
                         else
                         {
                             WriteToFile(dataIN);
-                            receivedFileSize += dataIN.Length;
+                            receivedFileSize += (uint)dataIN.Length;
                         }
                     }
                     break;

@@ -255,7 +255,8 @@ namespace SmartConfig_WPF
 					rt++;
 
 					//Update chart
-					if (Logger1.HasNewData || Logger2.HasNewData || Logger3.HasNewData || Logger4.HasNewData)
+					// Series 1 and 2 are scatter series over dataY1 and dataY2, which change with every packet.
+					if (Logger3.HasNewData || Logger4.HasNewData || true)
 					{
 						spAnalogLiveView.Refresh();
 
@@ -305,14 +306,14 @@ namespace SmartConfig_WPF
 				if (Axis == 1)
 				{
 					lblSensorAnalogLiveViewUnit.Content = value;
-					Logger1.Add(Position, IntValue);
+					dataY1[currentIndex % maxHistory] = IntValue;
 					Logger1.LegendText = SeriesName;                                                            // Change Serie Name - Touchpanel
 					lblSettingsAnalogCalibrationSeries1.Content = SeriesName;
 				}
 				else if (Axis == 2)
 				{
 					lblSensorAnalogLiveViewUnitAvg.Content = value;
-					Logger2.Add(Position, IntValue);
+					dataY2[currentIndex % maxHistory] = IntValue;
 					Logger2.LegendText = SeriesName;                                                            // Change Serie Name - Touchpanel
 					lblSettingsAnalogCalibrationSeries2.Content = SeriesName;
 				}

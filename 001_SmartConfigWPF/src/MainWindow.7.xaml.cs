@@ -377,7 +377,7 @@ namespace SmartConfig_WPF
                 cts = new CancellationTokenSource();
                 CancellationToken token = cts.Token;
 
-                mqttFactory = new MqttFactory();
+                mqttFactory = new MqttClientFactory();
                 mqttClient = mqttFactory.CreateMqttClient();
                 // Cancelling cts disposes the client; the disconnect button relies on this to
                 // close the session.
@@ -404,7 +404,7 @@ namespace SmartConfig_WPF
                 if ((mqttServer.Length > 8) & (mqttToken.Length > 0))
                 {
                     // TLS on port 8883 with an empty user name and the provider token as password.
-                    var mqttClientOptions = new MqttClientOptionsBuilder().WithTcpServer(mqttServer, 8883).WithTls().WithClientId("SmartConfig2.0").WithCredentials("", mqttToken).Build();
+                    var mqttClientOptions = new MqttClientOptionsBuilder().WithTcpServer(mqttServer, 8883).WithTlsOptions(o => o.UseTls()).WithClientId("SmartConfig2.0").WithCredentials("", mqttToken).Build();
                     try
                     {
                         await mqttClient.ConnectAsync(mqttClientOptions, token);

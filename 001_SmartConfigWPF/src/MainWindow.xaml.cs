@@ -48,9 +48,9 @@ namespace SmartConfig_WPF
                 using Stream inputStream = File.OpenRead(files[0]);
                 var newFileStorage = new byte[inputStream.Length];
 
-                // The stream length is a long and is narrowed to int here, so sizes above
+                // The stream length is a long and is narrowed to uint here, so sizes above
                 // int.MaxValue bytes do not fit.
-                fileSize = (int)inputStream.Length;
+                fileSize = (uint)inputStream.Length;
                 // Resets the received count so each new drop starts counting from zero, not from a
                 // previous transfer.
                 receivedFileSize = 0;

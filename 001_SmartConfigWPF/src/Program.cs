@@ -31,6 +31,10 @@ internal static class Program
     /// Index into Alias and Token; -1 means no device was chosen.
     /// </summary>
     public static int selectedDevices = -1;
+    /// <summary>
+    /// The version of this program, shown in the header.
+    /// </summary>
+    public static readonly string APP_VERSION = "2.1";
     public static string filePath = "";
     public static string Password = "";
     public static TeensyWatcher? watcher;
@@ -213,6 +217,10 @@ internal static class Program
     }
 
     public static bool connected = false;
+    /// <summary>
+    /// Set when the sampler reports its licence.
+    /// </summary>
+    public static bool receivedLicense = false;
     public static bool isNewTeensy = false;
 
     /// <summary>

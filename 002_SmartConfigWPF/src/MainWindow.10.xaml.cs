@@ -14,6 +14,7 @@ using System.Drawing;
 using System.Reflection;
 using Point = System.Windows.Point;
 using MessageBox = System.Windows.MessageBox;
+using Label = System.Windows.Controls.Label;
 using ScottPlot;
 using ScottPlot.Plottables;
 using System.Text.Json;

@@ -525,7 +525,80 @@ namespace SmartConfig_WPF
             USB_CMD_FORMULA = 0x91,
             USB_CMD_POD     = 0x92,
             USB_CMD_PULSE   = 0x93,
-            USB_CMD_END     = 0x94
+            USB_CMD_END     = 0x94,
+
+            // Names the send paths use for the commands above: starting, stopping and ACKs are
+            // sampler sub-commands, the SD file jobs are SD sub-commands, the analog
+            // configuration and live view go to the analog command, and loading the settings
+            // reads the whole EEPROM.
+            USB_CMD_START   = USB_CMD_SAMPLER,
+            USB_CMD_ACK     = USB_CMD_SAMPLER,
+            FC_RESET_AND_RETURN = USB_CMD_SD,
+            FC_LOAD_SETTINGS = USB_CMD_EEPROM,
+            cfgcmd          = USB_CMD_ANALOG,
+            AdvancedModuleCommand = USB_CMD_MODULE,
+            // Module sub-commands that write and request a register of a module, after
+            // MODULE_CMD_SWITCH_INVERT.
+            SetAnalogRegister    = 30,
+            UpdateAnalogRegister = 31
+        };
+
+        /// <summary>
+        /// Sampler sub-command that asks the device to send all its settings.
+        /// </summary>
+        public enum UsbAck : byte
+        {
+            USB_ACK_READ_SETTINGS = SamplerSubCommand.SAMPLER_CMD_CONNECT
+        };
+
+        /// <summary>
+        /// Analog sub-command that sets one numbered analog configuration parameter, after
+        /// SENSOR_CMD_CLEAN.
+        /// </summary>
+        public enum typecfgcmd : byte
+        {
+            cfg_sensor_analog_config = 9
+        };
+
+        /// <summary>
+        /// SD sub-commands under the names of the storage page.
+        /// </summary>
+        public enum StateSDCommands : byte
+        {
+            SD_STATE_FILE_READ    = SdSubCommand.SD_CMD_DOWNLOAD,
+            SD_FILE_LOAD          = SdSubCommand.SD_CMD_LOAD,
+            SD_STATE_FILE_WRITE   = SdSubCommand.SD_CMD_WRITE,
+            SD_STATE_DONE_ERASE   = SdSubCommand.SD_CMD_DELETE,
+            SD_STATE_CLEAR_LOG    = SdSubCommand.SD_CMD_DELETE,
+            SD_STATE_FORMAT       = SdSubCommand.SD_CMD_FORMAT,
+            // Sent with FC_LOAD_SETTINGS, the EEPROM command.
+            SD_READ_SETTINGS_FILE = EepromSubCommand.EEPROM_CMD_READ_ALL
+        };
+
+        /// <summary>
+        /// SD sub-commands of the SD info and upload buttons: the file list and a file write.
+        /// </summary>
+        public enum REG_state : byte
+        {
+            STATE_CELLULAR   = SdSubCommand.SD_CMD_LIST,
+            STATE_FILE_WRITE = SdSubCommand.SD_CMD_WRITE
+        };
+
+        /// <summary>
+        /// The EEPROM addresses of the basic settings, under the names their save buttons use.
+        /// </summary>
+        public enum QueenAdresses : ushort
+        {
+            EEPROM_SETTINGS_SAMPLER_MODE      = EEPROM_TABLE.EEPROM_SAMPLER_MODE,
+            EEPROM_SETTINGS_SAMPLE_INTERVALL  = EEPROM_TABLE.EEPROM_SAMPLING_INTERVAL,
+            EEPROM_SETTINGS_WARM_UP           = EEPROM_TABLE.EEPROM_WARMUP_TIME,
+            EEPROM_SETTINGS_SAVE_INTERVAL     = EEPROM_TABLE.EEPROM_SAVE_INTERVAL,
+            EEPROM_READ_INVERTAL              = EEPROM_TABLE.EEPROM_SENSOR_READ_INTERVAL,
+            EEPROM_SETTINGS_TIME_FOR_HIGHRES  = EEPROM_TABLE.EEPROM_MAX_FILL_TIME_AM,
+            EEPROM_SETTINGS_TIME_FOR_LOWRES   = EEPROM_TABLE.EEPROM_PURGE_TIME_AM,
+            EEPROM_TIME_ZONE                  = EEPROM_TABLE.EEPROM_TIME_OFFSET,
+            EEPROM_SETTINGS_SENSOR_READ_TIME  = EEPROM_TABLE.EEPROM_SENSOR_READ_TIME,
+            EEPROM_SETTINGS_TRIGGER_INITIAL   = EEPROM_TABLE.EEPROM_TRIGGER
         };
 
         /// <summary>

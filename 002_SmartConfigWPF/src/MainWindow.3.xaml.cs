@@ -242,17 +242,17 @@ namespace SmartConfig_WPF
 
         private void WriteEEprom(ushort _addressValue, ushort _value)
         {
-            UsbSendCommand(UsbCommands.USB_CMD_EEPROM, (byte)EEpromSubCommand.EEPROM_CMD_WRITE, _addressValue, _value);
+            UsbSendCommand(UsbCommands.USB_CMD_EEPROM, (byte)EepromSubCommand.EEPROM_CMD_WRITE, _addressValue, _value);
         }
 
         private void MasterWriteEEprom(ushort _addressValue, ushort _value)
         {
-            UsbSendCommand(UsbCommands.USB_CMD_EEPROM, (byte)EEpromSubCommand.EEPROM_CMD_WRITE_MASTER, _addressValue, _value);
+            UsbSendCommand(UsbCommands.USB_CMD_EEPROM, (byte)EepromSubCommand.EEPROM_CMD_MASTER_WRITE, _addressValue, _value);
         }
 
         private void ReadEEprom(ushort _addressValue)
         {
-            UsbSendCommand(UsbCommands.USB_CMD_EEPROM, (byte)EEpromSubCommand.EEPROM_CMD_READ, _addressValue);
+            UsbSendCommand(UsbCommands.USB_CMD_EEPROM, (byte)EepromSubCommand.EEPROM_CMD_READ, _addressValue);
         }
 
         //receive data utilitaties

@@ -27,6 +27,7 @@ using System.Windows.Controls.Primitives;
 using Image = System.Windows.Controls.Image;
 using TextBox = System.Windows.Controls.TextBox;
 using Panel = System.Windows.Controls.Panel;
+using Color = System.Windows.Media.Color;
 
 
 

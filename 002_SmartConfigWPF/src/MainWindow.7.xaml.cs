@@ -19,7 +19,6 @@ global using System.Windows.Input;
 global using System.Windows.Media;
 global using System.Windows.Media.Imaging;
 global using System.Windows.Navigation;
-global using System.Windows.Shapes;
 global using System.Xml.Linq;
 global using ToggleSwitch;
 #endregion

@@ -17,9 +17,9 @@ namespace SmartConfig_WPF
         /// These plottables are static, so every MainWindow instance shares one set of series and
         /// lines.
         /// </summary>
-        private static ScottPlot.Plottables.SignalXY plotPressureSeries = new ScottPlot.Plottables.SignalXY();
+        private static ScottPlot.Plottables.SignalXY plotPressureSeries;
 
-        private static ScottPlot.Plottables.SignalXY plotPressureExtSeries = new ScottPlot.Plottables.SignalXY();
+        private static ScottPlot.Plottables.SignalXY plotPressureExtSeries;
 
         private static ScottPlot.Plottables.LinePlot plotPressureLineStatic = new ScottPlot.Plottables.LinePlot();
         private static ScottPlot.Plottables.LinePlot plotPressureExtLineStatic = new ScottPlot.Plottables.LinePlot();
@@ -29,10 +29,10 @@ namespace SmartConfig_WPF
         private static ScottPlot.Plottables.LinePlot plotPressurePmpActiveSeries = new ScottPlot.Plottables.LinePlot();
 
 
-        private static ScottPlot.Plottables.Scatter plotDPSSeries = new ScottPlot.Plottables.Scatter();
+        private static ScottPlot.Plottables.Scatter plotDPSSeries;
         private static int plotDPSIndex = 0;
 
-        private static ScottPlot.Plottables.SignalXY plotPressureDiffSeries = new ScottPlot.Plottables.SignalXY();
+        private static ScottPlot.Plottables.SignalXY plotPressureDiffSeries;
         
         public class ResultItem
         {
