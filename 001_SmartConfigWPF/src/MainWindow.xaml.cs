@@ -49,7 +49,7 @@ namespace SmartConfig_WPF
                 var newFileStorage = new byte[inputStream.Length];
 
                 // The stream length is a long and is narrowed to uint here, so sizes above
-                // int.MaxValue bytes do not fit.
+                // uint.MaxValue bytes do not fit.
                 fileSize = (uint)inputStream.Length;
                 // Resets the received count so each new drop starts counting from zero, not from a
                 // previous transfer.
