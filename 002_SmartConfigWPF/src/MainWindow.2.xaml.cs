@@ -697,6 +697,21 @@ namespace SmartConfig_WPF
             UInt16 eepromValue = UInt16.Parse(tbAdminEepromValue.Text);
             MasterWriteEEprom(eepromAddress, eepromValue);
         }
+        /// <summary>
+        /// Fills the remote-connect box with the aliases of Program's device list in list order and
+        /// "Add new" after them, so an item's index is the device's index in Program's lists.
+        /// </summary>
+        private void LoadTelemtryDevices()
+        {
+            cbSubMenuRemote.Items.Clear();
+            foreach (string alias in Program.MqttAlias)
+            {
+                cbSubMenuRemote.Items.Add(alias);
+            }
+            cbSubMenuRemote.Items.Add("Add new");
+            // Refilling clears the selection, so the device chosen before is selected again.
+            cbSubMenuRemote.SelectedIndex = Program.selectedDevices < Program.MqttAlias.Count ? Program.selectedDevices : -1;
+        }
         private void cbSubMenuRemote_DropDownOpened(object sender, EventArgs e)
         {
             LoadTelemtryDevices();
