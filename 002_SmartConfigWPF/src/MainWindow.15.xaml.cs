@@ -361,5 +361,108 @@ namespace SmartConfig_WPF
         }
 
         #endregion
+
+        #region User Defined Function
+
+        /// <summary>
+        /// No visual programmer ships with this program, so the button only says so.
+        /// </summary>
+        private void btnOpenVisualProgrammer_Click(object sender, RoutedEventArgs e)
+        {
+            MessageBox.Show("The visual programmer is not available in this version.", "Information", MessageBoxButton.OK, MessageBoxImage.Information);
+        }
+
+        private void btnCopyFormula(object sender, RoutedEventArgs e)
+        {
+            CopyToClipboard(tbBasicFormula);
+        }
+
+        /// <summary>
+        /// Sends the formula, the test values of parameters A to D and the sensor string, one per
+        /// line and as entered. The result box is cleared first; the device's answer is appended
+        /// to it.
+        /// </summary>
+        private void btnTestFormula_Click(object sender, RoutedEventArgs e)
+        {
+            tbFormulaResult.Text = "";
+
+            string formulaTest = string.Join("\n", tbBasicFormula.Text,
+                                                   tbBasicFormulaParameterA.Text,
+                                                   tbBasicFormulaParameterB.Text,
+                                                   tbBasicFormulaParameterC.Text,
+                                                   tbBasicFormulaParameterD.Text,
+                                                   tbFormulaSensorString.Text);
+
+            UsbSendCommand(UsbCommands.USB_CMD_FORMULA, (byte)FormulaSubCommand.FORMULA_CMD_TEST, formulaTest);
+        }
+
+        #endregion
+
+        #region Output
+
+        /// <summary>
+        /// Outputs are numbered 1 to 4. The device's OFF reply carries the same number and clears
+        /// pbOutput of that output.
+        /// </summary>
+        private void SwitchOutputOff(int _output)
+        {
+            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_OFF, (uint)_output);
+        }
+
+        private void btnSettingsOutputSwitch1Off_Click(object sender, RoutedEventArgs e) { SwitchOutputOff(1); }
+        private void btnSettingsOutputSwitch2Off_Click(object sender, RoutedEventArgs e) { SwitchOutputOff(2); }
+        private void btnSettingsOutputSwitch3Off_Click(object sender, RoutedEventArgs e) { SwitchOutputOff(3); }
+        private void btnSettingsOutputSwitch4Off_Click(object sender, RoutedEventArgs e) { SwitchOutputOff(4); }
+
+        private void cbSettingsOutputConifgPWM_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            pbSettingsOutputConifgPWM.Value = 0;
+        }
+
+        #endregion
+
+        #region Telemetry
+
+        /// <summary>
+        /// Loads the telemetry configuration file from the SD card; the reply fills the provider,
+        /// APN, token, user, password and server boxes and the bar.
+        /// </summary>
+        private void btnSettingsTelemetryLoadConf_Click(object sender, RoutedEventArgs e)
+        {
+            pbarSettingsTelemetry.Value = 0;
+            LoadSDFile((byte)SdFiles.SD_FILE_IOT);
+        }
+
+        private void btnCellularSearchNetwork_Click(object sender, RoutedEventArgs e)
+        {
+            // Only Yes starts the network scan. No and Cancel send nothing.
+            MessageBoxResult _ret = MessageBox.Show($"This operation usually takes between 2 to 5 minutes,\nSwitching the device off during this operation can cause damage.", "Please confirm!", MessageBoxButton.YesNoCancel, MessageBoxImage.Information);
+            if (_ret == MessageBoxResult.Yes)
+            {
+                UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_SEARCH_PROVIDER);
+            }
+        }
+
+        #endregion
+
+        #region Advanced
+
+        private void tsAdvanced_Checked_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsAdvancedOptions.IsChecked)
+                ShowHideAdvanced(Visibility.Visible);
+            else
+                ShowHideAdvanced(Visibility.Collapsed);
+        }
+
+        private void tsAdvancedPlotter_Checked_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsAdvancedPlotter.IsChecked == false)
+                UsbSendCommand(UsbCommands.USB_CMD_LOGGING, (byte)LoggingSubCommand.LOGGING_CMD_PLOTTER_OFF);
+            else
+                UsbSendCommand(UsbCommands.USB_CMD_LOGGING, (byte)LoggingSubCommand.LOGGING_CMD_PLOTTER_ON);
+        }
+
+        #endregion
     }
 }
