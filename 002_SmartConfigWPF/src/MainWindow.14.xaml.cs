@@ -9,6 +9,71 @@ namespace SmartConfig_WPF
     public partial class MainWindow : Window
     {
 
+        #region Module Home
+
+        private void btnModuleHomeChangeAddress_Click(object sender, RoutedEventArgs e)
+        {
+            int address = cbModuleHomeChangeAddressNew.SelectedIndex;
+
+            // Without a selection the index is -1, and nothing is sent then.
+            if (address < 0)
+            {
+                MessageBox.Show("Select the new module address.", "Invalid value", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
+
+            // The wild card reaches the one module that is connected, whatever its type. The reply
+            // shows "Changed Address".
+            UsbSendCommand(UsbCommands.USB_CMD_MODULE, (byte)ModuleSubCommand.MODULE_CMD_CHANGE_ADDR, (uint)ModuleAddress.ADDR_WILD_CARD, (ushort)address);
+        }
+
+        private void btnModuleAdvancedInfo_Click(object sender, RoutedEventArgs e)
+        {
+            // The reply fills tbModuleInfo with the ID, type, sub address and firmware of the
+            // connected module.
+            UsbSendCommand(UsbCommands.USB_CMD_MODULE, (byte)ModuleSubCommand.MODULE_CMD_INFO, (uint)ModuleAddress.ADDR_WILD_CARD);
+        }
+
+        #endregion
+
+        #region Module Enable and Amount
+
+        private void tsModuleEnable_Changed(object sender, RoutedEventArgs e)
+        {
+            // The switch's index in tsModuleEnable is also the index of its bar in pbModuleEnable.
+            int index = tsModuleEnable.IndexOf(sender as HorizontalToggleSwitch);
+            if (index >= 0)
+                pbModuleEnable[index].Value = 0;
+        }
+
+        private void btnModuleEnable_Click(object sender, RoutedEventArgs e)
+        {
+            // All module types share one bit field, so every enable bar is cleared and the reply
+            // sets them all.
+            foreach (ProgressBar pb in pbModuleEnable)
+                pb.Value = 0;
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_MODULE, GetValueFromToggles(tsModuleEnable));
+        }
+
+        private void cbModuleAmount_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // The combo's index in cbModuleAmount is also the index of its bar in pbModuleAmount.
+            int index = Array.IndexOf(cbModuleAmount, sender as ComboBox);
+            if (index >= 0)
+                pbModuleAmount[index].Value = 0;
+        }
+
+        private void btnModuleAmount_Click(object sender, RoutedEventArgs e)
+        {
+            // One nibble per module type in one word, so every amount bar is cleared and the reply
+            // sets them all.
+            foreach (ProgressBar pb in pbModuleAmount)
+                pb.Value = 0;
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_MODULE_AMOUNT, ConvertComboBoxesToUShort(cbModuleAmount));
+        }
+
+        #endregion
+
         #region AquaMate
 
         private void tsAquaMateValve0_Checked(object sender, RoutedEventArgs e) { SwitchAquaMateValve(0); }
@@ -275,6 +340,20 @@ namespace SmartConfig_WPF
 
             pbModuleMultiPlexerPos[inverted ? index + 6 : index].Value = 0;
             UsbSendCommand(UsbCommands.USB_CMD_MODULE, (byte)subCommand, (uint)ModuleAddress.ADDR_MULTI_PLEXER_MODULE, (ushort)address, (uint)index);
+        }
+
+        #endregion
+
+        #region Module Debug
+
+        private void tsDebugModule_CheckedChanged(object sender, RoutedEventArgs e)
+        {
+            // Like the cellular debug switch: the sampler debug sub-command with 0 turns the
+            // output off, and the module channel turns the module output on.
+            if (tsDebugModule.IsChecked == false)
+                UsbSendCommand(UsbCommands.USB_CMD_START, (byte)SamplerSubCommand.SAMPLER_CMD_DEBUG, 0);
+            else
+                UsbSendCommand(UsbCommands.USB_CMD_START, (byte)SamplerSubCommand.SAMPLER_CMD_DEBUG, (uint)SensorChannel.CH_MODULE);
         }
 
         #endregion
