@@ -59,9 +59,14 @@ namespace SmartConfig_WPF
         public enum SensorSubCommand : byte
         {
             /// <summary>
-            /// Values run from 0 for SENSOR_CMD_LIVE to 8 for SENSOR_CMD_CLEAN with no gaps.
+            /// Values run from 0 for SENSOR_CMD_LIVE to 8 for SENSOR_CMD_CLEAN with no gaps. 9 is
+            /// the analog cfg_sensor_analog_config; RESET and INIT follow at 10 and 11.
             /// </summary>
-            SENSOR_CMD_LIVE = 0,  SENSOR_CMD_HEADER = 1,  SENSOR_CMD_DATA = 2, SENSOR_CMD_CALIB = 3, SENSOR_CMD_DEBUG = 4, SENSOR_CMD_CUSTOM = 5, SENSOR_CMD_RESPONSE = 6, SENSOR_CMD_PASSTHROUGH = 7, SENSOR_CMD_CLEAN = 8
+            SENSOR_CMD_LIVE = 0,  SENSOR_CMD_HEADER = 1,  SENSOR_CMD_DATA = 2, SENSOR_CMD_CALIB = 3, SENSOR_CMD_DEBUG = 4, SENSOR_CMD_CUSTOM = 5, SENSOR_CMD_RESPONSE = 6, SENSOR_CMD_PASSTHROUGH = 7, SENSOR_CMD_CLEAN = 8,
+            // Resets the counter of the channel in the parameter.
+            SENSOR_CMD_RESET = 10,
+            // Initialises the connected sensors of the port.
+            SENSOR_CMD_INIT = 11
         };
         /// <summary>
         /// Channels start at 1, and 7 to 9 are unused between the analog inputs and the analytics
