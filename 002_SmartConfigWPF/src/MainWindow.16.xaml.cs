@@ -1,0 +1,234 @@
+using Color = System.Windows.Media.Color;
+using ColorConverter = System.Windows.Media.ColorConverter;
+
+using ScottPlot;
+using SkiaSharp;
+
+namespace SmartConfig_WPF
+{
+    public partial class MainWindow : Window
+    {
+        #region UART
+
+        /// <summary>
+        /// UART 1 to 3 share the methods below. The number picks the controls, the EEPROM words and
+        /// the SD file of that port; index 0 of each list is UART 1.
+        /// </summary>
+        private void UartConfigChanged(int _uart)
+        {
+            ProgressBar[] bars = { pbSettingsUart1Config, pbSettingsUart2Config, pbSettingsUart3Config };
+            bars[_uart - 1].Value = 0;
+        }
+
+        private void SaveUartConfig(int _uart)
+        {
+            ComboBox[][] boxes = { cbUart1Config, cbUart2Config, cbUart3Config };
+            EEPROM_TABLE[] addresses = { EEPROM_TABLE.EEPROM_UART1_CONFIG, EEPROM_TABLE.EEPROM_UART2_CONFIG, EEPROM_TABLE.EEPROM_UART3_CONFIG };
+
+            UartConfigChanged(_uart);
+            // Baud rate, config and terminator go into one word, one nibble each from the top, the
+            // way HandleEEPROM spreads it back over the same boxes.
+            WriteEEprom((ushort)addresses[_uart - 1], ConvertComboBoxesToUShort(boxes[_uart - 1]));
+        }
+
+        private void UartStringConfigChanged(int _uart)
+        {
+            ProgressBar[] bars = { pbSettingsSensorUart1StringConfig, pbSettingsSensorUart2StringConfig, pbSettingsSensorUart3StringConfig };
+            bars[_uart - 1].Value = 0;
+        }
+
+        private void SaveUartStringConfig(int _uart)
+        {
+            ComboBox[][] boxes = { cbUart1StringConfig, cbUart2StringConfig, cbUart3StringConfig };
+            EEPROM_TABLE[] addresses = { EEPROM_TABLE.EEPROM_UART1_SETTING, EEPROM_TABLE.EEPROM_UART2_SETTING, EEPROM_TABLE.EEPROM_UART3_SETTING };
+
+            UartStringConfigChanged(_uart);
+            WriteEEprom((ushort)addresses[_uart - 1], ConvertComboBoxesToUShort(boxes[_uart - 1]));
+        }
+
+        private void UartVariablesChanged(int _uart)
+        {
+            ProgressBar[] bars = { pbSettingsUart1Variables, pbSettingsUart2Variables, pbSettingsUart3Variables };
+            bars[_uart - 1].Value = 0;
+        }
+
+        private void SaveUartVariables(int _uart)
+        {
+            TextBox[][] boxes =
+            {
+                new[] { tbUart1VariableHeader, tbUart1Data, tbUart1Wipe, tbUart1Exclude },
+                new[] { tbUart2VariableHeader, tbUart2Data, tbUart2Wipe, tbUart2Exclude },
+                new[] { tbUart3VariableHeader, tbUart3Data, tbUart3Wipe, tbUart3Exclude },
+            };
+
+            UartVariablesChanged(_uart);
+            SaveVariablesFile(UartFile(_uart), boxes[_uart - 1]);
+        }
+
+        private void LoadUartVariables(int _uart)
+        {
+            UartVariablesChanged(_uart);
+            LoadSDFile(UartFile(_uart));
+        }
+
+        /// <summary>
+        /// The UART files follow each other: SD_FILE_UART_1 to SD_FILE_UART_3.
+        /// </summary>
+        private byte UartFile(int _uart)
+        {
+            SdFiles[] files = { SdFiles.SD_FILE_UART_1, SdFiles.SD_FILE_UART_2, SdFiles.SD_FILE_UART_3 };
+            return (byte)files[_uart - 1];
+        }
+
+        /// <summary>
+        /// The manual command and the continuous read go to the UART chosen in
+        /// cbSelectionTestUart. With nothing selected, UART 1 is used, the port the continuous
+        /// read switch is named for.
+        /// </summary>
+        private UsbCommands SelectedTestUart()
+        {
+            UsbCommands[] commands = { UsbCommands.USB_CMD_UART_1, UsbCommands.USB_CMD_UART_2, UsbCommands.USB_CMD_UART_3 };
+            return commands[Math.Max(0, cbSelectionTestUart.SelectedIndex)];
+        }
+
+        private void cbUart1Config_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            UartConfigChanged(1);
+        }
+        private void cbUart2Config_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            UartConfigChanged(2);
+        }
+        private void cbUart3Config_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            UartConfigChanged(3);
+        }
+
+        private void btnSaveUart1Config_Click(object sender, RoutedEventArgs e)
+        {
+            SaveUartConfig(1);
+        }
+        private void btnSaveUart2Config_Click(object sender, RoutedEventArgs e)
+        {
+            SaveUartConfig(2);
+        }
+        private void btnSaveUart3Config_Click(object sender, RoutedEventArgs e)
+        {
+            SaveUartConfig(3);
+        }
+
+        private void cbUart1StringConfig_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            UartStringConfigChanged(1);
+        }
+        private void cbUart2StringConfig_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            UartStringConfigChanged(2);
+        }
+        private void cbUart3StringConfig_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            UartStringConfigChanged(3);
+        }
+
+        private void btnSettingsSensorUart3StringConfigSave_Click(object sender, RoutedEventArgs e)
+        {
+            SaveUartStringConfig(3);
+        }
+
+        private void tbUart1VariableHeader_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            UartVariablesChanged(1);
+        }
+        private void tbUart2VariableHeader_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            UartVariablesChanged(2);
+        }
+        private void tbUart3VariableHeader_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            UartVariablesChanged(3);
+        }
+
+        private void btnSettingsUart1VariablesSave_Click(object sender, RoutedEventArgs e)
+        {
+            SaveUartVariables(1);
+        }
+        private void btnSettingsUart2VariablesSave_Click(object sender, RoutedEventArgs e)
+        {
+            SaveUartVariables(2);
+        }
+        private void btnSettingsUart3VariablesSave_Click(object sender, RoutedEventArgs e)
+        {
+            SaveUartVariables(3);
+        }
+
+        private void btnSettingsUart1VariablesLoad_Click(object sender, RoutedEventArgs e)
+        {
+            LoadUartVariables(1);
+        }
+        private void btnSettingsUart2VariablesLoad_Click(object sender, RoutedEventArgs e)
+        {
+            LoadUartVariables(2);
+        }
+        private void btnSettingsUart3VariablesLoad_Click(object sender, RoutedEventArgs e)
+        {
+            LoadUartVariables(3);
+        }
+
+        private void tsSettingsSensorUartContRead_CheckedChanged(object sender, RoutedEventArgs e)
+        {
+            // 1 starts the continuous read and 0 stops it. Header and data replies fill the UART
+            // table.
+            if (tsSettingsSensorUART1ContRead.IsChecked == true)
+            {
+                UsbSendCommand(SelectedTestUart(), (byte)SensorSubCommand.SENSOR_CMD_LIVE, 1);
+            }
+            else
+            {
+                UsbSendCommand(SelectedTestUart(), (byte)SensorSubCommand.SENSOR_CMD_LIVE, 0);
+            }
+        }
+
+        private void btnSendManualCommandUart_Click(object sender, RoutedEventArgs e)
+        {
+            // The sensor's answer comes back as a response and is shown in the UART monitor.
+            if (tbSendManualCommandUART.Text.Length > 0)
+            {
+                UsbSendCommand(SelectedTestUart(), (byte)SensorSubCommand.SENSOR_CMD_CUSTOM, tbSendManualCommandUART.Text);
+            }
+        }
+
+        private void btnSettingsSensorUARTMonitorClear_Click(object sender, RoutedEventArgs e)
+        {
+            tbSettingsSensorUARTMonitor.Text = "";
+        }
+
+        private void tsSensor_UART3_CheckedChanged(object sender, RoutedEventArgs e)
+        {
+            // UART 3 shares channel 3 with analog and pulse: checking it unchecks both.
+            if (tsSensorUART3.IsChecked == true)
+            {
+                tsSettingsSensorAnalog3.IsChecked = false;
+                tsSettingsSensorPulse3.IsChecked = false;
+            }
+            AnalogConfigChanged();
+        }
+
+        #endregion UART
+
+        #region Variables files
+
+        /// <summary>
+        /// Writes header, data, wipe and exclude as four lines of one SD file, the layout the SD
+        /// read splits back into the four boxes. The file is loaded again afterwards, so the boxes
+        /// show what the sampler stored and its progress bar fills.
+        /// </summary>
+        private void SaveVariablesFile(byte _file, TextBox[] _boxes)
+        {
+            string content = string.Join("\n", _boxes.Select(box => box.Text));
+            WriteSDFile(_file, content);
+            LoadSDFile(_file);
+        }
+
+        #endregion Variables files
+    }
+}
