@@ -230,5 +230,112 @@ namespace SmartConfig_WPF
         }
 
         #endregion Variables files
+
+        #region RS232
+
+        private void cbSettingsRS232Config_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            pbSettingsRS232Config.Value = 0;
+        }
+
+        private void btnSettingsRS232ConfigSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbSettingsRS232Config.Value = 0;
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_RS232_CONFIG, ConvertComboBoxesToUShort(cbRS232Config));
+        }
+
+        private void cbRS232StringConfig_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            pbSettingsR232StringConfig.Value = 0;
+        }
+
+        private void tbRS232Filter_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            pbSettingsRS232Variables.Value = 0;
+        }
+
+        private void btnSettingsRS232VariablesSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbSettingsRS232Variables.Value = 0;
+            SaveVariablesFile((byte)SdFiles.SD_FILE_RS_232, new[] { tbRS232VariableHeader, tbRS232Data, tbRS232Wipe, tbRS232Exclude });
+        }
+
+        private void btnSettingsRS232VariablesLoad_Click(object sender, RoutedEventArgs e)
+        {
+            pbSettingsRS232Variables.Value = 0;
+            LoadSDFile((byte)SdFiles.SD_FILE_RS_232);
+        }
+
+        private void btnSendManualCommandRS232_Click(object sender, RoutedEventArgs e)
+        {
+            // The sensor's answer comes back as a response and is shown in the RS232 monitor.
+            if (tbSendManualCommandRS232.Text.Length > 0)
+            {
+                UsbSendCommand(UsbCommands.USB_CMD_RS_232, (byte)SensorSubCommand.SENSOR_CMD_CUSTOM, tbSendManualCommandRS232.Text);
+            }
+        }
+
+        private void btnSettingsSensorRS232MonitorClear_Click(object sender, RoutedEventArgs e)
+        {
+            tbSettingsSensorRS232Monitor.Text = "";
+        }
+
+        #endregion RS232
+
+        #region RS485 / Modbus
+
+        private void cbSettingsRS485Config_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            pbSettingsRS485Config.Value = 0;
+        }
+
+        private void btnSettingsRS485ConfigSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbSettingsRS485Config.Value = 0;
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_RS485_CONFIG, ConvertComboBoxesToUShort(cbRS485Config));
+        }
+
+        private void tbModbusConfig_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            pbModbusConfig.Value = 0;
+        }
+
+        private void btnModbusConfigSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbModbusConfig.Value = 0;
+            // The whole box is the file. It is loaded again afterwards, as with the variables, so
+            // the box shows what the sampler stored.
+            WriteSDFile((byte)SdFiles.SD_FILE_RS_485, tbModbusConfig.Text);
+            LoadSDFile((byte)SdFiles.SD_FILE_RS_485);
+        }
+
+        private void btnModbusConfigLoad_Click(object sender, RoutedEventArgs e)
+        {
+            pbModbusConfig.Value = 0;
+            LoadSDFile((byte)SdFiles.SD_FILE_RS_485);
+        }
+
+        private void btnModbusSingleRequest_Click(object sender, RoutedEventArgs e)
+        {
+            // The answer comes back as a response and is added to both response boxes.
+            if (tbModbusSingleRequest.Text.Length > 0)
+            {
+                UsbSendCommand(UsbCommands.USB_CMD_RS_485, (byte)SensorSubCommand.SENSOR_CMD_CUSTOM, tbModbusSingleRequest.Text);
+            }
+        }
+
+        private void btnClearModbusLiveData_Click(object sender, RoutedEventArgs e)
+        {
+            tbModbusLiveData.Text = "";
+        }
+
+        private void btnClearModbusResponse_Click(object sender, RoutedEventArgs e)
+        {
+            // Responses are written to both boxes, so both are cleared.
+            tbModbusResponse.Text = "";
+            tbModbusResponse2.Text = "";
+        }
+
+        #endregion RS485 / Modbus
     }
 }
