@@ -337,5 +337,222 @@ namespace SmartConfig_WPF
         }
 
         #endregion RS485 / Modbus
+
+        #region I2C
+
+        private void tsSettingsSensorI2C_Changed(object sender, RoutedEventArgs e)
+        {
+            // I2C shares its two lines with pulse inputs 8 and 9: checking I2C unchecks both.
+            if (tsSettingsSensorI2C.IsChecked == true)
+            {
+                tsSettingsSensorPulse8.IsChecked = false;
+                tsSettingsSensorPulse9.IsChecked = false;
+            }
+            pbSettingsSensorI2C.Value = 0;
+        }
+
+        private void tsSettingsSensorPulse_Changed(object sender, RoutedEventArgs e)
+        {
+            // Pulse inputs 7 and 10 share no line with I2C.
+            pbSettingsSensorI2C.Value = 0;
+        }
+
+        private void tsSettingsSensorPulse8_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsSettingsSensorPulse8.IsChecked == true)
+            {
+                tsSettingsSensorI2C.IsChecked = false;
+            }
+            pbSettingsSensorI2C.Value = 0;
+        }
+
+        private void tsSettingsSensorPulse9_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsSettingsSensorPulse9.IsChecked == true)
+            {
+                tsSettingsSensorI2C.IsChecked = false;
+            }
+            pbSettingsSensorI2C.Value = 0;
+        }
+
+        private void btnSettingsI2CConfigSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbSettingsSensorI2C.Value = 0;
+            // Switch i of tsI2C_Config is bit i of the word.
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_I2C_CONFIG, GetValueFromToggles(tsI2C_Config));
+        }
+
+        private void cbSensorI2cSelection0_Changed(object sender, RoutedEventArgs e)
+        {
+            pbSensorI2cSelection.Value = 0;
+        }
+
+        private void btnSensorI2cSelection_Click(object sender, RoutedEventArgs e)
+        {
+            pbSensorI2cSelection.Value = 0;
+            // Box i is bit i, as HandleEEPROM sets the boxes from the word.
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_CONNECTED_I2C, GetValueFromToggles(cbI2CSensorSelection));
+        }
+
+        private void btnI2CInitialize_Click(object sender, RoutedEventArgs e)
+        {
+            UsbSendCommand(UsbCommands.USB_CMD_I2C, (byte)SensorSubCommand.SENSOR_CMD_INIT);
+        }
+
+        private void cbSensorI2cLiveDataSelection_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // A new sensor is only sent while the live data is on.
+            if (tsSensorI2cLiveDataSelection.IsChecked == true)
+            {
+                I2CLiveData();
+            }
+        }
+
+        private void tsSensorI2cLiveDataSelection_Changed(object sender, RoutedEventArgs e)
+        {
+            I2CLiveData();
+        }
+
+        /// <summary>
+        /// As with the analog live view, the selection is sent 1-based because 0 means off. With
+        /// the switch off or nothing selected, 0 is sent and the live data stops.
+        /// </summary>
+        private void I2CLiveData()
+        {
+            if (tsSensorI2cLiveDataSelection.IsChecked == true)
+            {
+                UsbSendCommand(UsbCommands.USB_CMD_I2C, (byte)SensorSubCommand.SENSOR_CMD_LIVE, (uint)(cbSensorI2cLiveDataSelection.SelectedIndex + 1));
+            }
+            else
+            {
+                UsbSendCommand(UsbCommands.USB_CMD_I2C, (byte)SensorSubCommand.SENSOR_CMD_LIVE, 0);
+            }
+        }
+
+        #endregion I2C
+
+        #region Analog and pulse
+
+        private void tsSensorAnalog4_Changed(object sender, RoutedEventArgs e)
+        {
+            // Channels 4 to 6 have no UART, so analog and pulse only exclude each other.
+            if (tsSettingsSensorAnalog4.IsChecked == true)
+            {
+                tsSettingsSensorPulse4.IsChecked = false;
+            }
+            AnalogConfigChanged();
+        }
+        private void tsSensorAnalog5_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsSettingsSensorAnalog5.IsChecked == true)
+            {
+                tsSettingsSensorPulse5.IsChecked = false;
+            }
+            AnalogConfigChanged();
+        }
+        private void tsSensorAnalog6_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsSettingsSensorAnalog6.IsChecked == true)
+            {
+                tsSettingsSensorPulse6.IsChecked = false;
+            }
+            AnalogConfigChanged();
+        }
+        private void tsSensorPulse3_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsSettingsSensorPulse3.IsChecked == true)
+            {
+                tsSensorUART3.IsChecked = false;
+                tsSettingsSensorAnalog3.IsChecked = false;
+            }
+            AnalogConfigChanged();
+        }
+        private void tsSensorPulse4_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsSettingsSensorPulse4.IsChecked == true)
+            {
+                tsSettingsSensorAnalog4.IsChecked = false;
+            }
+            AnalogConfigChanged();
+        }
+        private void tsSensorPulse5_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsSettingsSensorPulse5.IsChecked == true)
+            {
+                tsSettingsSensorAnalog5.IsChecked = false;
+            }
+            AnalogConfigChanged();
+        }
+        private void tsSensorPulse6_Changed(object sender, RoutedEventArgs e)
+        {
+            if (tsSettingsSensorPulse6.IsChecked == true)
+            {
+                tsSettingsSensorAnalog6.IsChecked = false;
+            }
+            AnalogConfigChanged();
+        }
+
+        private void btnSettingsAnalogConfigSave_Click(object sender, RoutedEventArgs e)
+        {
+            pbSettingsSensorAnalog1.Value = 0;
+            // Switch i of tsAnalog_Config is bit i, as HandleEEPROM sets the switches from the
+            // word.
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_CONFIG, GetValueFromToggles(tsAnalog_Config));
+        }
+
+        private void tsPulseConfigAnalog_CheckedChanged(object sender, RoutedEventArgs e)
+        {
+            pbPulseConfigAnalog.Value = 0;
+        }
+
+        private void btnSavePulseConfig_Click(object sender, RoutedEventArgs e)
+        {
+            pbPulseConfigAnalog.Value = 0;
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_PULSE_CONFIG, GetValueFromToggles(tsPulse_Config));
+        }
+
+        private void cbSettingsPulseChannelSelection_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // A new channel is only sent while the pulse live view is on.
+            if (tsSettingsSensorsLiveViewPulse.IsChecked == true)
+            {
+                PulseLiveView();
+            }
+        }
+
+        private void tsSettingsSensorsLiveViewPulse_CheckedChanged(object sender, RoutedEventArgs e)
+        {
+            PulseLiveView();
+        }
+
+        /// <summary>
+        /// AnalogSensorLiveViewPulse adds the 0-based channel to 0x18, CH_PULSE_1, so the first
+        /// entry shows pulse 1. With the switch off or nothing selected, state 0 turns the live
+        /// view off, as for the analog live view.
+        /// </summary>
+        private void PulseLiveView()
+        {
+            if (tsSettingsSensorsLiveViewPulse.IsChecked == true && cbSettingsPulseChannelSelection.SelectedIndex >= 0)
+            {
+                AnalogSensorLiveViewPulse((byte)cbSettingsPulseChannelSelection.SelectedIndex);
+            }
+            else
+            {
+                AnalogSensorLiveView(0);
+            }
+        }
+
+        private void btnResetCounter_Click(object sender, RoutedEventArgs e)
+        {
+            // Resets the counter of the selected channel, CH_PULSE_1 for the first entry. Nothing
+            // is sent while no channel is selected.
+            if (cbSettingsPulseChannelSelection.SelectedIndex >= 0)
+            {
+                uint channel = (uint)SensorChannel.CH_PULSE_1 + (uint)cbSettingsPulseChannelSelection.SelectedIndex;
+                UsbSendCommand(UsbCommands.USB_CMD_PULSE, (byte)SensorSubCommand.SENSOR_CMD_RESET, channel);
+            }
+        }
+
+        #endregion Analog and pulse
     }
 }
