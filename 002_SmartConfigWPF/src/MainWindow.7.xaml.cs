@@ -885,7 +885,7 @@ namespace SmartConfig_WPF
         {
             if (tsSettingsSensorAnalog3.IsChecked == true)
             {
-                tsSensorUART2.IsChecked = false;
+                tsSensorUART3.IsChecked = false;
                 tsSettingsSensorPulse3.IsChecked = false;
             }
             AnalogConfigChanged();
