@@ -1,3 +1,8 @@
+using System.Buffers;
+using System.Threading;
+using System.Threading.Tasks;
+using MQTTnet;
+
 namespace SmartConfig_WPF
 {
     /// <summary>
@@ -369,5 +374,171 @@ namespace SmartConfig_WPF
         }
 
         #endregion Menu
+
+        #region Remote
+
+        /// <summary>
+        /// Topics are "device id/name", the device id being the token of the selected device, so
+        /// commands go to "id/cmd" and the replies come from "id/data".
+        /// </summary>
+        private string GetMqttTopic(string _topic)
+        {
+            return Program.MqttToken[Program.selectedDevices] + "/" + _topic;
+        }
+
+        /// <summary>
+        /// Publishes one value as the JSON message the device reads, {"variable": ..., "value":
+        /// ...}, to the device's topic _topic.
+        /// </summary>
+        private async Task PublishMqttValueAsync(string _topic, string _variable, string _value, bool _retain)
+        {
+            var applicationMessage = new MqttApplicationMessageBuilder()
+                .WithTopic(GetMqttTopic(_topic))
+                .WithPayload(AssembleJsonMessage(_variable, _value))
+                .WithRetainFlag(_retain)
+                .Build();
+            await mqttClient.PublishAsync(applicationMessage, cts.Token);
+        }
+
+        private void AddRemoteDebug(string _message)
+        {
+            Logger.Log(_message);
+            // Sends can come from the receive thread (the ACKs), so the monitor is written on the
+            // UI thread.
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                tbSerialMonitor.AppendText(_message + "\r\n");
+                if (tsAutoScrollSerial.IsChecked == true)
+                    tbSerialMonitor.ScrollToEnd();
+            }));
+        }
+
+        /// <summary>
+        /// Connects to the server of the device chosen in cbSubMenuRemote with its user name and
+        /// password, or disconnects when connected. With "Add new" chosen, the button reads "Add"
+        /// and opens the device list instead.
+        /// </summary>
+        private async void btnsubMenuRemoteConnect_Click(object sender, RoutedEventArgs e)
+        {
+            if (connectedMqtt)
+            {
+                // The handler is removed before cancelling so no message is parsed after the
+                // disconnect.
+                mqttClient.ApplicationMessageReceivedAsync -= MqttClient_RemoteMessageReceivedAsync;
+                cts.Cancel();       //cancel mqtt connection
+                connectedMqtt = false;
+                cbSubMenuRemote.IsEnabled = true;
+                EnableConnect(0);
+                lblUIonline.Content = "offline";
+                lblUIonline.Foreground = System.Windows.Media.Brushes.Black;
+                AddRemoteDebug("MQTT disconnected");
+                return;
+            }
+
+            if (btnsubMenuRemoteConnect.Content?.ToString() == "Add")
+            {
+                DeviceSelector deviceSelector = new DeviceSelector();
+                deviceSelector.ShowDialog();
+                LoadTelemtryDevices();
+                // -1 means the selector closed without a choice.
+                if (Program.selectedDevices != -1)
+                    btnsubMenuRemoteConnect.Content = "Connect";
+                return;
+            }
+
+            int device = Program.selectedDevices;
+            if (device < 0 || device >= Program.MqttToken.Count)
+            {
+                MessageBox.Show("Select a device first.", "Remote connect", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+
+            // This clears the previous device's values before a new connection is tried.
+            ResetSmartConfig();
+
+            cts = new CancellationTokenSource();
+            CancellationToken token = cts.Token;
+
+            mqttFactory = new MqttClientFactory();
+            mqttClient = mqttFactory.CreateMqttClient();
+            // Cancelling cts disposes the client; the disconnect branch above relies on this to
+            // close the session.
+            IMqttClient client = mqttClient;
+            token.Register(delegate
+            {
+                client.Dispose();
+            });
+            mqttClient.ApplicationMessageReceivedAsync += MqttClient_RemoteMessageReceivedAsync;
+
+            // TLS on port 8883 with the device's own user name and password.
+            var mqttClientOptions = new MqttClientOptionsBuilder()
+                .WithTcpServer(Program.MqttServer[device], 8883)
+                .WithCredentials(Program.MqttUserName[device], Program.MqttPassword[device])
+                .WithTlsOptions(o => o.UseTls())
+                .Build();
+            try
+            {
+                await mqttClient.ConnectAsync(mqttClientOptions, token);
+                await mqttClient.SubscribeAsync(new MqttTopicFilterBuilder().WithTopic(GetMqttTopic("data")).Build(), token);
+
+                connectedMqtt = true;
+                // The device stays fixed while connected, since the topics are built from it.
+                cbSubMenuRemote.IsEnabled = false;
+                EnableConnect(2);
+                AddRemoteDebug($"MQTT connected:\n" +
+                               $"Server: {Program.MqttServer[device]}\n" +
+                               $"Topic: {GetMqttTopic("data")}");
+            }
+            catch (Exception)
+            {
+                mqttClient.ApplicationMessageReceivedAsync -= MqttClient_RemoteMessageReceivedAsync;
+                cts.Cancel();
+                MessageBox.Show("No internet access or it has been blocked by the firewall.\nCouldn't connect to the service", "Information", MessageBoxButton.OK, MessageBoxImage.Information);
+            }
+        }
+
+        /// <summary>
+        /// Replies carry the same frames as the serial link and go through the same parser. This
+        /// runs on the MQTT client's thread, like DataReceivedHandler on the serial thread.
+        /// </summary>
+        private Task MqttClient_RemoteMessageReceivedAsync(MqttApplicationMessageReceivedEventArgs e)
+        {
+            byte[] payload = e.ApplicationMessage.Payload.ToArray();
+
+            // A retained reply is delivered again on every subscribe; it is parsed only the first
+            // time.
+            if (e.ApplicationMessage.Retain)
+            {
+                string key = e.ApplicationMessage.Topic + ":" + Convert.ToBase64String(payload);
+                lock (_processedMqttMessagesLock)
+                {
+                    if (!_processedMqttMessages.Add(key))
+                        return Task.CompletedTask;
+                }
+            }
+
+            try
+            {
+                lock (_inputBufferLock)
+                {
+                    _inputBuffer.AddRange(payload);
+
+                    ParseIncomingFrames();
+                }
+            }
+            catch (Exception)
+            {
+                // As on the serial link, a failure drops every partial frame and parsing resyncs
+                // on the next 0xAA.
+                lock (_inputBufferLock)
+                {
+                    _inputBuffer.Clear();
+                }
+            }
+
+            return Task.CompletedTask;
+        }
+
+        #endregion Remote
     }
 }
