@@ -498,12 +498,24 @@ namespace SmartConfig_WPF
         }
 
         /// <summary>
-        /// Replies carry the same frames as the serial link and go through the same parser. This
-        /// runs on the MQTT client's thread, like DataReceivedHandler on the serial thread.
+        /// Replies carry the same frames as the serial link and go through the same parser. They
+        /// arrive the way SendFramedMessage publishes: the frame as Base64 text in the "value" of
+        /// the JSON message. This runs on the MQTT client's thread, like DataReceivedHandler on
+        /// the serial thread.
         /// </summary>
         private Task MqttClient_RemoteMessageReceivedAsync(MqttApplicationMessageReceivedEventArgs e)
         {
-            byte[] payload = e.ApplicationMessage.Payload.ToArray();
+            byte[] payload;
+            try
+            {
+                using JsonDocument message = JsonDocument.Parse(e.ApplicationMessage.Payload);
+                payload = Convert.FromBase64String(message.RootElement.GetProperty("value").GetString());
+            }
+            catch (Exception)
+            {
+                // A message that holds no frame is ignored.
+                return Task.CompletedTask;
+            }
 
             // A retained reply is delivered again on every subscribe; it is parsed only the first
             // time.
