@@ -142,8 +142,8 @@ namespace SmartConfig_WPF
             cbStartType.Items.Add("Instant start");
             cbStartType.SelectedIndex = 0;
 
-            cbTrigger.Items.Add("Time triggered");
-            cbTrigger.SelectedIndex = 0;
+            cbStartTrigger.Items.Add("Time triggered");
+            cbStartTrigger.SelectedIndex = 0;
 
         }
         private void ClearProgressBarSettingsAdavanced()
@@ -297,7 +297,7 @@ namespace SmartConfig_WPF
             dataOUT += $"172,";
             // Trigger and start type indexes are joined with no separator between them, so the
             // device reads them by position; with both at index 0 the line ends in "172,00".
-            dataOUT += $"{cbTrigger.SelectedIndex}";
+            dataOUT += $"{cbStartTrigger.SelectedIndex}";
             dataOUT += $"{cbStartType.SelectedIndex}";
             SendToSampler(dataOUT);
         }

@@ -11,31 +11,45 @@ namespace SmartConfig_WPF
         #region LAYOUT ELEMENTS WITHOUT NAME IN MARKUP
 
         /// <summary>
-        /// These fields are never assigned in this file. Each one must hold its element before
-        /// ConnectLayoutEvents runs, because the Connect methods subscribe through them and a null
-        /// field throws NullReferenceException.
+        /// Each field is built by its initializer, so it holds its element before
+        /// ConnectLayoutEvents subscribes through it.
         /// </summary>
-        internal MenuItem miMainMenu;
-        internal Button btnSubMenuStart;
-        internal Button btnSubMenuStop;
-        internal Button btnSubMenuDeployment;
-        internal Button btnSubMenuSettings;
-        internal Button btnSubMenuLoggedData;
-        internal Button btnSubMenuUploader;
-        internal Button btnSubMenuBasicSettings;
-        internal Button btnSubMenuSensorSettings;
-        internal Button btnSubMenuOutputSettings;
-        internal Button btnSubMenuModuleSettings;
-        internal Button btnSubMenuTelemtrySettings;
-        internal Button btnSubMenuAdvancedSettings;
-        internal Button btnSettingsSensorAnalog1Save;
-        internal Button btnSettingsSensorAnalog1Load;
-        internal Button btnSettingsSensorAnalog2Save;
-        internal Button btnSettingsSensorAnalog2Load;
-        internal Button btnSettingsUart1BaudRateSave;
-        internal Button btnSettingsUart1BaudRateLoad;
-        internal Button btnSettingsUart2BaudRateSave;
-        internal Button btnSettingsUart2BaudRateLoad;
+        internal MenuItem miMainMenu = new();
+        internal MenuItem miHome = new();
+        internal MenuItem miStorage = new();
+        internal MenuItem miDeploy = new();
+        internal MenuItem miSettings = new();
+        internal MenuItem miUploader = new();
+        internal Button btnSubMenuStart = new();
+        internal Button btnSubMenuStop = new();
+        internal Button btnSubMenuDeployment = new();
+        internal Button btnSubMenuSettings = new();
+        internal Button btnSubMenuLoggedData = new();
+        internal Button btnSubMenuUploader = new();
+        internal Button btnSubMenuBasicSettings = new();
+        internal Button btnSubMenuSensorSettings = new();
+        internal Button btnSubMenuOutputSettings = new();
+        internal Button btnSubMenuModuleSettings = new();
+        internal Button btnSubMenuTelemtrySettings = new();
+        internal Button btnSubMenuAdvancedSettings = new();
+        internal Expander eSubMenu = new();
+        internal TabControl tcSubMenu = new();
+        internal TabItem tiMenuHome = new();
+        internal TabItem tiMenuDeploy = new();
+        internal TabItem tiMenuSettings = new();
+        internal TabItem tiMenuDevice = new();
+        internal Label lblSubMenuFirmware = new();
+        internal Label lblSubMenuSerialNumber = new();
+        internal Button btnSettingsSensorAnalog1Save = new();
+        internal Button btnSettingsSensorAnalog1Load = new();
+        internal Button btnSettingsSensorAnalog2Save = new();
+        internal Button btnSettingsSensorAnalog2Load = new();
+        internal Button btnSettingsUart1BaudRateSave = new();
+        internal Button btnSettingsUart1BaudRateLoad = new();
+        internal ProgressBar pbSettingsUart1BaudRate = new();
+        internal Button btnSettingsUart2BaudRateSave = new();
+        internal Button btnSettingsUart2BaudRateLoad = new();
+        internal ProgressBar pbSettingsUart2BaudRate = new();
 
         #endregion
 
@@ -497,7 +511,7 @@ namespace SmartConfig_WPF
             cbStartType.SelectionChanged += cbStartType_SelectionChanged;
             btnStartTypeLoad.Click += btnStartTypeLoad_Click;
             btnStartTypeSave.Click += btnStartTypeSave_Click;
-            cbTrigger.SelectionChanged += cbTrigger_SelectionChanged;
+            cbStartTrigger.SelectionChanged += cbTrigger_SelectionChanged;
             // Trigger load and save reuse the start-type handlers, so one click loads or saves
             // both settings.
             btnTriggerLoad.Click += btnStartTypeLoad_Click;

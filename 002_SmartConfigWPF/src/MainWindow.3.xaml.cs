@@ -539,7 +539,7 @@ namespace SmartConfig_WPF
         private void EnableConnect(byte _state)
         {
             ShowStart(true);
-            DebugLog(_state.ToString(), _debugMode);
+            DebugLog(_state.ToString(), _debug);
             switch (_state)
             {
                 //disconnect

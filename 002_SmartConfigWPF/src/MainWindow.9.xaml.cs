@@ -32,11 +32,14 @@ namespace SmartConfig_WPF
         /// change them, not just this window.
         /// </summary>
         internal RowDefinition rdMenuRow = new();
+        internal RowDefinition rowHeader = new();
         internal Image imgLogo = new();
         internal MenuItem miTheme = new();
         internal MenuItem miThmeDark = new();
         internal MenuItem miThmebright = new();
         internal Label lblVersion = new();
+        internal Label lblComputerTime = new();
+        internal Label lblSamplerTime = new();
         internal Button btnAdmin = new();
         internal TabItem tiUsbConnect = new();
         internal GroupBox gbMainUSB = new();
@@ -48,6 +51,9 @@ namespace SmartConfig_WPF
         internal ComboBox cbSubMenuRemote = new();
         internal Button btnsubMenuRemoteDisconnect = new();
         internal Button btnsubMenuRemoteConnect = new();
+        internal Button btnSelectDevice = new();
+        internal Button btnSelectorLabel = new();
+        internal Button btnTelemtryConnect = new();
         internal Button btnStart = new();
         internal Button btnStop = new();
         internal Label lblHomeSamplerMode = new();
@@ -61,6 +67,11 @@ namespace SmartConfig_WPF
         internal System.Windows.Shapes.Ellipse BusyIndicator = new();
         internal ProgressBar pbHomeCellularSignal = new();
         internal TabControl tcMain = new();
+        internal TabItem tiHome = new();
+        internal TabItem tiDeploy = new();
+        internal TabItem tiSettings = new();
+        internal TabControl tcSettings = new();
+        internal TabItem tiSettingsHome = new();
 
         // Main menu
         internal Button btnBasicSettings = new();
@@ -73,11 +84,17 @@ namespace SmartConfig_WPF
         internal Image imgFunk = new();
         internal Button btnAdvancedSettings = new();
         internal Image imgSettingsAdv = new();
+        internal Button btnLoggedData = new();
         internal Image imgRecords = new();
+        internal Button btnModuleSettings = new();
+        internal Button btnDeployment = new();
+        internal Button btnSettings = new();
+        internal Button btnUploader = new();
 
         // Basic settings
         internal TabItem tiSettingsBasics = new();
         internal TabControl tcSettingsBasic = new();
+        internal Button btnSettingsBasicLoad = new();
         /// <summary>
         /// Most basic settings follow the same pattern: a TextBox or ComboBox, a ProgressBar and a
         /// save Button, declared next to each other. The wiring below relies on those names
@@ -107,6 +124,8 @@ namespace SmartConfig_WPF
         internal TextBox tbSettingsBasicSensorReadTime = new();
         internal ProgressBar pbSettingsBasicSensorReadTime = new();
         internal Button btnSettingsBasicAveraging = new();
+        internal TextBox tbSettingsBasicAveraging = new();
+        internal ProgressBar pbSettingsBasicAveraging = new();
         internal GroupBox gbSettingsBasicUserDef = new();
         internal TextBox tbBasicUserDefParam1 = new();
         internal ProgressBar pBarBasicUserDefParam1 = new();
@@ -145,9 +164,33 @@ namespace SmartConfig_WPF
         internal ProgressBar pBarBasicUserDefParam12 = new();
         internal Button btnSettingsBasicUserDefParam12 = new();
         internal GroupBox gbSettingsBasicAquaMate = new();
+        /// <summary>
+        /// The output settings group of the older code is the AquaMate group: it holds the five
+        /// timing values of that mode.
+        /// </summary>
+        internal GroupBox gbSettingsBasicOutput => gbSettingsBasicAquaMate;
+        internal Label lblBasicTimeOne = new();
+        internal Label lblBasicTimeOneUnit = new();
+        internal TextBox tbBasicTimeOne = new();
+        internal ProgressBar pBarBasicTimeOne = new();
+        internal Button btnSettingsBasicTimeOne = new();
+        internal Label lblBasicTimeTwo = new();
+        internal Label lblBasicTimeTwoUnit = new();
+        internal TextBox tbBasicTimeTwo = new();
+        internal ProgressBar pBarBasicTimeTwo = new();
+        internal Button btnSettingsBasicTimeTwo = new();
+        internal Label lblBasicTimeThree = new();
+        internal Label lblBasicTimeThreeUnit = new();
+        internal TextBox tbBasicTimeThree = new();
+        internal ProgressBar pBarBasicTimeThree = new();
+        internal Button btnSettingsBasicTimeThree = new();
+        internal Label lblBasicTimeFour = new();
+        internal Label lblBasicTimeFourUnit = new();
         internal TextBox tbBasicTimeFour = new();
         internal ProgressBar pBarBasicTimeFour = new();
         internal Button btnSettingsBasicTimeFour = new();
+        internal Label lblBasicTimeFive = new();
+        internal Label lblBasicTimeFiveUnit = new();
         internal TextBox tbSettingsBasicTimeFive = new();
         internal ProgressBar pBarBasicTimeFive = new();
         internal Button btnSettingsBasicTimeFive = new();
@@ -235,6 +278,8 @@ namespace SmartConfig_WPF
         internal TextBox tbUserDefLine = new();
         internal ScrollViewer svUserDefCode = new();
         internal TextBox tbUserDefCode = new();
+        internal ScrollViewer svUserDefComment = new();
+        internal TextBox tbUserDefComment = new();
         internal GroupBox gbUserDefFuntion = new();
         internal Label lblUserDefTime = new();
         internal Label lblUserDefState = new();
@@ -247,6 +292,15 @@ namespace SmartConfig_WPF
         internal TextBox tbUserDef_O = new();
         internal TextBox tbUserDef_P = new();
         internal TextBox tbUserDef_I = new();
+        /// <summary>
+        /// The time, output and trigger boxes of the older code are the _T, _O and _P boxes.
+        /// State and polarity are picked from a list there, so they stay ComboBoxes of their own.
+        /// </summary>
+        internal TextBox tbUserDefTime => tbUserDef_T;
+        internal TextBox tbUserDefOutput => tbUserDef_O;
+        internal TextBox tbUserDefTrigger => tbUserDef_P;
+        internal ComboBox cbUserDefState = new();
+        internal ComboBox cbUserDefPolarity = new();
         internal Button btnUserDefAdd = new();
         internal GroupBox gbFunctionHelper = new();
         internal TextBlock tbCheatSheetFunction = new();
@@ -263,6 +317,8 @@ namespace SmartConfig_WPF
         internal TabItem tiSettingsSensor = new();
         internal ProgressBar pbarSettingsSensorConfig = new();
         internal Button btnSettingsSensorConfigSave = new();
+        internal Button btnSettingsSensorConfigLoad = new();
+        internal Button btnSettingsSensorLoadSensor = new();
         /// <summary>
         /// These six switches share one Checked/Unchecked handler, wired below. That handler gets
         /// both directions and has to read the switch state itself.
@@ -273,6 +329,10 @@ namespace SmartConfig_WPF
         internal HorizontalToggleSwitch tsSensorAnalogUart = new();
         internal HorizontalToggleSwitch tsSensorRS485 = new();
         internal HorizontalToggleSwitch tsSensorModule = new();
+        internal HorizontalToggleSwitch tsSensorAnalog1 = new();
+        internal HorizontalToggleSwitch tsSensorAnalog2 = new();
+        internal TabItem tiSettingsSensorUart = new();
+        internal TabItem tiSettingsSensorModule = new();
 
         // I2C
         internal TabItem tiSettingsSensorI2C = new();
@@ -318,6 +378,9 @@ namespace SmartConfig_WPF
         internal ComboBox cbSettingsRS232BaudRate = new();
         internal ComboBox cbSettingsRS232Config = new();
         internal ComboBox cbSettingsRS232Terminator = new();
+        internal ProgressBar pbSettingsRS232BaudRate = new();
+        internal Button btnSettingsRS232BaudRateSave = new();
+        internal Button btnSettingsRS232BaudRateLoad = new();
         internal ProgressBar pbSettingsRS232Config = new();
         internal ComboBox cbSettingsSensorRS232_0 = new();
         internal ComboBox cbSettingsSensorRS232_1 = new();
@@ -325,6 +388,15 @@ namespace SmartConfig_WPF
         internal ComboBox cbSettingsSensorRS232_3 = new();
         internal Button btnSettingsSensorRS232DelimiterSave = new();
         internal ProgressBar pbSettingsR232StringConfig = new();
+        internal ComboBox cbSettingsSensorRS232Delimiter = new();
+        internal ProgressBar pbSettingsSensorRS232Delimiter = new();
+        internal Button btnSettingsSensorRS232DelimiterLoad = new();
+        internal TextBox tbSettingsSensorRS232ValuesToSave = new();
+        internal TextBox tbSettingsSensorRS232ValuesStart = new();
+        internal TextBox tbSettingsSensorRS232ValuesXValues = new();
+        internal ProgressBar pbSettingsSensorRS232StringConfig = new();
+        internal Button btnSettingsSensorRS232StringConfigSave = new();
+        internal Button btnSettingsSensorRS232StringConfigLoad = new();
         internal TextBox tbRS232VariableHeader = new();
         internal TextBox tbRS232Data = new();
         internal TextBox tbRS232Wipe = new();
@@ -364,7 +436,29 @@ namespace SmartConfig_WPF
         internal Label lblSettingsSensorRS232Value_14 = new();
         internal Label lblSettingsSensorRS232Value_15 = new();
         internal Label lblSettingsSensorRS232Value_16 = new();
+        internal TextBox tbSettingsSensorRS232Variable_1 = new();
+        internal TextBox tbSettingsSensorRS232Variable_2 = new();
+        internal TextBox tbSettingsSensorRS232Variable_3 = new();
+        internal TextBox tbSettingsSensorRS232Variable_4 = new();
+        internal TextBox tbSettingsSensorRS232Variable_5 = new();
+        internal TextBox tbSettingsSensorRS232Variable_6 = new();
+        internal TextBox tbSettingsSensorRS232Variable_7 = new();
+        internal TextBox tbSettingsSensorRS232Variable_8 = new();
+        internal TextBox tbSettingsSensorRS232Variable_9 = new();
+        internal TextBox tbSettingsSensorRS232Variable_10 = new();
+        internal TextBox tbSettingsSensorRS232Variable_11 = new();
+        internal TextBox tbSettingsSensorRS232Variable_12 = new();
+        internal TextBox tbSettingsSensorRS232Variable_13 = new();
+        internal TextBox tbSettingsSensorRS232Variable_14 = new();
+        internal TextBox tbSettingsSensorRS232Variable_15 = new();
+        internal TextBox tbSettingsSensorRS232Variable_16 = new();
+        internal ProgressBar pbSettingsRS232ExoVariables = new();
+        internal Button btnSettingsRS232ExoVariablesSave = new();
+        internal Button btnSettingsRS232ExoVariablesLoad = new();
+        internal Button btnSettingsSensorRS232ExoRequestData = new();
+        internal Button btnSettingsSensorRS232ExoWipe = new();
         internal HorizontalToggleSwitch tsSettingsSensorRS232ContRead = new();
+        internal HorizontalToggleSwitch tsSettingsSensorRS232Test = new();
         internal TextBox tbSendManualCommandRS232 = new();
         internal Button btnSendManualCommandRS232 = new();
         internal TextBox tbSettingsSensorRS232Monitor = new();
@@ -393,6 +487,12 @@ namespace SmartConfig_WPF
         internal HorizontalToggleSwitch tsSettingsSensorAnalog3 = new();
         internal HorizontalToggleSwitch tsSettingsSensorAnalog4 = new();
         internal HorizontalToggleSwitch tsSettingsSensorAnalog5 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorAnalog1_1 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorAnalog1_2 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorAnalog1_3 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorAnalog2_1 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorAnalog2_2 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorAnalog2_3 = new();
         internal HorizontalToggleSwitch tsSettingsSensorPulse1 = new();
         internal HorizontalToggleSwitch tsSettingsSensorPulse6 = new();
         internal HorizontalToggleSwitch tsSettingsSensorPulse2 = new();
@@ -403,6 +503,8 @@ namespace SmartConfig_WPF
         internal HorizontalToggleSwitch tsSensorUART2 = new();
         internal HorizontalToggleSwitch tsSensorUART3 = new();
         internal ProgressBar pbSettingsSensorAnalog1 = new();
+        internal ProgressBar pbSettingsSensorAnalog2 = new();
+        internal Button btnSettingsAnalogCalibrationClear = new();
         internal TabControl tcAnalogCalibration = new();
         internal Button btnSettingsAnalogCalibrationLoad = new();
         internal GroupBox gbSettingsAnalogCalibration1_1 = new();
@@ -483,12 +585,71 @@ namespace SmartConfig_WPF
         internal ProgressBar pbSettingsAnalogCalLowVal2_3 = new();
         internal ProgressBar pbSettingsAnalogCalMidVal2_3 = new();
         internal ProgressBar pbSettingsAnalogCalHighVal2_3 = new();
+        internal GroupBox gbSettingsAnalogCalibration3_1 = new();
+        internal TextBox tbSettingsAnalogCalLowVol3_1 = new();
+        internal TextBox tbSettingsAnalogCalMidVol3_1 = new();
+        internal TextBox tbSettingsAnalogCalHighVol3_1 = new();
+        internal TextBox tbSettingsAnalogCalLowVal3_1 = new();
+        internal TextBox tbSettingsAnalogCalMidVal3_1 = new();
+        internal TextBox tbSettingsAnalogCalHighVal3_1 = new();
+        internal ProgressBar pbSettingsAnalogCalLowVol3_1 = new();
+        internal ProgressBar pbSettingsAnalogCalMidVol3_1 = new();
+        internal ProgressBar pbSettingsAnalogCalHighVol3_1 = new();
+        internal ProgressBar pbSettingsAnalogCalLowVal3_1 = new();
+        internal ProgressBar pbSettingsAnalogCalMidVal3_1 = new();
+        internal ProgressBar pbSettingsAnalogCalHighVal3_1 = new();
+        internal GroupBox gbSettingsAnalogCalibration3_2 = new();
+        internal TextBox tbSettingsAnalogCalLowVol3_2 = new();
+        internal TextBox tbSettingsAnalogCalMidVol3_2 = new();
+        internal TextBox tbSettingsAnalogCalHighVol3_2 = new();
+        internal TextBox tbSettingsAnalogCalLowVal3_2 = new();
+        internal TextBox tbSettingsAnalogCalMidVal3_2 = new();
+        internal TextBox tbSettingsAnalogCalHighVal3_2 = new();
+        internal ProgressBar pbSettingsAnalogCalLowVol3_2 = new();
+        internal ProgressBar pbSettingsAnalogCalMidVol3_2 = new();
+        internal ProgressBar pbSettingsAnalogCalHighVol3_2 = new();
+        internal ProgressBar pbSettingsAnalogCalLowVal3_2 = new();
+        internal ProgressBar pbSettingsAnalogCalMidVal3_2 = new();
+        internal ProgressBar pbSettingsAnalogCalHighVal3_2 = new();
+        internal GroupBox gbSettingsAnalogCalibration3_3 = new();
+        internal TextBox tbSettingsAnalogCalLowVol3_3 = new();
+        internal TextBox tbSettingsAnalogCalMidVol3_3 = new();
+        internal TextBox tbSettingsAnalogCalHighVol3_3 = new();
+        internal TextBox tbSettingsAnalogCalLowVal3_3 = new();
+        internal TextBox tbSettingsAnalogCalMidVal3_3 = new();
+        internal TextBox tbSettingsAnalogCalHighVal3_3 = new();
+        internal ProgressBar pbSettingsAnalogCalLowVol3_3 = new();
+        internal ProgressBar pbSettingsAnalogCalMidVol3_3 = new();
+        internal ProgressBar pbSettingsAnalogCalHighVol3_3 = new();
+        internal ProgressBar pbSettingsAnalogCalLowVal3_3 = new();
+        internal ProgressBar pbSettingsAnalogCalMidVal3_3 = new();
+        internal ProgressBar pbSettingsAnalogCalHighVal3_3 = new();
         internal ComboBox cbSettingsAnalogCalibrationSelection = new();
         internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog1_1 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog1_2 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog1_3 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog2_1 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog2_2 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog2_3 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog3_1 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog3_2 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewAnalog3_3 = new();
+        internal Label lblSettingsAnalogCalibrationReadingPort = new();
+        internal Label lblSensorAnalogLiveViewMv = new();
+        internal Label lblSensorAnalogLiveViewMvAvg = new();
+        internal Label lblSensorAnalogLiveViewUnit = new();
+        internal Label lblSensorAnalogLiveViewUnitAvg = new();
         internal Label lblSensorAnalogLiveView1 = new();
         internal HorizontalToggleSwitch tsSettingsSensorsLiveViewSerie1 = new();
         internal Label lblSensorAnalogLiveView2 = new();
         internal HorizontalToggleSwitch tsSettingsSensorsLiveViewSerie2 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewSerie3 = new();
+        internal HorizontalToggleSwitch tsSettingsSensorsLiveViewSerie4 = new();
+        internal Label lblSettingsAnalogCalibrationSeries1 = new();
+        internal Label lblSettingsAnalogCalibrationSeries2 = new();
+        internal Label lblSettingsAnalogCalibrationSeries3 = new();
+        internal Label lblSettingsAnalogCalibrationSeries4 = new();
         /// <summary>
         /// The plot control is written with its full name. The ScottPlot namespace is only partly
         /// imported here, through ScottPlot.Plottables.
@@ -513,6 +674,12 @@ namespace SmartConfig_WPF
         internal TextBox tbSettingsAnalogVoltage2_1 = new();
         internal TextBox tbSettingsAnalogVoltage2_2 = new();
         internal TextBox tbSettingsAnalogVoltage2_3 = new();
+        internal ProgressBar pbSettingsAnalogVoltage3_1 = new();
+        internal ProgressBar pbSettingsAnalogVoltage3_2 = new();
+        internal ProgressBar pbSettingsAnalogVoltage3_3 = new();
+        internal TextBox tbSettingsAnalogVoltage3_1 = new();
+        internal TextBox tbSettingsAnalogVoltage3_2 = new();
+        internal TextBox tbSettingsAnalogVoltage3_3 = new();
         internal ProgressBar pbSettingsAnalogVoltageAnalytics3 = new();
         internal ProgressBar pbSettingsAnalogVoltageAnalytics4 = new();
         internal ProgressBar pbSettingsAnalogVoltageAnalytics5 = new();
@@ -552,6 +719,11 @@ namespace SmartConfig_WPF
         internal ComboBox cbSettingsSensorUart1_3 = new();
         internal Button btnSettingsSensorUart1StringConfigSave = new();
         internal ProgressBar pbSettingsSensorUart1StringConfig = new();
+        internal ComboBox cbSettingsSensorUart1Delimiter = new();
+        internal TextBox tbSettingsSensorUart1ValuesToSave = new();
+        internal TextBox tbSettingsSensorUart1ValuesStart = new();
+        internal TextBox tbSettingsSensorUart1ValuesXValues = new();
+        internal Button btnSettingsSensorUart1StringConfigLoad = new();
         internal TextBox tbUart1VariableHeader = new();
         internal TextBox tbUart1Data = new();
         internal TextBox tbUart1Wipe = new();
@@ -570,6 +742,11 @@ namespace SmartConfig_WPF
         internal ComboBox cbSettingsSensorUart2_3 = new();
         internal Button btnSettingsSensorUart2StringConfigSave = new();
         internal ProgressBar pbSettingsSensorUart2StringConfig = new();
+        internal ComboBox cbSettingsSensorUart2Delimiter = new();
+        internal TextBox tbSettingsSensorUart2ValuesToSave = new();
+        internal TextBox tbSettingsSensorUart2ValuesStart = new();
+        internal TextBox tbSettingsSensorUart2ValuesXValues = new();
+        internal Button btnSettingsSensorUart2StringConfigLoad = new();
         internal TextBox tbUart2VariableHeader = new();
         internal TextBox tbUart2Data = new();
         internal TextBox tbUart2Wipe = new();
@@ -640,6 +817,14 @@ namespace SmartConfig_WPF
         internal ComboBox cbSettingsRS485BaudRate = new();
         internal ComboBox cbSettingsRS485Config = new();
         internal ProgressBar pbSettingsRS485Config = new();
+        internal ProgressBar pbSettingsRS485BaudRate = new();
+        internal Button btnSettingsRS485BaudRateSave = new();
+        internal Button btnSettingsRS485BaudRateLoad = new();
+        internal CheckBox cbSettingsRS485SensorSelection_1 = new();
+        internal ProgressBar pbSettingsRS485SensorSelection = new();
+        internal Button btnSettingsRS485SensorSelectionSave = new();
+        internal Button btnSettingsRS485SensorSelectionLoad = new();
+        internal TextBox tbSettingsSensorRS485Address = new();
         internal TextBox tbModbusConfig = new();
         internal Button btnModbusConfigSave = new();
         internal ProgressBar pbModbusConfig = new();
@@ -658,6 +843,41 @@ namespace SmartConfig_WPF
         internal Button btnSettingsSensorRS485PassThrough = new();
         internal Button btnSettingsSensorRS485Wipe = new();
         internal TextBox tbModbusResponse = new();
+        internal CheckBox cbSettingsSensorRS485Variable_1 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_2 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_3 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_4 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_5 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_6 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_7 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_8 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_9 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_10 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_11 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_12 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_13 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_14 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_15 = new();
+        internal CheckBox cbSettingsSensorRS485Variable_16 = new();
+        internal Label lblSettingsSensorRS485Value_1 = new();
+        internal Label lblSettingsSensorRS485Value_2 = new();
+        internal Label lblSettingsSensorRS485Value_3 = new();
+        internal Label lblSettingsSensorRS485Value_4 = new();
+        internal Label lblSettingsSensorRS485Value_5 = new();
+        internal Label lblSettingsSensorRS485Value_6 = new();
+        internal Label lblSettingsSensorRS485Value_7 = new();
+        internal Label lblSettingsSensorRS485Value_8 = new();
+        internal Label lblSettingsSensorRS485Value_9 = new();
+        internal Label lblSettingsSensorRS485Value_10 = new();
+        internal Label lblSettingsSensorRS485Value_11 = new();
+        internal Label lblSettingsSensorRS485Value_12 = new();
+        internal Label lblSettingsSensorRS485Value_13 = new();
+        internal Label lblSettingsSensorRS485Value_14 = new();
+        internal Label lblSettingsSensorRS485Value_15 = new();
+        internal Label lblSettingsSensorRS485Value_16 = new();
+        internal ProgressBar pbSettingsRS485Variables = new();
+        internal Button btnSettingsRS485VariablesSave = new();
+        internal Button btnSettingsRS485VariablesLoad = new();
 
         // Modules
         internal TabItem tiSettingsBasicModule = new();
@@ -794,6 +1014,18 @@ namespace SmartConfig_WPF
         internal ComboBox cbSettingsOutputConifgPWM4 = new();
         internal ProgressBar pbSettingsOutputConifgPWM = new();
         internal Button btnSettingsOutputConifgPWMSave = new();
+        internal TextBox tbSettingsOutputConifgPWM1 = new();
+        internal TextBox tbSettingsOutputConifgPWM2 = new();
+        internal TextBox tbSettingsOutputConifgPWM3 = new();
+        internal TextBox tbSettingsOutputConifgPWM4 = new();
+        internal Button btnSettingsOutputConifgPWMLoad = new();
+        internal ComboBox cbSettingsOutputDevices = new();
+        internal ComboBox cbSettingsOutput1 = new();
+        internal ComboBox cbSettingsOutput2 = new();
+        internal ComboBox cbSettingsOutput3 = new();
+        internal ProgressBar pbarSettingsOutputConfig = new();
+        internal Button btnSettingsOutputConfigSend = new();
+        internal Button btnSettingsOutputConfigLoad = new();
 
         // Logged data
         internal TabItem tiData = new();
@@ -815,6 +1047,13 @@ namespace SmartConfig_WPF
         internal ProgressBar pbarSettingsTelemetryConnectedServer = new();
         internal Button btnSettingsTelemetryCheck = new();
         internal GroupBox gbTlemetryInfo = new();
+        /// <summary>
+        /// The shield panels are filled by index: lblShieldInfo holds the ID, firmware and IMEI
+        /// texts, lblShieldState a coloured state panel, the state and RSSI texts and the signal
+        /// bar, in that order.
+        /// </summary>
+        internal StackPanel lblShieldInfo = new();
+        internal StackPanel lblShieldState = new();
         internal TextBox lblSettingsTelemetryCellularSN = new();
         internal TextBox lblSettingsTelemetryCellularID = new();
         internal TextBox lblSettingsTelemetryCellularFW = new();
@@ -838,11 +1077,20 @@ namespace SmartConfig_WPF
         internal CheckBox cbCellularConfig_9 = new();
         internal CheckBox cbCellularConfig_10 = new();
         internal ProgressBar pbCellularConfig = new();
+        internal Button btnCellularConfigLoad = new();
         internal Button btnCellularConfigSave = new();
         internal ComboBox cbTelemtryProvider = new();
         internal TextBox tbTelemetryAPN = new();
         internal Label lblTelemetryTokenID = new();
         internal TextBox tbTelemetryTokenID = new();
+        internal TextBox tbTelemetryAlias = new();
+        internal TextBox tbTelemetryToken = new();
+        internal TextBox tbTelemetryID = new();
+        internal TextBox tbTelemetryTopic = new();
+        internal Button btnSettingsTelemetryLoad = new();
+        internal Button btnSettingsTelemetryAdd = new();
+        internal Button btnSettingsTelemetryDeleteCertificates = new();
+        internal Button btnSettingsTelemetryCopyResponse = new();
         internal Button btnSettingsTelemetryLoadConf = new();
         internal ProgressBar pbarSettingsTelemetry = new();
         internal Button btnSettingsTelemetrySend = new();
@@ -864,6 +1112,7 @@ namespace SmartConfig_WPF
         internal Button btnRemoteUpdate = new();
         internal Image imgUpdate2 = new();
         internal TabItem tiSettingsTelemetryDebug = new();
+        internal TextBox tbTelemetryAdvancedResponse = new();
         internal Button btnCellularSearchNetwork = new();
         internal TextBox tbSerialMonitorCellular = new();
         internal HorizontalToggleSwitch tsAutoScrollCellular = new();
@@ -923,6 +1172,7 @@ namespace SmartConfig_WPF
         internal CheckBox cbSystemConfig_5 = new();
         internal ProgressBar pbSystemConfig = new();
         internal Button btnSystemConfigSave = new();
+        internal Button btnSystemConfigLoad = new();
         /// <summary>
         /// The power-down boxes are declared in the order 1, 2, 4, 0, 3. Only the numeric suffix
         /// identifies a box.
@@ -934,6 +1184,7 @@ namespace SmartConfig_WPF
         internal CheckBox cbDisablePowerDown_3 = new();
         internal ProgressBar pbDisablePowerDown = new();
         internal Button btnDisablePowerDownSave = new();
+        internal Button btnDisablePowerDownLoad = new();
         internal TextBox tbBasicTelemetryUpdateFrequency = new();
         internal ProgressBar pBarBasicTelemetryUpdateFrequency = new();
         internal Button btnSettingsBasicTelemetryUpdateFrequency = new();
@@ -943,6 +1194,18 @@ namespace SmartConfig_WPF
         internal TextBox tbLowVoltage = new();
         internal ProgressBar pbLowVoltage = new();
         internal Button btnLowVoltageSave = new();
+        internal Button btnLowVoltageLoad = new();
+        internal ComboBox cbStartType = new();
+        internal ProgressBar pbStartType = new();
+        internal Button btnStartTypeSave = new();
+        internal Button btnStartTypeLoad = new();
+        /// <summary>
+        /// The start trigger picked beside the start type; both are saved together at address 172.
+        /// </summary>
+        internal ComboBox cbStartTrigger = new();
+        internal ProgressBar pbTrigger = new();
+        internal Button btnTriggerSave = new();
+        internal Button btnTriggerLoad = new();
         internal HorizontalToggleSwitch tsAdvancedOptions = new();
         internal HorizontalToggleSwitch tsAdvancedPlotter = new();
 
@@ -959,8 +1222,34 @@ namespace SmartConfig_WPF
         /// </summary>
         internal System.Windows.Controls.Primitives.Thumb thumbSerialMonitorResize = new();
         internal System.Windows.Controls.Primitives.UniformGrid ugLiveData = new();
+        /// <summary>
+        /// The older code names the first sixteen live data tiles gbData1 to gbData16. The tiles
+        /// are built in UpdateDataGridLayout, which names them the same way.
+        /// </summary>
+        internal GroupBox gbData1 => gbData[0];
+        internal GroupBox gbData2 => gbData[1];
+        internal GroupBox gbData3 => gbData[2];
+        internal GroupBox gbData4 => gbData[3];
+        internal GroupBox gbData5 => gbData[4];
+        internal GroupBox gbData6 => gbData[5];
+        internal GroupBox gbData7 => gbData[6];
+        internal GroupBox gbData8 => gbData[7];
+        internal GroupBox gbData9 => gbData[8];
+        internal GroupBox gbData10 => gbData[9];
+        internal GroupBox gbData11 => gbData[10];
+        internal GroupBox gbData12 => gbData[11];
+        internal GroupBox gbData13 => gbData[12];
+        internal GroupBox gbData14 => gbData[13];
+        internal GroupBox gbData15 => gbData[14];
+        internal GroupBox gbData16 => gbData[15];
         internal TextBox tbSerialMonitor = new();
         internal HorizontalToggleSwitch tsAutoScrollSerial = new();
+        internal TextBox tbSerialMonitorCommand = new();
+        internal Button btnSerialMonitorSend = new();
+        internal Button btnSerialMonitorClear = new();
+        internal TextBox tbSerialMonitorData = new();
+        internal HorizontalToggleSwitch tsAutoScrollData = new();
+        internal Button btnSerialMonitorDataClear = new();
         internal TextBox tbModuleResponse = new();
         internal HorizontalToggleSwitch tsDebugModule = new();
 
