@@ -1318,7 +1318,7 @@ namespace SmartConfig_WPF
             btnOutputSettings.Click += btnOutputSettings_Click;
             btnTelemtrySettings.Click += btnTelemtrySettings_Click;
             btnAdvancedSettings.Click += btnAdvancedSettings_Click;
-            var loggedDataButton = new Button();
+            var loggedDataButton = btnLoggedData;
             loggedDataButton.Click += btnLoggedData_Click;
 
             // Basic settings
@@ -1751,7 +1751,7 @@ namespace SmartConfig_WPF
             tsSettingsSensorsLiveViewSerie1.Unchecked += tsSettingsSensorsLiveViewSerie1_CheckedChanged;
             tsSettingsSensorsLiveViewSerie2.Checked += tsSettingsSensorsLiveViewSerie2_CheckedChanged;
             tsSettingsSensorsLiveViewSerie2.Unchecked += tsSettingsSensorsLiveViewSerie2_CheckedChanged;
-            var analogCalibrationClearButton = new Button();
+            var analogCalibrationClearButton = btnSettingsAnalogCalibrationClear;
             analogCalibrationClearButton.Click += btnSettingsAnalogCalibrationClear_Click;
             var analogCalibrationExportButton = new Button();
             analogCalibrationExportButton.Click += btnSettingsAnalogCalibrationExport_Click;
@@ -2371,7 +2371,7 @@ namespace SmartConfig_WPF
             ugLiveData.SizeChanged += ugLiveData_SizeChanged;
             var serialMonitorCopyButton = new Button();
             serialMonitorCopyButton.Click += btnSerialMonitorCopy_Click;
-            var serialMonitorClearButton = new Button();
+            var serialMonitorClearButton = btnSerialMonitorClear;
             serialMonitorClearButton.Click += btnSerialMonitorClear_Click;
             // Module debug output is turned on and off through one handler.
             tsDebugModule.Checked += tsDebugModule_CheckedChanged;
