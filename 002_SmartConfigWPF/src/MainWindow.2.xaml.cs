@@ -62,6 +62,9 @@ namespace SmartConfig_WPF
         public MainWindow()
         {
             InitializeComponent();
+            InitializeLayout();
+            ConnectLayoutEvents();
+            BuildLayout();
 
             EnterToSendBehavior.Attach(this);
             ProgressFeedbackBehavior.Attach(this);

@@ -1293,6 +1293,7 @@ namespace SmartConfig_WPF
             btnAdmin.MouseDoubleClick += btnAdmin_MouseDoubleClick;
             var helpMenuItem = new MenuItem();
             helpMenuItem.Click += miHelp;
+            Place(miMainMenu, helpMenuItem, "Help");
             // The COM port ComboBox reacts when the pointer enters it. No SelectionChanged handler
             // is wired, so picking a port alone triggers nothing here.
             cbSubMenuComport.MouseEnter += cbComport_MouseEnter;
@@ -1445,14 +1446,18 @@ namespace SmartConfig_WPF
             tbTriggerInitialSensorHighValue.TextChanged += tbTriggerInitialSensorHighValue_TextChanged;
             var initialSensorButton = new Button();
             initialSensorButton.Click += btnTriggerSensor_Click;
+            Place(gTriggerInitialSensor, initialSensorButton, "Save", 0, 3);
             var initialSensorLowValueButton = new Button();
             initialSensorLowValueButton.Click += btnTriggerSensorLowValue_Click;
+            Place(gTriggerInitialSensor, initialSensorLowValueButton, "Save", 1, 3);
             var initialSensorHighValueButton = new Button();
             initialSensorHighValueButton.Click += btnTriggerSensorHighValue_Click;
+            Place(gTriggerInitialSensor, initialSensorHighValueButton, "Save", 2, 3);
             tbTriggerInitialSensorValue.PreviewTextInput += NumberValidationTextBox;
             tbTriggerInitialSensorValue.TextChanged += tbTriggerInitialSensorValue_TextChanged;
             var initialSensorValueButton = new Button();
             initialSensorValueButton.Click += btnTriggerSensorValue_Click;
+            Place(gTriggerInitialSensor, initialSensorValueButton, "Save", 3, 3);
             // The repeating trigger type has its own selection handler, separate from the initial
             // one.
             cbTriggerRepeating.SelectionChanged += cbTriggerRepeating_SelectionChanged;
@@ -1472,14 +1477,18 @@ namespace SmartConfig_WPF
             tbTriggerRepeatingSensorHighValue.TextChanged += tbTriggerRepeatingSensorHighValue_TextChanged;
             var repeatingSensorButton = new Button();
             repeatingSensorButton.Click += btnTriggerSensor_Click;
+            Place(gTriggerRepeatingSensor, repeatingSensorButton, "Save", 0, 3);
             var repeatingSensorLowValueButton = new Button();
             repeatingSensorLowValueButton.Click += btnTriggerRepeatingSensorLowValue_Click;
+            Place(gTriggerRepeatingSensor, repeatingSensorLowValueButton, "Save", 1, 3);
             var repeatingSensorHighValueButton = new Button();
             repeatingSensorHighValueButton.Click += btnTriggerRepeatingSensorHighValue_Click;
+            Place(gTriggerRepeatingSensor, repeatingSensorHighValueButton, "Save", 2, 3);
             tbTriggerRepeatingSensorValue.PreviewTextInput += NumberValidationTextBox;
             tbTriggerRepeatingSensorValue.TextChanged += tbTriggerRepeatingSensorValue_TextChanged;
             var repeatingSensorValueButton = new Button();
             repeatingSensorValueButton.Click += btnTriggerSensorValue_Click;
+            Place(gTriggerRepeatingSensor, repeatingSensorValueButton, "Save", 3, 3);
 
             // User defined function
             btnUserDefSave.Click += btnUserDefSave_Click;
@@ -1512,8 +1521,10 @@ namespace SmartConfig_WPF
             tbBasicFormulaParameterD.PreviewTextInput += NumberValidationTextBox;
             var copyFormulaButton = new Button();
             copyFormulaButton.Click += btnCopyFormula;
+            Place(spFormulaButtons, copyFormulaButton, "Copy formula");
             var testFormulaButton = new Button();
             testFormulaButton.Click += btnTestFormula_Click;
+            Place(spFormulaButtons, testFormulaButton, "Test formula");
 
             // Sensor settings
             btnSettingsSensorConfigSave.Click += btnSettingsSensorConfigSave_Click;
@@ -1546,6 +1557,7 @@ namespace SmartConfig_WPF
             tsSettingsSensorI2C.Unchecked += tsSettingsSensorI2C_Changed;
             var i2cConfigSaveButton = new Button();
             i2cConfigSaveButton.Click += btnSettingsI2CConfigSave_Click;
+            Place(spSettingsI2CConfig, i2cConfigSaveButton, "Save");
             // Both I2C selection boxes use the handler named for box 0, for checking and
             // unchecking. Setting IsChecked from code raises these events too.
             cbSensorI2cSelection0.Checked += cbSensorI2cSelection0_Changed;
@@ -1556,6 +1568,7 @@ namespace SmartConfig_WPF
             btnSensorI2cSelection.Click += btnSensorI2cSelection_Click;
             var i2cInitializeButton = new Button();
             i2cInitializeButton.Click += btnI2CInitialize_Click;
+            Place(spSensorI2cInitialize, i2cInitializeButton, "Initialize");
             // Changing the live-data sensor and switching live data on or off are separate
             // handlers.
             cbSensorI2cLiveDataSelection.SelectionChanged += cbSensorI2cLiveDataSelection_SelectionChanged;
@@ -1568,6 +1581,7 @@ namespace SmartConfig_WPF
             cbSettingsRS232Terminator.SelectionChanged += cbSettingsRS232Config_SelectionChanged;
             var rs232ConfigSaveButton = new Button();
             rs232ConfigSaveButton.Click += btnSettingsRS232ConfigSave_Click;
+            Place(spSettingsRS232Config, rs232ConfigSaveButton, "Save");
             // The four RS232 string layout combos share one handler and are saved together by the
             // delimiter save button.
             cbSettingsSensorRS232_0.SelectionChanged += cbRS232StringConfig_SelectionChanged;
@@ -1605,6 +1619,7 @@ namespace SmartConfig_WPF
             btnSendManualCommandRS232.Click += btnSendManualCommandRS232_Click;
             var rs232MonitorClearButton = new Button();
             rs232MonitorClearButton.Click += btnSettingsSensorRS232MonitorClear_Click;
+            Place(spSettingsRS232Monitor, rs232MonitorClearButton, "Clear");
 
             // SDI-12
             tbSettingsSDI12Commands.TextChanged += tbSettingsSDI12Commands_TextChanged;
@@ -1658,6 +1673,7 @@ namespace SmartConfig_WPF
             tsSensorUART3.Unchecked += tsSensor_UART3_CheckedChanged;
             var analogConfigSaveButton = new Button();
             analogConfigSaveButton.Click += btnSettingsAnalogConfigSave_Click;
+            Place(spSettingsSensorAnalogConfig, analogConfigSaveButton, "Save");
             // Loading the calibration fills the boxes below. Their KeyDown handlers only run on
             // key presses, not when Text is set from code.
             btnSettingsAnalogCalibrationLoad.Click += btnSettingsAnalogCalibrationLoad_Click;
@@ -1755,6 +1771,7 @@ namespace SmartConfig_WPF
             analogCalibrationClearButton.Click += btnSettingsAnalogCalibrationClear_Click;
             var analogCalibrationExportButton = new Button();
             analogCalibrationExportButton.Click += btnSettingsAnalogCalibrationExport_Click;
+            Place(spSensorAnalogLiveView, analogCalibrationExportButton, "Export");
             // The voltage boxes follow the same pattern as the calibration boxes: number filter
             // plus their own KeyDown handler. The same limits apply to which keys reach it.
             tbSettingsAnalogVoltage1_1.PreviewTextInput += NumberValidationTextBox;
@@ -1787,6 +1804,7 @@ namespace SmartConfig_WPF
             tsSettingsSensorsLiveViewPulse.Unchecked += tsSettingsSensorsLiveViewPulse_CheckedChanged;
             var resetCounterButton = new Button();
             resetCounterButton.Click += btnResetCounter_Click;
+            Place(spSettingsPulseCounter, resetCounterButton, "Reset counter");
             // All six pulse-config switches share one handler, for both directions. They are saved
             // together by btnSavePulseConfig.
             tsPulseConfigAnalog1.Checked += tsPulseConfigAnalog_CheckedChanged;
@@ -1809,6 +1827,7 @@ namespace SmartConfig_WPF
             cbSettingsUART1Terminator.SelectionChanged += cbUart1Config_SelectionChanged;
             var uart1ConfigSaveButton = new Button();
             uart1ConfigSaveButton.Click += btnSaveUart1Config_Click;
+            Place(spSettingsUart1Config, uart1ConfigSaveButton, "Save");
             // The four UART1 string layout combos share one handler and one save button.
             cbSettingsSensorUart1_0.SelectionChanged += cbUart1StringConfig_SelectionChanged;
             cbSettingsSensorUart1_1.SelectionChanged += cbUart1StringConfig_SelectionChanged;
@@ -1839,6 +1858,7 @@ namespace SmartConfig_WPF
             cbSettingsUART2Terminator.SelectionChanged += cbUart2Config_SelectionChanged;
             var uart2ConfigSaveButton = new Button();
             uart2ConfigSaveButton.Click += btnSaveUart2Config_Click;
+            Place(spSettingsUart2Config, uart2ConfigSaveButton, "Save");
             cbSettingsSensorUart2_0.SelectionChanged += cbUart2StringConfig_SelectionChanged;
             cbSettingsSensorUart2_1.SelectionChanged += cbUart2StringConfig_SelectionChanged;
             cbSettingsSensorUart2_2.SelectionChanged += cbUart2StringConfig_SelectionChanged;
@@ -1865,6 +1885,7 @@ namespace SmartConfig_WPF
             cbSettingsUART3Terminator.SelectionChanged += cbUart3Config_SelectionChanged;
             var uart3ConfigSaveButton = new Button();
             uart3ConfigSaveButton.Click += btnSaveUart3Config_Click;
+            Place(spSettingsUart3Config, uart3ConfigSaveButton, "Save");
             cbSettingsSensorUart3_0.SelectionChanged += cbUart3StringConfig_SelectionChanged;
             cbSettingsSensorUart3_1.SelectionChanged += cbUart3StringConfig_SelectionChanged;
             cbSettingsSensorUart3_2.SelectionChanged += cbUart3StringConfig_SelectionChanged;
@@ -1889,14 +1910,17 @@ namespace SmartConfig_WPF
             tsSettingsSensorUART1ContRead.Checked += tsSettingsSensorUartContRead_CheckedChanged;
             var uartManualCommandButton = new Button();
             uartManualCommandButton.Click += btnSendManualCommandUart_Click;
+            Place(spSettingsUartMonitor, uartManualCommandButton, "Send");
             var uartMonitorClearButton = new Button();
             uartMonitorClearButton.Click += btnSettingsSensorUARTMonitorClear_Click;
+            Place(spSettingsUartMonitor, uartMonitorClearButton, "Clear");
 
             // RS485 / Modbus
             cbSettingsRS485BaudRate.SelectionChanged += cbSettingsRS485Config_SelectionChanged;
             cbSettingsRS485Config.SelectionChanged += cbSettingsRS485Config_SelectionChanged;
             var rs485ConfigSaveButton = new Button();
             rs485ConfigSaveButton.Click += btnSettingsRS485ConfigSave_Click;
+            Place(spSettingsRS485Config, rs485ConfigSaveButton, "Save");
             // Every edit of the Modbus configuration runs this handler, including text set from
             // code when the configuration is loaded.
             tbModbusConfig.TextChanged += tbModbusConfig_TextChanged;
@@ -1910,19 +1934,23 @@ namespace SmartConfig_WPF
             tsSettingsSensorRS485ContRead.Unchecked += tsSettingsSensorRS485ContRead_Changed;
             var clearModbusLiveDataButton = new Button();
             clearModbusLiveDataButton.Click += btnClearModbusLiveData_Click;
+            Place(spModbusLiveData, clearModbusLiveDataButton, "Clear");
             var clearModbusResponse2Button = new Button();
             clearModbusResponse2Button.Click += btnClearModbusResponse_Click;
+            Place(spModbusResponse2, clearModbusResponse2Button, "Clear");
             // The single request, pass-through and wipe buttons each have their own handler.
             btnModbusSingleRequest.Click += btnModbusSingleRequest_Click;
             btnSettingsSensorRS485PassThrough.Click += btnSettingsSensorRS485PassThrough_Click;
             btnSettingsSensorRS485Wipe.Click += btnSettingsSensorRS485Wipe_Click;
             var clearModbusResponseButton = new Button();
             clearModbusResponseButton.Click += btnClearModbusResponse_Click;
+            Place(spModbusResponse, clearModbusResponseButton, "Clear");
 
             // Modules
             btnModuleHomeChangeAddress.Click += btnModuleHomeChangeAddress_Click;
             var moduleAdvancedInfoButton = new Button();
             moduleAdvancedInfoButton.Click += btnModuleAdvancedInfo_Click;
+            Place(spModuleAdvanced, moduleAdvancedInfoButton, "Module info");
             // The AquaMate, multi-relay, auto sampler and multiplexer enable switches share
             // tsModuleEnable_Changed. Their amount combos share cbModuleAmount_SelectionChanged.
             // Both handlers must tell the module type apart by sender.
@@ -1930,19 +1958,25 @@ namespace SmartConfig_WPF
             tsModuleEnableAquaMate.Unchecked += tsModuleEnable_Changed;
             var aquaMateEnableButton = new Button();
             aquaMateEnableButton.Click += btnModuleEnable_Click;
+            Place(spModuleAquaMateEnable, aquaMateEnableButton, "Save");
             // Setting the selection from code, for example when device data is shown, also runs
             // this shared handler.
             cbModuleAmountAquaMate.SelectionChanged += cbModuleAmount_SelectionChanged;
             var aquaMateAmountButton = new Button();
             aquaMateAmountButton.Click += btnModuleAmount_Click;
+            Place(spModuleAquaMateAmount, aquaMateAmountButton, "Save");
             var aquaMateStartPurgeButton = new Button();
             aquaMateStartPurgeButton.Click += btnModuleAquaMateStartPurge_Click;
+            Place(spModuleAquaMateCommands, aquaMateStartPurgeButton, "Start purge");
             var aquaMateStopPurgeButton = new Button();
             aquaMateStopPurgeButton.Click += btnStop_Click;
+            Place(spModuleAquaMateCommands, aquaMateStopPurgeButton, "Stop purge");
             var aquaMateStartCleanButton = new Button();
             aquaMateStartCleanButton.Click += btnModuleAquaMateStartClean_Click;
+            Place(spModuleAquaMateCommands, aquaMateStartCleanButton, "Start clean");
             var aquaMateStopCleanButton = new Button();
             aquaMateStopCleanButton.Click += btnStop_Click;
+            Place(spModuleAquaMateCommands, aquaMateStopCleanButton, "Stop clean");
             // Despite the _Checked name, each valve handler runs for Checked and for Unchecked, so
             // it must read the switch state.
             tsAquaMateValve1.Checked += tsAquaMateValve1_Checked;
@@ -1979,84 +2013,120 @@ namespace SmartConfig_WPF
             tsModuleEnableMultiRelay.Unchecked += tsModuleEnable_Changed;
             var multiRelayEnableButton = new Button();
             multiRelayEnableButton.Click += btnModuleEnable_Click;
+            Place(spModuleRelayEnable, multiRelayEnableButton, "Save");
             // The multi-relay amount shares cbModuleAmount_SelectionChanged with the other module
             // types.
             cbModuleAmountMultiRelay.SelectionChanged += cbModuleAmount_SelectionChanged;
             var multiRelayAmountButton = new Button();
             multiRelayAmountButton.Click += btnModuleAmount_Click;
+            Place(spModuleRelayAmount, multiRelayAmountButton, "Save");
             var relayOnButton0 = new Button();
             relayOnButton0.Click += btnModuleRelaySwitchOnPos0_Click;
+            Place(gModuleRelayPositions, relayOnButton0, "On", 0, 1);
             var relayOffButton0 = new Button();
             relayOffButton0.Click += btnModuleRelaySwitchOffPos0_Click;
+            Place(gModuleRelayPositions, relayOffButton0, "Off", 0, 2);
             var relayOnButton1 = new Button();
             relayOnButton1.Click += btnModuleRelaySwitchOnPos1_Click;
+            Place(gModuleRelayPositions, relayOnButton1, "On", 1, 1);
             var relayOffButton1 = new Button();
             relayOffButton1.Click += btnModuleRelaySwitchOffPos1_Click;
+            Place(gModuleRelayPositions, relayOffButton1, "Off", 1, 2);
             var relayOnButton2 = new Button();
             relayOnButton2.Click += btnModuleRelaySwitchOnPos2_Click;
+            Place(gModuleRelayPositions, relayOnButton2, "On", 2, 1);
             var relayOffButton2 = new Button();
             relayOffButton2.Click += btnModuleRelaySwitchOffPos2_Click;
+            Place(gModuleRelayPositions, relayOffButton2, "Off", 2, 2);
             var relayOnButton3 = new Button();
             relayOnButton3.Click += btnModuleRelaySwitchOnPos3_Click;
+            Place(gModuleRelayPositions, relayOnButton3, "On", 3, 1);
             var relayOffButton3 = new Button();
             relayOffButton3.Click += btnModuleRelaySwitchOffPos3_Click;
+            Place(gModuleRelayPositions, relayOffButton3, "Off", 3, 2);
             var relayOnButton4 = new Button();
             relayOnButton4.Click += btnModuleRelaySwitchOnPos4_Click;
+            Place(gModuleRelayPositions, relayOnButton4, "On", 4, 1);
             var relayOffButton4 = new Button();
             relayOffButton4.Click += btnModuleRelaySwitchOffPos4_Click;
+            Place(gModuleRelayPositions, relayOffButton4, "Off", 4, 2);
             var relayOnButton5 = new Button();
             relayOnButton5.Click += btnModuleRelaySwitchOnPos5_Click;
+            Place(gModuleRelayPositions, relayOnButton5, "On", 5, 1);
             var relayOffButton5 = new Button();
             relayOffButton5.Click += btnModuleRelaySwitchOffPos5_Click;
+            Place(gModuleRelayPositions, relayOffButton5, "Off", 5, 2);
             var relayOnButton6 = new Button();
             relayOnButton6.Click += btnModuleRelaySwitchOnPos6_Click;
+            Place(gModuleRelayPositions, relayOnButton6, "On", 6, 1);
             var relayOffButton6 = new Button();
             relayOffButton6.Click += btnModuleRelaySwitchOffPos6_Click;
+            Place(gModuleRelayPositions, relayOffButton6, "Off", 6, 2);
             var relayOnButton7 = new Button();
             relayOnButton7.Click += btnModuleRelaySwitchOnPos7_Click;
+            Place(gModuleRelayPositions, relayOnButton7, "On", 7, 1);
             var relayOffButton7 = new Button();
             relayOffButton7.Click += btnModuleRelaySwitchOffPos7_Click;
+            Place(gModuleRelayPositions, relayOffButton7, "Off", 7, 2);
             var relayOnButton8 = new Button();
             relayOnButton8.Click += btnModuleRelaySwitchOnPos8_Click;
+            Place(gModuleRelayPositions, relayOnButton8, "On", 8, 1);
             var relayOffButton8 = new Button();
             relayOffButton8.Click += btnModuleRelaySwitchOffPos8_Click;
+            Place(gModuleRelayPositions, relayOffButton8, "Off", 8, 2);
             var relayOnButton9 = new Button();
             relayOnButton9.Click += btnModuleRelaySwitchOnPos9_Click;
+            Place(gModuleRelayPositions, relayOnButton9, "On", 9, 1);
             var relayOffButton9 = new Button();
             relayOffButton9.Click += btnModuleRelaySwitchOffPos9_Click;
+            Place(gModuleRelayPositions, relayOffButton9, "Off", 9, 2);
             var relayOnButton10 = new Button();
             relayOnButton10.Click += btnModuleRelaySwitchOnPos10_Click;
+            Place(gModuleRelayPositions, relayOnButton10, "On", 10, 1);
             var relayOffButton10 = new Button();
             relayOffButton10.Click += btnModuleRelaySwitchOffPos10_Click;
+            Place(gModuleRelayPositions, relayOffButton10, "Off", 10, 2);
             var relayOnButton11 = new Button();
             relayOnButton11.Click += btnModuleRelaySwitchOnPos11_Click;
+            Place(gModuleRelayPositions, relayOnButton11, "On", 11, 1);
             var relayOffButton11 = new Button();
             relayOffButton11.Click += btnModuleRelaySwitchOffPos11_Click;
+            Place(gModuleRelayPositions, relayOffButton11, "Off", 11, 2);
             var relayOnButton12 = new Button();
             relayOnButton12.Click += btnModuleRelaySwitchOnPos12_Click;
+            Place(gModuleRelayPositions, relayOnButton12, "On", 12, 1);
             var relayOffButton12 = new Button();
             relayOffButton12.Click += btnModuleRelaySwitchOffPos12_Click;
+            Place(gModuleRelayPositions, relayOffButton12, "Off", 12, 2);
             var relayOnButton13 = new Button();
             relayOnButton13.Click += btnModuleRelaySwitchOnPos13_Click;
+            Place(gModuleRelayPositions, relayOnButton13, "On", 13, 1);
             var relayOffButton13 = new Button();
             relayOffButton13.Click += btnModuleRelaySwitchOffPos13_Click;
+            Place(gModuleRelayPositions, relayOffButton13, "Off", 13, 2);
             var relayOnButton14 = new Button();
             relayOnButton14.Click += btnModuleRelaySwitchOnPos14_Click;
+            Place(gModuleRelayPositions, relayOnButton14, "On", 14, 1);
             var relayOffButton14 = new Button();
             relayOffButton14.Click += btnModuleRelaySwitchOffPos14_Click;
+            Place(gModuleRelayPositions, relayOffButton14, "Off", 14, 2);
             var relayOnButton15 = new Button();
             relayOnButton15.Click += btnModuleRelaySwitchOnPos15_Click;
+            Place(gModuleRelayPositions, relayOnButton15, "On", 15, 1);
             var relayOffButton15 = new Button();
             relayOffButton15.Click += btnModuleRelaySwitchOffPos15_Click;
+            Place(gModuleRelayPositions, relayOffButton15, "Off", 15, 2);
 
             // The auto sampler enable switch also uses tsModuleEnable_Changed.
             tsModuleEnableAutoSampler.Checked += tsModuleEnable_Changed;
             tsModuleEnableAutoSampler.Unchecked += tsModuleEnable_Changed;
             var autoSamplerEnableButton = new Button();
             autoSamplerEnableButton.Click += btnModuleEnable_Click;
+            Place(spModuleAutoSamplerEnable, autoSamplerEnableButton, "Save");
             cbModuleAmountAutoSampler.SelectionChanged += cbModuleAmount_SelectionChanged;
             var autoSamplerAmountButton = new Button();
             autoSamplerAmountButton.Click += btnModuleAmount_Click;
+            Place(spModuleAutoSamplerAmount, autoSamplerAmountButton, "Save");
             // cbTreeFluxDataRequestAddress, cbModuleTreeFluxCalibrationVariable and
             // cbTreeFluxManualAddress all share treeFluxAdresses_SelectionChanged. That includes
             // the calibration variable combo, which is not an address list, so the handler must
@@ -2072,10 +2142,13 @@ namespace SmartConfig_WPF
             tbTreeFluxAdvancedSpeedSamplePump.PreviewTextInput += NumberValidationTextBox;
             var setChamberPumpSpeedButton = new Button();
             setChamberPumpSpeedButton.Click += btnModuleTreeFluxSetChamberPumpSpeed_Click;
+            Place(gTreeFluxPumpSpeed, setChamberPumpSpeedButton, "Set", 0, 3);
             var setSamplePumpSpeedButton = new Button();
             setSamplePumpSpeedButton.Click += btnModuleTreeFluxSetSamplePumpSpeed_Click;
+            Place(gTreeFluxPumpSpeed, setSamplePumpSpeedButton, "Set", 1, 3);
             var getPumpSpeedButton = new Button();
             getPumpSpeedButton.Click += btnModuleTreeFluxGetPumpSpeed_Click;
+            Place(gTreeFluxPumpSpeed, getPumpSpeedButton, "Read", 2, 3);
             // This combo shares treeFluxAdresses_SelectionChanged with the two address combos.
             cbModuleTreeFluxCalibrationVariable.SelectionChanged += treeFluxAdresses_SelectionChanged;
             // The calibration value uses FloatNumberValidationTextBox. It is the only field in
@@ -2083,120 +2156,174 @@ namespace SmartConfig_WPF
             tbModuleTreeFluxCalibrationValue.PreviewTextInput += FloatNumberValidationTextBox;
             var treeFluxCalibrationSaveButton = new Button();
             treeFluxCalibrationSaveButton.Click += btnModuleCalibrationTreeFluxSave_Click;
+            Place(spModuleTreeFluxCalibration, treeFluxCalibrationSaveButton, "Save");
             var treeFluxCalibrationApplyButton = new Button();
             treeFluxCalibrationApplyButton.Click += btnModuleCalibrationTreeFluxApply_Click;
+            Place(spModuleTreeFluxCalibration, treeFluxCalibrationApplyButton, "Apply");
             var treeFluxOnButton0 = new Button();
             treeFluxOnButton0.Click += btnModuleTreeFluxSwitchOnPos0_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton0, "On", 0, 1);
             var treeFluxOffButton0 = new Button();
             treeFluxOffButton0.Click += btnModuleTreeFluxSwitchOffPos0_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton0, "Off", 0, 2);
             var treeFluxOnButton1 = new Button();
             treeFluxOnButton1.Click += btnModuleTreeFluxSwitchOnPos1_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton1, "On", 1, 1);
             var treeFluxOffButton1 = new Button();
             treeFluxOffButton1.Click += btnModuleTreeFluxSwitchOffPos1_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton1, "Off", 1, 2);
             var treeFluxOnButton2 = new Button();
             treeFluxOnButton2.Click += btnModuleTreeFluxSwitchOnPos2_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton2, "On", 2, 1);
             var treeFluxOffButton2 = new Button();
             treeFluxOffButton2.Click += btnModuleTreeFluxSwitchOffPos2_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton2, "Off", 2, 2);
             var treeFluxOnButton3 = new Button();
             treeFluxOnButton3.Click += btnModuleTreeFluxSwitchOnPos3_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton3, "On", 3, 1);
             var treeFluxOffButton3 = new Button();
             treeFluxOffButton3.Click += btnModuleTreeFluxSwitchOffPos3_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton3, "Off", 3, 2);
             var treeFluxOnButton4 = new Button();
             treeFluxOnButton4.Click += btnModuleTreeFluxSwitchOnPos4_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton4, "On", 4, 1);
             var treeFluxOffButton4 = new Button();
             treeFluxOffButton4.Click += btnModuleTreeFluxSwitchOffPos4_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton4, "Off", 4, 2);
             var treeFluxOnButton5 = new Button();
             treeFluxOnButton5.Click += btnModuleTreeFluxSwitchOnPos5_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton5, "On", 5, 1);
             var treeFluxOffButton5 = new Button();
             treeFluxOffButton5.Click += btnModuleTreeFluxSwitchOffPos5_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton5, "Off", 5, 2);
             var treeFluxOnButton6 = new Button();
             treeFluxOnButton6.Click += btnModuleTreeFluxSwitchOnPos6_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton6, "On", 6, 1);
             var treeFluxOffButton6 = new Button();
             treeFluxOffButton6.Click += btnModuleTreeFluxSwitchOffPos6_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton6, "Off", 6, 2);
             var treeFluxOnButton7 = new Button();
             treeFluxOnButton7.Click += btnModuleTreeFluxSwitchOnPos7_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton7, "On", 7, 1);
             var treeFluxOffButton7 = new Button();
             treeFluxOffButton7.Click += btnModuleTreeFluxSwitchOffPos7_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton7, "Off", 7, 2);
             // The manual address combo is the third control that shares
             // treeFluxAdresses_SelectionChanged.
             cbTreeFluxManualAddress.SelectionChanged += treeFluxAdresses_SelectionChanged;
             var treeFluxOnButton10 = new Button();
             treeFluxOnButton10.Click += btnModuleTreeFluxSwitchOnPos10_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton10, "On", 8, 1);
             var treeFluxOffButton10 = new Button();
             treeFluxOffButton10.Click += btnModuleTreeFluxSwitchOffPos10_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton10, "Off", 8, 2);
             var treeFluxOnButton11 = new Button();
             treeFluxOnButton11.Click += btnModuleTreeFluxSwitchOnPos11_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton11, "On", 9, 1);
             var treeFluxOffButton11 = new Button();
             treeFluxOffButton11.Click += btnModuleTreeFluxSwitchOffPos11_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton11, "Off", 9, 2);
             var treeFluxOnButton13 = new Button();
             treeFluxOnButton13.Click += btnModuleTreeFluxSwitchOnPos13_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton13, "On", 11, 1);
             var treeFluxOffButton13 = new Button();
             treeFluxOffButton13.Click += btnModuleTreeFluxSwitchOffPos13_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton13, "Off", 11, 2);
             var treeFluxOnButton13Inv = new Button();
             treeFluxOnButton13Inv.Click += btnModuleTreeFluxSwitchOnPos13Inv_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton13Inv, "On", 12, 1);
             var treeFluxOffButton13Inv = new Button();
             treeFluxOffButton13Inv.Click += btnModuleTreeFluxSwitchOffPos13Inv_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton13Inv, "Off", 12, 2);
             var treeFluxOnButton12 = new Button();
             treeFluxOnButton12.Click += btnModuleTreeFluxSwitchOnPos12_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOnButton12, "On", 10, 1);
             var treeFluxOffButton12 = new Button();
             treeFluxOffButton12.Click += btnModuleTreeFluxSwitchOffPos12_Click;
+            Place(gModuleTreeFluxPositions, treeFluxOffButton12, "Off", 10, 2);
 
             // The multiplexer enable switch and amount combo reuse the shared module handlers.
             tsModuleEnableMultiPlexer.Checked += tsModuleEnable_Changed;
             tsModuleEnableMultiPlexer.Unchecked += tsModuleEnable_Changed;
             var multiPlexerEnableButton = new Button();
             multiPlexerEnableButton.Click += btnModuleEnable_Click;
+            Place(spModuleMultiPlexerEnable, multiPlexerEnableButton, "Save");
             cbModuleAmountMultiPlexer.SelectionChanged += cbModuleAmount_SelectionChanged;
             var multiPlexerAmountButton = new Button();
             multiPlexerAmountButton.Click += btnModuleAmount_Click;
+            Place(spModuleMultiPlexerAmount, multiPlexerAmountButton, "Save");
             var multiPlexerOnButton1 = new Button();
             multiPlexerOnButton1.Click += btnModuleMultiPlexerSwitchOnPos1_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton1, "On", 0, 1);
             var multiPlexerOffButton1 = new Button();
             multiPlexerOffButton1.Click += btnModuleMultiPlexerSwitchOffPos1_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton1, "Off", 0, 2);
             var multiPlexerOnButton1Inv = new Button();
             multiPlexerOnButton1Inv.Click += btnModuleMultiPlexerSwitchOnPos1_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton1Inv, "On inverted", 0, 4);
             var multiPlexerOffButton1Inv = new Button();
             multiPlexerOffButton1Inv.Click += btnModuleMultiPlexerSwitchOffPos1_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton1Inv, "Off inverted", 0, 5);
             var multiPlexerOnButton2 = new Button();
             multiPlexerOnButton2.Click += btnModuleMultiPlexerSwitchOnPos2_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton2, "On", 1, 1);
             var multiPlexerOffButton2 = new Button();
             multiPlexerOffButton2.Click += btnModuleMultiPlexerSwitchOffPos2_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton2, "Off", 1, 2);
             var multiPlexerOnButton2Inv = new Button();
             multiPlexerOnButton2Inv.Click += btnModuleMultiPlexerSwitchOnPos2_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton2Inv, "On inverted", 1, 4);
             var multiPlexerOffButton2Inv = new Button();
             multiPlexerOffButton2Inv.Click += btnModuleMultiPlexerSwitchOffPos2_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton2Inv, "Off inverted", 1, 5);
             var multiPlexerOnButton3 = new Button();
             multiPlexerOnButton3.Click += btnModuleMultiPlexerSwitchOnPos3_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton3, "On", 2, 1);
             var multiPlexerOffButton3 = new Button();
             multiPlexerOffButton3.Click += btnModuleMultiPlexerSwitchOffPos3_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton3, "Off", 2, 2);
             var multiPlexerOnButton3Inv = new Button();
             multiPlexerOnButton3Inv.Click += btnModuleMultiPlexerSwitchOnPos3_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton3Inv, "On inverted", 2, 4);
             var multiPlexerOffButton3Inv = new Button();
             multiPlexerOffButton3Inv.Click += btnModuleMultiPlexerSwitchOffPos3_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton3Inv, "Off inverted", 2, 5);
             var multiPlexerOnButton4 = new Button();
             multiPlexerOnButton4.Click += btnModuleMultiPlexerSwitchOnPos4_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton4, "On", 3, 1);
             var multiPlexerOffButton4 = new Button();
             multiPlexerOffButton4.Click += btnModuleMultiPlexerSwitchOffPos4_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton4, "Off", 3, 2);
             var multiPlexerOnButton4Inv = new Button();
             multiPlexerOnButton4Inv.Click += btnModuleMultiPlexerSwitchOnPos4_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton4Inv, "On inverted", 3, 4);
             var multiPlexerOffButton4Inv = new Button();
             multiPlexerOffButton4Inv.Click += btnModuleMultiPlexerSwitchOffPos4_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton4Inv, "Off inverted", 3, 5);
             var multiPlexerOnButton5 = new Button();
             multiPlexerOnButton5.Click += btnModuleMultiPlexerSwitchOnPos5_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton5, "On", 4, 1);
             var multiPlexerOffButton5 = new Button();
             multiPlexerOffButton5.Click += btnModuleMultiPlexerSwitchOffPos5_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton5, "Off", 4, 2);
             var multiPlexerOnButton5Inv = new Button();
             multiPlexerOnButton5Inv.Click += btnModuleMultiPlexerSwitchOnPos5_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton5Inv, "On inverted", 4, 4);
             var multiPlexerOffButton5Inv = new Button();
             multiPlexerOffButton5Inv.Click += btnModuleMultiPlexerSwitchOffPos5_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton5Inv, "Off inverted", 4, 5);
             var multiPlexerOnButton6 = new Button();
             multiPlexerOnButton6.Click += btnModuleMultiPlexerSwitchOnPos6_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton6, "On", 5, 1);
             var multiPlexerOffButton6 = new Button();
             multiPlexerOffButton6.Click += btnModuleMultiPlexerSwitchOffPos6_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton6, "Off", 5, 2);
             var multiPlexerOnButton6Inv = new Button();
             multiPlexerOnButton6Inv.Click += btnModuleMultiPlexerSwitchOnPos6_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOnButton6Inv, "On inverted", 5, 4);
             var multiPlexerOffButton6Inv = new Button();
             multiPlexerOffButton6Inv.Click += btnModuleMultiPlexerSwitchOffPos6_Inv_Click;
+            Place(gModuleMultiPlexerPositions, multiPlexerOffButton6Inv, "Off inverted", 5, 5);
 
             // Outputs
             btnSettingsOutputSwitch1.Click += btnSettingsOutputSwitch1_Click;
@@ -2309,6 +2436,7 @@ namespace SmartConfig_WPF
             // Advanced settings and device information
             var uploaderButton = new Button();
             uploaderButton.Click += miUploader_Click;
+            Place(spDeviceInformationUpdate, uploaderButton, "Uploader");
             // The six system config boxes share one handler for both directions and are saved by
             // btnSystemConfigSave.
             cbSystemConfig_0.Checked += cbSystemConfig_Changed;
@@ -2359,6 +2487,7 @@ namespace SmartConfig_WPF
             tsAdvancedPlotter.Checked += tsAdvancedPlotter_Checked_Changed;
             var basicLoadButton = new Button();
             basicLoadButton.Click += btnSettingsBasicLoad_Click;
+            Place(spSettingsAdvancedFile, basicLoadButton, "Load settings");
 
             // Footer and serial monitor
             eSerialMonitor.MouseEnter += eSerialMonitor_MouseEnter;
@@ -2371,6 +2500,7 @@ namespace SmartConfig_WPF
             ugLiveData.SizeChanged += ugLiveData_SizeChanged;
             var serialMonitorCopyButton = new Button();
             serialMonitorCopyButton.Click += btnSerialMonitorCopy_Click;
+            Place(spSerialMonitorButtons, serialMonitorCopyButton, "Copy");
             var serialMonitorClearButton = btnSerialMonitorClear;
             serialMonitorClearButton.Click += btnSerialMonitorClear_Click;
             // Module debug output is turned on and off through one handler.
@@ -2378,8 +2508,10 @@ namespace SmartConfig_WPF
             tsDebugModule.Unchecked += tsDebugModule_CheckedChanged;
             var moduleMonitorCopyButton = new Button();
             moduleMonitorCopyButton.Click += btnModuleMonitorCopy_Click;
+            Place(spModuleMonitorButtons, moduleMonitorCopyButton, "Copy");
             var moduleMonitorClearButton = new Button();
             moduleMonitorClearButton.Click += btnModuleMonitorClear_Click;
+            Place(spModuleMonitorButtons, moduleMonitorClearButton, "Clear");
 
             // Admin
             tbAdminEepromAddress.PreviewTextInput += NumberValidationTextBox;
