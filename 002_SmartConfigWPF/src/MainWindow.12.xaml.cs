@@ -59,7 +59,8 @@ namespace SmartConfig_WPF
         /// <summary>
         /// Builds the window's content from the control fields. Call it once, after
         /// InitializeLayout: a WPF element has one parent, so a second call would throw when it
-        /// adds a control again. Captions are only set where the code itself sets none.
+        /// adds a control again. Captions come from the control names; where the code changes a
+        /// caption itself, the layout starts from the code's own text.
         /// </summary>
         private void BuildLayout()
         {
@@ -95,7 +96,7 @@ namespace SmartConfig_WPF
             BuildAdmin();
             BuildSerialMonitor();
 
-            // The serial monitor sits right of the main grid; EnableGUI switches the two apart.
+            // The serial monitor sits right of the main grid; EnableGUI enables the two separately.
             Content = Docked(Dock.Right, eSerialMonitor, gMainContent);
         }
 
@@ -895,9 +896,10 @@ namespace SmartConfig_WPF
                         Caption(btnSettingsTelemetryDeleteCertificates, "Delete certificates")))));
 
             Fill(btnRemoteUpdate, Row(Picture(imgUpdate2), Note("Remote update")));
+            // The live data button's caption is its state: "enable" until the live view runs.
             Page(tiSettingsTelemetryWireless, "Wireless", Stack(
                 Row(Caption(btnTelemtryRequestState, "Request state"), lblUIonline, lblSamplerStateOnline),
-                Row(Caption(btnTelemtryLiveData, "Live data"), btnRemoteUpdate)));
+                Row(Caption(btnTelemtryLiveData, "enable"), btnRemoteUpdate)));
 
             Page(tiSettingsTelemetryDebug, "Debug", Scroll(Stack(
                 Row(Switch("Debug", tsDebugCellular), Switch("Auto scroll", tsAutoScrollCellular), Switch("Custom mode", tsCellularCustomMode)),
