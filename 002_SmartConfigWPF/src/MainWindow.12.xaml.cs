@@ -1025,19 +1025,7 @@ namespace SmartConfig_WPF
             foreach (string rate in baudRates)
                 cbSettingsUart3BaudRate.Items.Add(rate);
 
-            // A module amount is stored as one nibble (ApplyUShortToComboBoxes), so the index is
-            // the amount, 0 to 15. The TreeFlux address pickers pass their index on as the module
-            // address, over the same range.
-            for (int i = 0; i < 16; i++)
-            {
-                cbModuleAmountAquaMate.Items.Add(i);
-                cbModuleAmountMultiRelay.Items.Add(i);
-                cbModuleAmountAutoSampler.Items.Add(i);
-                cbModuleAmountMultiPlexer.Items.Add(i);
-                cbTreeFluxDataRequestAddress.Items.Add(i);
-                cbTreeFluxAdvancedAddress.Items.Add(i);
-                cbTreeFluxManualAddress.Items.Add(i);
-            }
+            // The module amount and address boxes are filled by InitModule.
 
             // One entry per SD card file in SdFiles order: the index is the file number the SD
             // commands send, and ShowHideSD hides the entries from the fourth on.
