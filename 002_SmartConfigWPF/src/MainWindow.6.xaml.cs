@@ -574,6 +574,9 @@ namespace SmartConfig_WPF
 
         private void LoadSettingsBasic()
         {
+            // The groups are listed first: selecting a mode below shows its group and hides the
+            // others.
+            gbBasicSettings = new[] { gbSettingsBasicUserDef, gbSettingsBasicAquaMate, gbSettingsBasicTreeFlux };
 
             // Populate ComboBox with options
             cbSamplerMode.Items.Add("User defined");
@@ -583,7 +586,6 @@ namespace SmartConfig_WPF
             cbSamplerMode.SelectedIndex = 0;
 
 
-            gbBasicSettings = new[] { gbSettingsBasicUserDef, gbSettingsBasicAquaMate, gbSettingsBasicTreeFlux };
             cbTrigger = new[] { cbTriggerInitial, cbTriggerRepeating };
             cbTriggerSensorCondition = new[] { cbTriggerInitialSensorCondition, cbTriggerRepeatingSensorCondition };
 
