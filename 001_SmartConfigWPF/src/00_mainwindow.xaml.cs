@@ -32,8 +32,7 @@ namespace SmartConfig_WPF
             MessageBoxResult _ret = MessageBox.Show($"This operation usually takes between 2 to 5 minutes,\nSwitching the device off during this operation can cause damage.", "Please confirm!", MessageBoxButton.YesNoCancel, MessageBoxImage.Information);
             if (_ret == MessageBoxResult.Yes)
             {
-                string _textline = $"cel,com,AT+COPS=?";
-                SendToSampler(_textline);
+                UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_SEARCH_PROVIDER);
             }
         }
 
@@ -47,8 +46,8 @@ namespace SmartConfig_WPF
                 {
                     // Mode 1 selects the operator by hand and format 2 gives it as a numeric ID.
                     // The text is sent as typed; the only check is that it is not empty.
-                    string _textline = $"cel,com,AT+COPS=1,2,{tbCellularProviderID.Text}";
-                    SendToSampler(_textline);
+                    string _textline = $"AT+COPS=1,2,{tbCellularProviderID.Text}";
+                    UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
                 }
             }
             else
@@ -62,51 +61,51 @@ namespace SmartConfig_WPF
             MessageBoxResult _ret = MessageBox.Show($"Set operator selection to automatic ", "Please confirm!", MessageBoxButton.YesNoCancel);
             if (_ret == MessageBoxResult.Yes)
             {
-                string _textline = $"cel,com,AT+COPS=0";
-                SendToSampler(_textline);
+                string _textline = $"AT+COPS=0";
+                UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
             }
         }
 
            private void btnCheckConnectedProvider_Click(object sender, RoutedEventArgs e)
         {
-                string _textline = $"cel,com,AT+COPS?";
-                SendToSampler(_textline);
+                string _textline = $"AT+COPS?";
+                UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
         }
 
         private void btnCellularApplyAPN_Click(object sender, RoutedEventArgs e)
         {
             // Sets PDP context 1 to type IP with the APN from the text box. It is sent as typed,
             // even when empty.
-            string _textline = $"cel,com,AT+CGDCONT=1,IP,{tbTempAPN.Text}";
-            SendToSampler(_textline);
+            string _textline = $"AT+CGDCONT=1,IP,{tbTempAPN.Text}";
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
         }
 
         private void btnCellularSetFlightMode_Click(object sender, RoutedEventArgs e)
         {
             // AT+CFUN=4 turns the radio off while the module stays powered. AT+CFUN=1 turns it
             // back on.
-            string _textline = $"cel,com,AT+CFUN=4";
-            SendToSampler(_textline);
+            string _textline = $"AT+CFUN=4";
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
         }
 
         private void btnCellularSetFullFunctionallity_Click(object sender, RoutedEventArgs e)
         {
-            string _textline = $"cel,com,AT+CFUN=1";
-            SendToSampler(_textline);
+            string _textline = $"AT+CFUN=1";
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
         }
 
         private void btnCellularCheckConnection_Click(object sender, RoutedEventArgs e)
         {
             // Asks for the EPS network registration status.
-            string _textline = $"cel,com,AT+CEREG?";
-            SendToSampler(_textline);
+            string _textline = $"AT+CEREG?";
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
         }
 
         private void btnCellularCheckSignal_Click(object sender, RoutedEventArgs e)
         {
             // Asks for signal strength and bit error rate.
-            string _textline = $"cel,com,AT+CSQ";
-            SendToSampler(_textline);
+            string _textline = $"AT+CSQ";
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
         }
 
         private void cbCellulaConfig_Changed(object sender, RoutedEventArgs e)
@@ -116,18 +115,16 @@ namespace SmartConfig_WPF
     
         private void btnCellularConfigLoad_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = Program.EEPROMread;
-            // A read is the prefix plus the address alone. A write adds a comma and the value, as
-            // in "144,<value>".
-            dataOUT += $"186";
-            SendToSampler(dataOUT);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_CELLULAR_SETTINGS);
             pbCellularConfig.Value = 0.0;
         }
 
 
         private void btnCellularConfigSave_Click(object sender, RoutedEventArgs e)
         {
-           
+            // Box i is bit i of the word, as HandleEEPROM ticks the boxes from it.
+            pbCellularConfig.Value = 0.0;
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_CELLULAR_SETTINGS, GetValueFromToggles(cbCellularConfig));
         }
 
 
@@ -160,18 +157,13 @@ namespace SmartConfig_WPF
         private void btnLowVoltageSave_Click(object sender, RoutedEventArgs e)
         {
             pbLowVoltage.Value = 0;
-            dataOUT = Program.EEPROMwrite;
-            dataOUT += $"144,";
-            dataOUT += $"{tbLowVoltage.Text}";
-            SendToSampler(dataOUT);
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_LOW_VOLTAGE_THRESHOLD, tbLowVoltage.Text);
         }
 
         private void btnLowVoltageLoad_Click(object sender, RoutedEventArgs e)
         {
             pbLowVoltage.Value = 0;
-            dataOUT = Program.EEPROMread;
-            dataOUT += $"144";
-            SendToSampler(dataOUT);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_LOW_VOLTAGE_THRESHOLD);
         }
 
         private void tbLowVoltage_TextChanged(object sender, TextChangedEventArgs e)
@@ -184,10 +176,7 @@ namespace SmartConfig_WPF
         private void btnDisablePowerDownSave_Click(object sender, RoutedEventArgs e)
         {
             pbDisablePowerDown.Value = 0;
-            dataOUT = Program.EEPROMwrite;
-            dataOUT += $"194,";
-            dataOUT += $"{UpdateDisablePowerDown()}";
-            SendToSampler(dataOUT);
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_DISABLE_SENSOR_POWERDOWN, (ushort)UpdateDisablePowerDown());
         }
         private int UpdateDisablePowerDown()
         {
@@ -209,9 +198,7 @@ namespace SmartConfig_WPF
         private void btnDisablePowerDownLoad_Click(object sender, RoutedEventArgs e)
         {
             pbDisablePowerDown.Value = 0;
-            dataOUT = Program.EEPROMread;
-            dataOUT += $"194";
-            SendToSampler(dataOUT);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_DISABLE_SENSOR_POWERDOWN);
         }
 
         private void btnSystemConfigLoad_Click(object sender, RoutedEventArgs e)
@@ -220,22 +207,17 @@ namespace SmartConfig_WPF
             // Ticks are cleared before the read goes out, so none from an earlier load or edit
             // stay on screen while the reply is pending.
             ClearSystemConfig();
-            dataOUT = Program.EEPROMread;
-            dataOUT += $"170";
-            SendToSampler(dataOUT);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_SYSTEM_CONFIG);
         }
 
         private void btnSystemConfigSave_Click(object sender, RoutedEventArgs e)
         {
             pbSystemConfig.Value = 0;
-            dataOUT = Program.EEPROMwrite;
-            dataOUT += $"170,";
-            dataOUT += $"{UpdateSystemConfig()}";
-            // The bitmask is already in dataOUT at this point, so clearing the boxes here does not
-            // change what is sent. Moving the clear above the UpdateSystemConfig call would always
-            // send 0.
+            // Box i is bit i, as HandleEEPROM ticks the boxes from the word. The bitmask is taken
+            // before the boxes are cleared; taking it after the clear would always send 0.
+            ushort _value = GetValueFromToggles(cbSystemConfig);
             ClearSystemConfig();
-            SendToSampler(dataOUT);
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_SYSTEM_CONFIG, _value);
         }
 
         private int UpdateSystemConfig()
@@ -284,22 +266,16 @@ namespace SmartConfig_WPF
         {
             pbStartType.Value = 0;
             pbTrigger.Value = 0;
-            dataOUT = Program.EEPROMread;
-            dataOUT += $"172";
-            SendToSampler(dataOUT);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_TRIGGER);
         }
 
         private void btnStartTypeSave_Click(object sender, RoutedEventArgs e)
         {
             pbStartType.Value = 0;
             pbTrigger.Value = 0;
-            dataOUT = Program.EEPROMwrite;
-            dataOUT += $"172,";
-            // Trigger and start type indexes are joined with no separator between them, so the
-            // device reads them by position; with both at index 0 the line ends in "172,00".
-            dataOUT += $"{cbStartTrigger.SelectedIndex}";
-            dataOUT += $"{cbStartType.SelectedIndex}";
-            SendToSampler(dataOUT);
+            // The trigger index goes in the high byte and the start type index in the low byte,
+            // the way HandleEEPROM reads EEPROM_TRIGGER back.
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_TRIGGER, ConvertTwoUint8ToUint16((byte)cbStartTrigger.SelectedIndex, (byte)cbStartType.SelectedIndex));
         }
 
         private void cbTrigger_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -334,7 +310,7 @@ namespace SmartConfig_WPF
                     // file gives null and nothing is sent.
                     var _dataX = File.ReadAllLines(path).Skip(0).Take(1).FirstOrDefault();
                     if (_dataX != null)
-                        SendToSampler(SendToSerial + _dataX);
+                        UsbSendCommand(UsbCommands.USB_CMD_EEPROM, (byte)EepromSubCommand.EEPROM_CMD_IMPORT, _dataX);
                 }
             }
           }
@@ -355,7 +331,7 @@ namespace SmartConfig_WPF
                 MessageBoxResult _ret = MessageBox.Show($"Do you realy like to reset the sampler?", "Warning", MessageBoxButton.OKCancel, MessageBoxImage.Warning);
                 if (_ret == MessageBoxResult.OK)
                 {
-                    SendToSampler("settings,reset");
+                    UsbSendCommand(UsbCommands.USB_CMD_EEPROM, (byte)EepromSubCommand.EEPROM_CMD_RESET);
                 }
             }
         }

@@ -136,15 +136,16 @@ namespace SmartConfig_WPF
 
         private void tsSettingsSensorRS232ContRead_CheckedChanged(object sender, RoutedEventArgs e)
         {
+            // 1 starts the continuous read and 0 stops it, as for the UART. Header and data replies
+            // fill the RS232 table.
             if (tsSettingsSensorRS232ContRead.IsChecked == true)
             {
-                dataOUT = "calibrate,output,16";
+                UsbSendCommand(UsbCommands.USB_CMD_RS_232, (byte)SensorSubCommand.SENSOR_CMD_LIVE, 1);
             }
             else
             {
-                dataOUT = "calibrate,output,0";
+                UsbSendCommand(UsbCommands.USB_CMD_RS_232, (byte)SensorSubCommand.SENSOR_CMD_LIVE, 0);
             }
-            SendToSampler(dataOUT);
         }
         private void tsSettingsSensorRS232Test_CheckedChanged(object sender, RoutedEventArgs e)
         {

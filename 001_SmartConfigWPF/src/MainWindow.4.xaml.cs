@@ -61,7 +61,7 @@ namespace SmartConfig_WPF
                 // when the reply arrives. If the dialog is cancelled, nothing is sent and path is
                 // unchanged.
                 path = saveFileDialog.FileName;
-                SendToSampler(SendToSerial);
+                UsbSendCommand(UsbCommands.USB_CMD_EEPROM, (byte)EepromSubCommand.EEPROM_CMD_EXPORT);
             }
         }
         private void ClearProgressBarSettings()
@@ -213,39 +213,22 @@ namespace SmartConfig_WPF
         {
             pbUserDef.Value = 0;
 
-            // The order matters. The stored program is deleted first, then each line is appended,
-            // then it is reloaded. Every line sent after the delete adds to a fresh program.
-            dataOUT = "SD,Config,delete";
-            {
-                SendToSampler(dataOUT);
-            }
+            // The order matters. The program file is written with one line per program line, then
+            // it is reloaded, so the editor shows what the sampler stored.
             // If the text uses "\r\n" line breaks, every line except the last still ends in '\r'
             // and is sent that way. A blank line is then a lone '\r', which the length check
             // drops.
             string[] lines = (tbUserDefCode.Text).Split('\n');
-            foreach (string line in lines)
-            {
-                if (line.Length > 1)
-                {
-                    dataOUT = "SD,Config,save,";
-                    dataOUT += line;
-                    SendToSampler(dataOUT);
-                }
-            }
+            WriteSDFile((byte)SdFiles.SD_FILE_PRG, string.Join("\n", lines.Where(line => line.Length > 1)));
             // The editor is cleared before the load request is sent.
             tbUserDefCode.Clear();
-            dataOUT = "SD,Config,load";
-            {
-                SendToSampler(dataOUT);
-
-            }
+            LoadSDFile((byte)SdFiles.SD_FILE_PRG);
         }
 
         private void btnUserDefLoad_Click(object sender, RoutedEventArgs e)
         {
             pbUserDef.Value = 0;
-            dataOUT = "SD,Config,load";
-            SendToSampler(dataOUT);
+            LoadSDFile((byte)SdFiles.SD_FILE_PRG);
         }
 
         private void tbUserDefCode_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)

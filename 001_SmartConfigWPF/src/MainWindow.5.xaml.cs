@@ -41,18 +41,9 @@ namespace SmartConfig_WPF
             if (e.Key == Key.Enter)
             {
                 // Write low volume to folder 1 addr 32
-                dataOUT = Program.EEPROMwrite;
-                // The assignment above replaces whatever an earlier handler left in the shared
-                // dataOUT. If it were removed, the previous command would be sent ahead of this
-                // one. The address goes out as decimal text, and the comma separates it from the
-                // value that follows.
-                dataOUT += "32,";
-                // The text is appended exactly as typed, with no parsing or trimming here. An
-                // empty field sends the message ending at the comma after the address.
-                dataOUT += tbSettingsAnalogCalLowVol1_1.Text;
                 // Each Enter press sends again, so pressing it twice writes the same address
                 // twice. The field keeps its text after sending.
-                SendToSampler(dataOUT);
+                WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_1_LOW_VOL, tbSettingsAnalogCalLowVol1_1.Text);
             }
             else
                 pbSettingsAnalogCalLowVol1_1.Value = 0;
@@ -67,10 +58,7 @@ namespace SmartConfig_WPF
             if (e.Key == Key.Enter)
             {
                 // Write mid volume to folder 1 addr 34
-                dataOUT = Program.EEPROMwrite;
-                dataOUT += "34,";
-                dataOUT += tbSettingsAnalogCalMidVol1_1.Text;
-                SendToSampler(dataOUT);
+                WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_1_MID_VOL, tbSettingsAnalogCalMidVol1_1.Text);
             }
             else
                 pbSettingsAnalogCalMidVol1_1.Value = 0;
@@ -85,10 +73,7 @@ namespace SmartConfig_WPF
             if (e.Key == Key.Enter)
             {
                 // Write high volume to folder 1 addr 36
-                dataOUT = Program.EEPROMwrite;
-                dataOUT += "36,";
-                dataOUT += tbSettingsAnalogCalHighVol1_1.Text;
-                SendToSampler(dataOUT);
+                WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_1_HIG_VOL, tbSettingsAnalogCalHighVol1_1.Text);
             }
             else
                 pbSettingsAnalogCalHighVol1_1.Value = 0;
@@ -103,10 +88,7 @@ namespace SmartConfig_WPF
             if (e.Key == Key.Enter)
             {
                 // Write low value to folder 1 addr 38
-                dataOUT = Program.EEPROMwrite;
-                dataOUT += "38,";
-                dataOUT += tbSettingsAnalogCalLowVal1_1.Text;
-                SendToSampler(dataOUT);
+                WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_1_LOW_VAL, tbSettingsAnalogCalLowVal1_1.Text);
             }
             else
                 pbSettingsAnalogCalLowVal1_1.Value = 0;
@@ -120,10 +102,7 @@ namespace SmartConfig_WPF
             if (e.Key == Key.Enter)
             {
                 // Write mid value to folder 1 addr 40
-                dataOUT = Program.EEPROMwrite;
-                dataOUT += "40,";
-                dataOUT += tbSettingsAnalogCalMidVal1_1.Text;
-                SendToSampler(dataOUT);
+                WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_1_MID_VAL, tbSettingsAnalogCalMidVal1_1.Text);
             }
             else
                 pbSettingsAnalogCalMidVal1_1.Value = 0;
@@ -138,10 +117,7 @@ namespace SmartConfig_WPF
             if (e.Key == Key.Enter)
             {
                 // Write high value to folder 1 addr 42
-                dataOUT = Program.EEPROMwrite;
-                dataOUT += "42,";
-                dataOUT += tbSettingsAnalogCalHighVal1_1.Text;
-                SendToSampler(dataOUT);
+                WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_1_HIG_VAL, tbSettingsAnalogCalHighVal1_1.Text);
             }
             else
                 pbSettingsAnalogCalHighVal1_1.Value = 0;
@@ -156,10 +132,7 @@ namespace SmartConfig_WPF
             if (e.Key == Key.Enter)
             {
                 // Write low volume to folder 1 addr 44
-                dataOUT = Program.EEPROMwrite;
-                dataOUT += "44,";
-                dataOUT += tbSettingsAnalogCalLowVol1_2.Text;
-                SendToSampler(dataOUT);
+                WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_2_LOW_VOL, tbSettingsAnalogCalLowVol1_2.Text);
             }
             else
                 pbSettingsAnalogCalLowVol1_2.Value = 0;
@@ -173,10 +146,7 @@ namespace SmartConfig_WPF
             if (e.Key == Key.Enter)
             {
                 // Write mid volume to folder 1 addr 46
-                dataOUT = Program.EEPROMwrite;
-                dataOUT += "46,";
-                dataOUT += tbSettingsAnalogCalMidVol1_2.Text;
-                SendToSampler(dataOUT);
+                WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_2_MID_VOL, tbSettingsAnalogCalMidVol1_2.Text);
             }
             else
                 pbSettingsAnalogCalMidVol1_2.Value = 0;
@@ -190,10 +160,7 @@ namespace SmartConfig_WPF
             if (e.Key == Key.Enter)
             {
                 // Write high volume to folder 1 addr 48
-                dataOUT = Program.EEPROMwrite;
-                dataOUT += "48,";
-                dataOUT += tbSettingsAnalogCalHighVol1_2.Text;
-                SendToSampler(dataOUT);
+                WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ANALOG_2_HIG_VOL, tbSettingsAnalogCalHighVol1_2.Text);
             }
             else
                 pbSettingsAnalogCalHighVol1_2.Value = 0;

@@ -82,14 +82,12 @@ namespace SmartConfig_WPF
 
 			if (tsSettingsSensorsLiveViewAnalog1_1.IsChecked == true)
 			{
-				dataOUT = "calibrate,output,1";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(1);
 			}
 			else
 			{
 				// Switching a toggle off sends output 0 rather than its own number.
-				dataOUT = "calibrate,output,0";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(0);
 			}
 		}
 
@@ -98,13 +96,11 @@ namespace SmartConfig_WPF
 			uncheckCalibration(2);
 			if (tsSettingsSensorsLiveViewAnalog1_2.IsChecked == true)
 			{
-				dataOUT = "calibrate,output,2";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(2);
 			}
 			else
 			{
-				dataOUT = "calibrate,output,0";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(0);
 			}
 		}
 
@@ -113,13 +109,11 @@ namespace SmartConfig_WPF
 			uncheckCalibration(3);
 			if (tsSettingsSensorsLiveViewAnalog1_3.IsChecked == true)
 			{
-				dataOUT = "calibrate,output,3";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(3);
 			}
 			else
 			{
-				dataOUT = "calibrate,output,0";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(0);
 			}
 		}
 
@@ -128,13 +122,11 @@ namespace SmartConfig_WPF
 			uncheckCalibration(4);
 			if (tsSettingsSensorsLiveViewAnalog2_1.IsChecked == true)
 			{
-				dataOUT = "calibrate,output,4";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(4);
 			}
 			else
 			{
-				dataOUT = "calibrate,output,0";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(0);
 			}
 		}
 		private void tsSettingsSensorsLiveViewAnalog2_2_CheckedChanged(object sender, RoutedEventArgs e)
@@ -142,13 +134,11 @@ namespace SmartConfig_WPF
 			uncheckCalibration(5);
 			if (tsSettingsSensorsLiveViewAnalog2_2.IsChecked == true)
 			{
-				dataOUT = "calibrate,output,5";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(5);
 			}
 			else
 			{
-				dataOUT = "calibrate,output,0";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(0);
 			}
 		}
 		private void tsSettingsSensorsLiveViewAnalog2_3_CheckedChanged(object sender, RoutedEventArgs e)
@@ -156,13 +146,11 @@ namespace SmartConfig_WPF
 			uncheckCalibration(6);
 			if (tsSettingsSensorsLiveViewAnalog2_3.IsChecked == true)
 			{
-				dataOUT = "calibrate,output,6";
-				Program.SerialPortCommunicator.SerialPort.WriteLine(dataOUT);
+				AnalogSensorLiveView(6);
 			}
 			else
 			{
-				dataOUT = "calibrate,output,0";
-				Program.SerialPortCommunicator.SerialPort.WriteLine(dataOUT);
+				AnalogSensorLiveView(0);
 			}
 		}
 		private void tsSettingsSensorsLiveViewAnalog3_1_CheckedChanged(object sender, RoutedEventArgs e)
@@ -170,13 +158,11 @@ namespace SmartConfig_WPF
 			uncheckCalibration(7);
 			if (tsSettingsSensorsLiveViewAnalog3_1.IsChecked == true)
 			{
-				dataOUT = "calibrate,output,7";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(7);
 			}
 			else
 			{
-				dataOUT = "calibrate,output,0";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(0);
 			}
 		}
 
@@ -185,13 +171,11 @@ namespace SmartConfig_WPF
 			uncheckCalibration(8);
 			if (tsSettingsSensorsLiveViewAnalog3_2.IsChecked == true)
 			{
-				dataOUT = "calibrate,output,8";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(8);
 			}
 			else
 			{
-				dataOUT = "calibrate,output,0";
-				SendToSampler(dataOUT);
+				AnalogSensorLiveView(0);
 			}
 		}
 
@@ -200,13 +184,11 @@ namespace SmartConfig_WPF
 			uncheckCalibration(9);
 			if (tsSettingsSensorsLiveViewAnalog3_3.IsChecked == true)
 			{
-				dataOUT = "calibrate,output,9";
-				Program.SerialPortCommunicator.SerialPort.WriteLine(dataOUT);
+				AnalogSensorLiveView(9);
 			}
 			else
 			{
-				dataOUT = "calibrate,output,0";
-				Program.SerialPortCommunicator.SerialPort.WriteLine(dataOUT);
+				AnalogSensorLiveView(0);
 			}
 		}
 
@@ -406,7 +388,7 @@ namespace SmartConfig_WPF
 		}
 		private void btnSettingsSensorRS232DelimiterSave_Click(object sender, RoutedEventArgs e)
 		{
-			SaveSensorRS232Delimiter();
+			SaveRS232StringConfig();
 		}
 		/// <summary>
 		/// Packs both delimiter settings into one 16-bit value written to address 184. After
@@ -455,11 +437,8 @@ namespace SmartConfig_WPF
 		private void btnSettingsSensorRS232DelimiterLoad_Click(object sender, RoutedEventArgs e)
 		{
 			pbSettingsSensorRS232Delimiter.Value = 0;
-			dataOUT = Program.EEPROMread;
-			// Reads the same address that SaveSensorRS232Delimiter writes. The value comes back
-			// packed with the count in the high byte.
-			dataOUT += "184";
-			SendToSampler(dataOUT);
+			// Reads the word that SaveRS232StringConfig writes; the reply sets the string combos.
+			ReadEEprom((ushort)EEPROM_TABLE.EEPROM_RS232_SETTING);
 		}
 		private void tbSettingsSensorRS232ValuesStart_TextChanged(object sender, TextChangedEventArgs e)
 		{
@@ -467,7 +446,7 @@ namespace SmartConfig_WPF
 		private void btnSettingsSensorRS232StringConfigSave_Click(object sender, RoutedEventArgs e)
 		{
 			pbSettingsSensorRS232StringConfig.Value = 0;
-			SaveRS232Position();
+			SaveRS232StringConfig();
 		}
 		/// <summary>
 		/// Packs the start position and value count into one 16-bit value at address 186. Here the
@@ -505,21 +484,17 @@ namespace SmartConfig_WPF
 		private void btnSettingsSensorRS232StringConfigLoad_Click(object sender, RoutedEventArgs e)
 		{
 			pbSettingsSensorRS232StringConfig.Value = 0;
-			dataOUT = Program.EEPROMread;
-			// Reads the same address that SaveRS232Position writes. The value comes back packed
-			// with the start in the high byte.
-			dataOUT += "186";
-			SendToSampler(dataOUT);
+			ReadEEprom((ushort)EEPROM_TABLE.EEPROM_RS232_SETTING);
 		}
 
 		private void btnSettingsSensorRS232ExoRequestData_Click(object sender, RoutedEventArgs e)
 		{
-			SendToSampler("RS232,EXO,data");
+			UsbSendCommand(UsbCommands.USB_CMD_RS_232, (byte)SensorSubCommand.SENSOR_CMD_DATA);
 		}
 
 		private void btnSettingsSensorRS232ExoWipe_Click(object sender, RoutedEventArgs e)
 		{
-			SendToSampler("RS232,EXO,wipe");
+			UsbSendCommand(UsbCommands.USB_CMD_RS_232, (byte)SensorSubCommand.SENSOR_CMD_CLEAN);
 		}
 
 		private void ClearRS232Labels()

@@ -72,41 +72,14 @@ namespace SmartConfig_WPF
         private void btnSettingsOutputConifgPWMLoad_Click(object sender, RoutedEventArgs e)
         {
             pbSettingsOutputConifgPWM.Value = 0;
-            dataOUT = "connection,getOutput";
-            SendToSampler(dataOUT);
+            SerialRequestConfigureOutputs();
         }
         private void btnSettingsOutputConifgPWMSave_Click(object sender, RoutedEventArgs e)
         {
             pbSettingsOutputConifgPWM.Value = 0;
-            byte[] _bytes = new byte[4];
-            dataOUT = Program.EEPROMwrite;
-            dataOUT = dataOUT + "142,";
-            int.TryParse(tbSettingsOutputConifgPWM1.Text, out int _tempVal);
-            // decimal.ToByte throws OverflowException outside 0..255, so each box must hold a byte
-            // value; unparsable text becomes 0.
-            _bytes[0] = decimal.ToByte(_tempVal);
-            int.TryParse(tbSettingsOutputConifgPWM2.Text, out _tempVal);
-            _bytes[1] = decimal.ToByte(_tempVal);
-            Array.Reverse(_bytes);
-            // Bytes become [0,0,b1,b0] after the reverse, and ToUInt16 at index 2 reads b1 then
-            // b0, so on a little-endian machine the first box is the high byte: PWM1=1, PWM2=44
-            // gives 1*256+44 = 300.
-            int _pwmValue = BitConverter.ToUInt16(_bytes, 2);
-            dataOUT = dataOUT + _pwmValue.ToString();
-            SendToSampler(dataOUT);
-
-            dataOUT = Program.EEPROMwrite;
-            dataOUT = dataOUT + "150,";
-            int.TryParse(tbSettingsOutputConifgPWM3.Text, out _tempVal);
-            _bytes[0] = decimal.ToByte(_tempVal);
-            int.TryParse(tbSettingsOutputConifgPWM4.Text, out _tempVal);
-            _bytes[1] = decimal.ToByte(_tempVal);
-            // Reversing [b2,b3,b1,b0] puts the new values at indexes 2 and 3 as [.., b3, b2], so
-            // leftovers from the first pair never reach the result; PWM3 is again the high byte.
-            Array.Reverse(_bytes);
-            _pwmValue = BitConverter.ToUInt16(_bytes, 2);
-            dataOUT = dataOUT + _pwmValue.ToString();
-            SendToSampler(dataOUT);
+            // Output i's strength is nibble i of the word from the top, the way HandleEEPROM sets
+            // the PWM combos from EEPROM_PWM_STRENGTH.
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_PWM_STRENGTH, ConvertComboBoxesToUShort(cbPwmStrength));
         }
         private void tbSettingsOutputConifgPWM_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -114,35 +87,23 @@ namespace SmartConfig_WPF
         }
         private void btnSettingsOutputSwitch1_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = preMessageConnection;
-            dataOUT = dataOUT + "switch,";
-            dataOUT = dataOUT + ValidateSwitch(1).ToString();
-            dataOUT = dataOUT + ",0";
-            SendToSampler(dataOUT);
+            // Outputs are numbered 1 to 4, as for the Off buttons; the ON reply fills the bar.
+            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_ON, 1);
         }
         private void btnSettingsOutputSwitch2_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = preMessageConnection;
-            dataOUT = dataOUT + "switch,";
-            dataOUT = dataOUT + ValidateSwitch(2).ToString();
-            dataOUT = dataOUT + ",0";
-            SendToSampler(dataOUT);
+            // Outputs are numbered 1 to 4, as for the Off buttons; the ON reply fills the bar.
+            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_ON, 2);
         }
         private void btnSettingsOutputSwitch3_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = preMessageConnection;
-            dataOUT = dataOUT + "switch,";
-            dataOUT = dataOUT + ValidateSwitch(3).ToString();
-            dataOUT = dataOUT + ",0";
-            SendToSampler(dataOUT);
+            // Outputs are numbered 1 to 4, as for the Off buttons; the ON reply fills the bar.
+            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_ON, 3);
         }
         private void btnSettingsOutputSwitch4_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = preMessageConnection;
-            dataOUT = dataOUT + "switch,";
-            dataOUT = dataOUT + ValidateSwitch(4).ToString();
-            dataOUT = dataOUT + ",0";
-            SendToSampler(dataOUT);
+            // Outputs are numbered 1 to 4, as for the Off buttons; the ON reply fills the bar.
+            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_ON, 4);
         }
         private int ValidateSwitch(byte _outputPos)
         {
@@ -633,38 +594,36 @@ namespace SmartConfig_WPF
         }
         private void btnTelemtryRequestState_Click(object sender, RoutedEventArgs e)
         {
-            string _dataIN = "state";
-            SendToSampler(_dataIN);
+            UsbSendCommand(UsbCommands.USB_CMD_SAMPLER, (byte)SamplerSubCommand.SAMPLER_CMD_STATE);
         }
         private void btnSettingsTelemetryLoad_Click(object sender, RoutedEventArgs e)
         {
             ClearProgressBarSettingsTelemetry();
-            dataOUT = "SD,transmitter,get";
-            SendToSampler(dataOUT);
+            LoadSDFile((byte)SdFiles.SD_FILE_IOT);
         }
         private void btnSettingsTelemetrySend_Click(object sender, RoutedEventArgs e)
         {
             pbarSettingsTelemetry.Value = 0;
-            dataOUT = "SD,transmitter,set,";
+            dataOUT = "";
 
-            // Field order must match what HandleCellular parses in its settings branch.
+            // Field order must match what HandleSdLoad reads from the IOT file.
             dataOUT += cbTelemtryProvider.SelectedIndex.ToString();
             dataOUT += ",";
             
             dataOUT += tbTelemetryAPN.Text;
             dataOUT += ",";
 
-            dataOUT += tbTelemetryToken.Text;
+            dataOUT += tbTelemetryTokenID.Text;
             dataOUT += ",";
 
-            dataOUT += tbTelemetryID.Text;
+            dataOUT += tbTelemetryUser.Text;
             dataOUT += ",";
 
             dataOUT += tbTelemetryPasswort.Text;
             dataOUT += ",";
 
-            dataOUT += tbTelemetryTopic.Text;
-            SendToSampler(dataOUT);
+            dataOUT += tbTelemetryServer.Text;
+            WriteSDFile((byte)SdFiles.SD_FILE_IOT, dataOUT);
         }
         private void cbTelemtryProvider_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -679,14 +638,12 @@ namespace SmartConfig_WPF
             pbarSettingsTelemetryConnectedSampler.Value = 0;
             pbarSettingsTelemetryConnectedNetwork.Value = 0;
             pbarSettingsTelemetryConnectedServer.Value = 0;
-            dataOUT = "open,Transmitter";
-            SendToSampler(dataOUT);
+            // The state reply sets the three bars through SwitchCellularState.
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_STATE);
         }
         private void btnSettingsTelemetrySendMessage_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = "cel,send,data,";
-            dataOUT = dataOUT + tbSettingsTelemetrySendMessage.Text;
-            SendToSampler(dataOUT);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_SEND, tbSettingsTelemetrySendMessage.Text);
         }
         private void btnSettingsTelemetryCopyResponse_Click(object sender, RoutedEventArgs e)
         {
@@ -694,8 +651,7 @@ namespace SmartConfig_WPF
         }
         private void btnSettingsTelemetryDeleteCertificates_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = "cel,force,6";
-            SendToSampler(dataOUT);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_STATE, (uint)CellularState.CELLULAR_REMOVE_CERTIFICATES);
         }
         private void btnSerialCellularSend_Click(object sender, RoutedEventArgs e)
         {
@@ -708,8 +664,7 @@ namespace SmartConfig_WPF
                 MessageBoxResult messageBoxResult = MessageBox.Show("This operation will force the device cellular module in custome mode.\nAll ongoing operations will terminate.", "Please confirm!", System.Windows.MessageBoxButton.YesNo);
                 if (messageBoxResult == MessageBoxResult.Yes)
                 {
-                    string _command = "cel,force,20";
-                    SendToSampler(_command);
+                    UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_STATE, (uint)CellularState.CELLULAR_CUSTOM_MODE);
                     EnableCustomMode(true);
                 }
                 else
@@ -719,8 +674,7 @@ namespace SmartConfig_WPF
             }
             else
             {
-                string _command = "cel,force,27";
-                SendToSampler(_command);
+                UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_STATE, (uint)CellularState.CELLULAR_RESTART_WITH_INITIAL);
                 EnableCustomMode(false);
             }
         }
@@ -751,9 +705,7 @@ namespace SmartConfig_WPF
         }
         private void SendCellular()
         {
-            string _command = "cel,com,";
-            _command = _command + tbSerialCellularCommand.Text;
-            SendToSampler(_command);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, tbSerialCellularCommand.Text);
         }
         private void btnSerialMonitorCellularCopy_Click(object sender, RoutedEventArgs e)
         {
@@ -761,25 +713,20 @@ namespace SmartConfig_WPF
         }
         private void btnCellularPowerUp_Click(object sender, RoutedEventArgs e)
         {
-            string _command = "cel,on";
-            SendToSampler(_command);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_POWER, 1);
         }
         private void btnCellularPowerDown_Click(object sender, RoutedEventArgs e)
         {
-            string _command = "cel,off";
-            SendToSampler(_command);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_POWER, 0);
         }
         private void btnCellularSoftRestart_Click(object sender, RoutedEventArgs e)
         {
-            string _command = "cel,restart";
-            SendToSampler(_command);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_STATE, (uint)CellularState.CELLULAR_RESTART);
         }
         private void btnDeregisterProvider_Click(object sender, RoutedEventArgs e)
         {
-            string _command = "cel,com,";
             // AT+COPS=2 deregisters the modem from the network.
-            _command += "AT+COPS=2";
-            SendToSampler(_command);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT+COPS=2");
         }
         private void btnSetMnoProfile_Click(object sender, RoutedEventArgs e)
         {
@@ -788,10 +735,7 @@ namespace SmartConfig_WPF
                 MessageBoxResult messageBoxResult = MessageBox.Show("Applies MNO profile " + tbMnoProfile.Text + " to the module", "Please confirm!", System.Windows.MessageBoxButton.YesNo);
                 if (messageBoxResult == MessageBoxResult.Yes)
                 {
-                    string _command = "cel,com,";
-                    _command += "AT+UMNOPROF=";
-                    _command += tbMnoProfile.Text;
-                    SendToSampler(_command);
+                    UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT+UMNOPROF=" + tbMnoProfile.Text);
                 }
             }
             else
@@ -801,9 +745,7 @@ namespace SmartConfig_WPF
         }
         private void btnCellularCheckResponse_Click(object sender, RoutedEventArgs e)
         {
-            string _command = "cel,com,";
-            _command += "AT";
-            SendToSampler(_command);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT");
         }
     }
 }

@@ -170,7 +170,6 @@ namespace SmartConfig_WPF
             btnSettingsBasicLoad.Click += btnSettingsBasicLoad_Click;
 
             HookNumberBox(tbSettingsBasicAveraging, tbSettingsBasicAveraging_TextChanged);
-            btnSettingsBasicAveraging.Click += btnSettingsBasicAveraging_Click;
 
             HookNumberBox(tbBasicTimeOne, tbBasicTimeOne_TextChanged);
             btnSettingsBasicTimeOne.Click += btnSettingsBasicTimeOne_Click;

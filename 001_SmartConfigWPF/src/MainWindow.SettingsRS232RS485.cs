@@ -111,9 +111,8 @@ namespace SmartConfig_WPF
         private void btnSettingsRS232ExoVariablesLoad_Click(object sender, RoutedEventArgs e)
         {
 
-            dataOUT = "SD,RS232load";  //AnyPort^
             pbSettingsRS232ExoVariables.Value = 0; //Clear Progress Bar
-            SendToSampler(dataOUT);
+            LoadSDFile((byte)SdFiles.SD_FILE_RS_232);
 
         }
 
@@ -124,7 +123,8 @@ namespace SmartConfig_WPF
             // Always sends 16 comma-separated fields in box order, empty boxes included, so a
             // field's position matches its variable number. A comma typed into a box becomes an
             // extra field.
-            dataOUT = "SD,RS232save,"; //* Send Update *
+            // They are the file's header line; data, wipe and exclude follow.
+            dataOUT = "";
             dataOUT += tbSettingsSensorRS232Variable_1.Text;
             dataOUT += ",";
             dataOUT += tbSettingsSensorRS232Variable_2.Text;
@@ -156,7 +156,7 @@ namespace SmartConfig_WPF
             dataOUT += tbSettingsSensorRS232Variable_15.Text;
             dataOUT += ",";
             dataOUT += tbSettingsSensorRS232Variable_16.Text;
-            SendToSampler(dataOUT);
+            WriteSDFile((byte)SdFiles.SD_FILE_RS_232, string.Join("\n", dataOUT, tbRS232Data.Text, tbRS232Wipe.Text, tbRS232Exclude.Text));
         }
 
         private void cbSettingsBaudRate_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -176,26 +176,22 @@ namespace SmartConfig_WPF
         private void btnSettingsBaudRateSave_Click(object sender, RoutedEventArgs e)
         {
             ClearBaudRate();
-            // The payload is address 152, a comma, then one digit per port in the order RS485,
-            // RS232, UART1, UART2, each being SelectedIndex + 1. Example: indices 2, 0, 3, 3 give
-            // "152,3144". A combo with nothing selected gives 0, and an index above 8 gives two
-            // digits that shift the rest.
-            dataOUT = Program.EEPROMwrite;
-            dataOUT += "152,";  // baudrate address
-            dataOUT += (cbSettingsRS485BaudRate.SelectedIndex + 1).ToString();
-            dataOUT += (cbSettingsRS232BaudRate.SelectedIndex + 1).ToString();
-            dataOUT += (cbSettingsUart1BaudRate.SelectedIndex + 1).ToString();
-            dataOUT += (cbSettingsUart2BaudRate.SelectedIndex + 1).ToString();
-            SendToSampler(dataOUT);
+            // Each port's baud rate is the top nibble of its configuration word, so the words of
+            // RS485, RS232, UART1 and UART2 are written as HandleEEPROM reads them back.
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_RS485_CONFIG, ConvertComboBoxesToUShort(cbRS485Config));
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_RS232_CONFIG, ConvertComboBoxesToUShort(cbRS232Config));
+            SaveUartConfig(1);
+            SaveUartConfig(2);
         }
 
         private void btnSettingsBaudRateLoad_Click(object sender, RoutedEventArgs e)
         {
             ClearBaudRate();
-            // Reads back the same address 152 that the save writes.
-            dataOUT = Program.EEPROMread;
-            dataOUT += "152";
-            SendToSampler(dataOUT);
+            // Reads back the same words that the save writes.
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_RS485_CONFIG);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_RS232_CONFIG);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_UART1_CONFIG);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_UART2_CONFIG);
 
         }
     }

@@ -112,31 +112,24 @@ namespace SmartConfig_WPF
             // IsChecked is bool?, so a null state takes the else branch and sends the off command.
             if (tsSettingsSensorRS485ContRead.IsChecked == true)
             {
-                // The address text is sent as typed. Example: address "5" sends "leadMed,5,data".
-                dataOUT = "leadMed,";
-                dataOUT += tbSettingsSensorRS485Address.Text;
-                dataOUT += ",data";
-                SendToSampler(dataOUT);
+                // 1 starts the continuous read, as for the UART; data replies fill the Modbus tiles.
+                UsbSendCommand(UsbCommands.USB_CMD_RS_485, (byte)SensorSubCommand.SENSOR_CMD_LIVE, 1);
             }
             else
             {
                 // This is the same off command the SDI-12 continuous-read toggle sends.
-                dataOUT = "calibrate,output,0";
-                SendToSampler(dataOUT);
+                UsbSendCommand(UsbCommands.USB_CMD_RS_485, (byte)SensorSubCommand.SENSOR_CMD_LIVE, 0);
             }
         }
 
         private void btnSettingsSensorRS485Wipe_Click(object sender, RoutedEventArgs e)        { 
-              dataOUT = "leadMed,";
-              dataOUT += tbSettingsSensorRS485Address.Text;
-              dataOUT += ",wipe";
-              SendToSampler(dataOUT);
+              // The address text goes out as a number; text that is not one sends 0.
+              UsbSendCommand(UsbCommands.USB_CMD_RS_485, (byte)SensorSubCommand.SENSOR_CMD_CLEAN, ParseStringNumber(tbSettingsSensorRS485Address.Text));
         }
 
         private void btnSettingsSensorRS485PassThrough_Click(object sender, RoutedEventArgs e)
         {
-             dataOUT = "leadMed,setPassThrough";
-             SendToSampler(dataOUT);
+             UsbSendCommand(UsbCommands.USB_CMD_RS_485, (byte)SensorSubCommand.SENSOR_CMD_PASSTHROUGH);
         }
 
 

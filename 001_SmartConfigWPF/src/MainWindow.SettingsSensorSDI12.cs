@@ -40,50 +40,34 @@ namespace SmartConfig_WPF
 
         private void btnSettingsSensorSDI12CheckConnected_Click(object sender, RoutedEventArgs e)
         {
-            SendToSampler("SDI,check");
+            UsbSendCommand(UsbCommands.USB_CMD_SDI_12, (byte)SensorSubCommand.SENSOR_CMD_INIT);
         }
 
         /// <summary>
-        /// Every SDI-12 request goes to the sampler wrapped as "SDI,cmd,&lt;command&gt;".
+        /// Every SDI-12 request goes to the sampler as a custom command of the SDI-12 port.
         /// </summary>
         private void SendSDICommand(string _command) {
-              dataOUT = "SDI,cmd,";
-              dataOUT += _command;
-              SendToSampler(dataOUT);
+              UsbSendCommand(UsbCommands.USB_CMD_SDI_12, (byte)SensorSubCommand.SENSOR_CMD_CUSTOM, _command);
         }
 
         private void btnSettingsSensorSDI12CommandsLoad_Click(object sender, RoutedEventArgs e)
         {
             pbSettingsSensorSDI12Commands.Value = 0;//* Clear Progress Bar *//
             tbSettingsSDI12Commands.Clear();
-            dataOUT = "SD,SDIload"; //AnyPort^
-            SendToSampler(dataOUT);
+            LoadSDFile((byte)SdFiles.SD_FILE_SDI_12);
         }
 
         private void btnSettingsSensorSDI12CommandsSave_Click(object sender, RoutedEventArgs e)
         {
             //* Send Update *//
             pbSettingsSensorSDI12Commands.Value = 0;//* Clear Progress Bar *//
-            // The stored list is deleted before the new one is saved, then reloaded so the box
+            // The list is saved as the SDI-12 file, then reloaded so the box
             // shows what the sampler stored.
-            dataOUT = "SD,SDIdelete";
-            SendToSampler(dataOUT);
-
             string[] lines = tbSettingsSDI12Commands.Text.Split('\n');
-            dataOUT = "SD,SDIsave";
-            foreach (var value in lines)
-            {
-                // Drops blank and very short lines. Splitting on '\n' leaves the '\r' of "\r\n" in
-                // place, so a blank line of just "\r" is dropped too.
-                if (value.Length > 2)
-                {
-                    dataOUT += ",";
-                    dataOUT += value;
-                }
-
-            }
-            SendToSampler(dataOUT);
-            SendToSampler("SD,SDIload");
+            // Drops blank and very short lines. Splitting on '\n' leaves the '\r' of "\r\n" in
+            // place, so a blank line of just "\r" is dropped too.
+            WriteSDFile((byte)SdFiles.SD_FILE_SDI_12, string.Join("\n", lines.Where(value => value.Length > 2)));
+            LoadSDFile((byte)SdFiles.SD_FILE_SDI_12);
             // Cleared so the reply to the SDIload sent above is appended to an empty box, not
             // after the old text.
             tbSettingsSDI12Commands.Clear();
@@ -151,15 +135,14 @@ namespace SmartConfig_WPF
             // CONTREAD
             private void tsSettingsSensorSDI12ContRead_CheckedChanged(object sender, RoutedEventArgs e)
             {
+                // 1 starts the continuous read and 0 stops it; data replies fill the response box.
                 if (tsSettingsSensorSDI12ContRead.IsChecked == true)
                 {
-                    dataOUT = "calibrate,output,17";
-                    SendToSampler(dataOUT);
+                    UsbSendCommand(UsbCommands.USB_CMD_SDI_12, (byte)SensorSubCommand.SENSOR_CMD_LIVE, 1);
                 }
                 else
                 {
-                    dataOUT = "calibrate,output,0";
-                    SendToSampler(dataOUT);
+                    UsbSendCommand(UsbCommands.USB_CMD_SDI_12, (byte)SensorSubCommand.SENSOR_CMD_LIVE, 0);
                 }
             }
 

@@ -189,12 +189,9 @@ namespace SmartConfig_WPF
             pbSettingsSensorAnalog1.Value = 0;
             pbSettingsSensorAnalog2.Value = 0;
 
-            // The write format is the EEPROM write prefix, then the address and a comma, then the
-            // value. Load uses the same address without a comma, and both must stay in step.
-            dataOUT = Program.EEPROMwrite;
-            dataOUT += "148,";
-            dataOUT += UpdateSettingsSensorConfig().ToString();
-            SendToSampler(dataOUT);
+            // Switch i of tsInputs is bit i of the interface word, as HandleEEPROM sets the
+            // switches from it. Load reads the same address, and both must stay in step.
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_ACTIVE_SENSOR_PORT, GetValueFromToggles(tsInputs));
         }
 
         private int UpdateSettingsSensorConfig()
@@ -290,9 +287,7 @@ namespace SmartConfig_WPF
             pbSettingsSensorAnalog1.Value = 0;
             pbSettingsSensorAnalog2.Value = 0;
 
-            dataOUT = Program.EEPROMread;
-            dataOUT += "148";
-            SendToSampler(dataOUT);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_ACTIVE_SENSOR_PORT);
         }
 
         /// <summary>
@@ -413,7 +408,7 @@ namespace SmartConfig_WPF
         private void btnSettingsSensorLoadSensor_Click(object sender, RoutedEventArgs e)
         {
             ClearProgressBarSettings();
-            SendToSampler("open,sensor");
+            UsbSendCommand(UsbCommands.FC_LOAD_SETTINGS, (byte)StateSDCommands.SD_READ_SETTINGS_FILE);
         }
         #endregion sensorSettigs
 
@@ -467,21 +462,14 @@ namespace SmartConfig_WPF
 
         private void btnSettingsSensorUart1StringConfigSave_Click(object sender, RoutedEventArgs e)
         {
-            // Address 190 holds the packed UART 1 string settings, and 198 holds the UART 2
-            // settings.
-            dataOUT = Program.EEPROMwrite;
-            dataOUT += "190,";
-            dataOUT += EncodeSettings(cbSettingsSensorUart1Delimiter, tbSettingsSensorUart1ValuesToSave, tbSettingsSensorUart1ValuesStart, tbSettingsSensorUart1ValuesXValues).ToString();
-            SendToSampler(dataOUT);
+            SaveUartStringConfig(1);
             // The bar is reset after sending as well.
             pbSettingsSensorUart1StringConfig.Value = 0;
         }
 
         private void btnSettingsSensorUart1StringConfigLoad_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = Program.EEPROMread;
-            dataOUT += "190";
-            SendToSampler(dataOUT);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_UART1_SETTING);
             pbSettingsSensorUart1StringConfig.Value = 0;
         }
 
@@ -497,18 +485,13 @@ namespace SmartConfig_WPF
 
         private void btnSettingsSensorUart2StringConfigSave_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = Program.EEPROMwrite;
-            dataOUT += "198,";
-            dataOUT += EncodeSettings(cbSettingsSensorUart2Delimiter, tbSettingsSensorUart2ValuesToSave, tbSettingsSensorUart2ValuesStart, tbSettingsSensorUart2ValuesXValues).ToString();
-            SendToSampler(dataOUT);
+            SaveUartStringConfig(2);
             pbSettingsSensorUart2StringConfig.Value = 0;
         }
 
         private void btnSettingsSensorUart2StringConfigLoad_Click(object sender, RoutedEventArgs e)
         {
-            dataOUT = Program.EEPROMread;
-            dataOUT += "198";
-            SendToSampler(dataOUT);
+            ReadEEprom((ushort)EEPROM_TABLE.EEPROM_UART2_SETTING);
             pbSettingsSensorUart2StringConfig.Value = 0;
         }
 

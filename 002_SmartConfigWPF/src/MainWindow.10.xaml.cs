@@ -637,6 +637,7 @@ namespace SmartConfig_WPF
                             tbRS232Wipe.Text = arr3[2];
                             tbRS232Exclude.Text = arr3[3];
                             pbSettingsRS232Variables.Value = 100;
+                            pbSettingsRS232ExoVariables.Value = 100;
                             break;
                         case (byte)SdFiles.SD_FILE_SDI_12:
                             tbSettingsSDI12Commands.Text = resultStrg;

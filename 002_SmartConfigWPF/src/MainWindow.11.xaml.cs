@@ -59,8 +59,8 @@ namespace SmartConfig_WPF
         public enum SensorSubCommand : byte
         {
             /// <summary>
-            /// Values run from 0 for SENSOR_CMD_LIVE to 8 for SENSOR_CMD_CLEAN with no gaps. 9 is
-            /// the analog cfg_sensor_analog_config; RESET and INIT follow at 10 and 11.
+            /// Values run from 0 for SENSOR_CMD_LIVE to 8 for SENSOR_CMD_CLEAN with no gaps.
+            /// 9 is the analog cfg_sensor_analog_config; RESET and INIT follow at 10 and 11.
             /// </summary>
             SENSOR_CMD_LIVE = 0,  SENSOR_CMD_HEADER = 1,  SENSOR_CMD_DATA = 2, SENSOR_CMD_CALIB = 3, SENSOR_CMD_DEBUG = 4, SENSOR_CMD_CUSTOM = 5, SENSOR_CMD_RESPONSE = 6, SENSOR_CMD_PASSTHROUGH = 7, SENSOR_CMD_CLEAN = 8,
             // Resets the counter of the channel in the parameter.
@@ -530,7 +530,6 @@ namespace SmartConfig_WPF
             USB_CMD_FORMULA = 0x91,
             USB_CMD_POD     = 0x92,
             USB_CMD_PULSE   = 0x93,
-            USB_CMD_END     = 0x94,
 
             // Names the send paths use for the commands above: starting, stopping and ACKs are
             // sampler sub-commands, the SD file jobs are SD sub-commands, the analog
@@ -545,7 +544,9 @@ namespace SmartConfig_WPF
             // Module sub-commands that write and request a register of a module, after
             // MODULE_CMD_SWITCH_INVERT.
             SetAnalogRegister    = 30,
-            UpdateAnalogRegister = 31
+            UpdateAnalogRegister = 31,
+
+            USB_CMD_END     = 0x94
         };
 
         /// <summary>

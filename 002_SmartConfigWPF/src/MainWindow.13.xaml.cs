@@ -154,22 +154,12 @@ namespace SmartConfig_WPF
 
         /// <summary>
         /// Saves the settings export that the device sends after EEPROM_CMD_EXPORT. The payload
-        /// after the two header bytes is written unchanged to a file the user picks.
+        /// after the two header bytes is written unchanged to the file the user picked in
+        /// showSaveDialog before the request went out.
         /// </summary>
         private void WriteExportFile(byte[] data)
         {
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-
-            string _serial = lblFooterSerialNumber.Content.ToString();
-            // The default name is yyyy_MM_dd_serial_settings, as the import dialog proposes.
-            saveFileDialog1.FileName = DateTime.Now.ToString("yyyy_MM_dd") + "_" + _serial + "_settings";
-            saveFileDialog1.Title = "Save file";
-            saveFileDialog1.Filter = "TXT files|*.txt" + "|CSV files|*.csv";
-
-            if (saveFileDialog1.ShowDialog() == true)
-            {
-                File.WriteAllBytes(saveFileDialog1.FileName, data.Skip(2).ToArray());
-            }
+            File.WriteAllBytes(path, data.Skip(2).ToArray());
         }
     }
 }

@@ -249,6 +249,16 @@ namespace SmartConfig_WPF
             pbSettingsR232StringConfig.Value = 0;
         }
 
+        /// <summary>
+        /// The string combos go into one word, one nibble each from the top, the way HandleEEPROM
+        /// spreads EEPROM_RS232_SETTING back over the same combos.
+        /// </summary>
+        private void SaveRS232StringConfig()
+        {
+            pbSettingsR232StringConfig.Value = 0;
+            WriteEEprom((ushort)EEPROM_TABLE.EEPROM_RS232_SETTING, ConvertComboBoxesToUShort(cbRS232StringConfig));
+        }
+
         private void tbRS232Filter_TextChanged(object sender, TextChangedEventArgs e)
         {
             pbSettingsRS232Variables.Value = 0;

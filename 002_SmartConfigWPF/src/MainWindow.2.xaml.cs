@@ -48,6 +48,8 @@ namespace SmartConfig_WPF
         private ToolTip toolTip = new ToolTip();
         private readonly List<byte> _inputBuffer = new List<byte>(65535);
         private readonly object _inputBufferLock = new object();
+        // Text that arrived before a frame's start byte and has no line end yet.
+        private readonly StringBuilder _textLines = new StringBuilder();
         private readonly object _serialWriteLock = new object();
         private List<byte> _writeBuffer = new List<byte>();
         private readonly List<GroupBox> modbusDataBoxes = new List<GroupBox>();

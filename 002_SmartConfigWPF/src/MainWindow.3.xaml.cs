@@ -647,6 +647,7 @@ namespace SmartConfig_WPF
                 int startIndex = _inputBuffer.IndexOf((byte)0xAA);
                 if (startIndex == -1)
                 {
+                    GatherTextLines(_inputBuffer.Count);
                     _inputBuffer.Clear();
                     return;
                 }
@@ -654,6 +655,7 @@ namespace SmartConfig_WPF
                 // discard everything before the start byte
                 if (startIndex > 0)
                 {
+                    GatherTextLines(startIndex);
                     _inputBuffer.RemoveRange(0, startIndex);
                     if (_inputBuffer.Count < 3)
                         return;
@@ -705,6 +707,25 @@ namespace SmartConfig_WPF
                 // is not held up.
                 HandleFramedPayload(payload);
             }
+        }
+
+        /// <summary>
+        /// The bytes before a start byte are the sampler's text lines. They are gathered until a
+        /// line ends, and the finished lines go to HandleData as one chunk in dataIN, as each read
+        /// of the port did before frames were used. A line cut by the end of a read waits for its
+        /// rest.
+        /// </summary>
+        private void GatherTextLines(int _count)
+        {
+            _textLines.Append(Encoding.ASCII.GetString(_inputBuffer.GetRange(0, _count).ToArray()));
+            string text = _textLines.ToString();
+            int end = text.LastIndexOf('\n');
+            if (end < 0)
+                return;
+
+            _textLines.Remove(0, end + 1);
+            dataIN = text.Substring(0, end + 1);
+            HandleData();
         }
 
         private void HandleFramedPayload(byte[] data)
@@ -768,17 +789,21 @@ namespace SmartConfig_WPF
                             break;
 
                         case SdSubCommand.SD_CMD_WRITE:
-                            fileName = lbDataStorage.SelectedItem.ToString();
-                            fileName = fileName.Replace(' ', '_');
-                            fileName = fileName.Substring(37);
-                            if (ExtractUInt16(data, 2) == 0) //0 means no writes
+                            // The list box is read on the UI thread, like the other cases' controls.
+                            Dispatcher.BeginInvoke(() =>
                             {
-                                AddToSdInfo("Unable to write to: " + fileName, true);
-                            }
-                            else
-                            {
-                                AddToSdInfo("Uploaded file content to file: " + fileName, true);
-                            }
+                                fileName = lbDataStorage.SelectedItem.ToString();
+                                fileName = fileName.Replace(' ', '_');
+                                fileName = fileName.Substring(37);
+                                if (ExtractUInt16(data, 2) == 0) //0 means no writes
+                                {
+                                    AddToSdInfo("Unable to write to: " + fileName, true);
+                                }
+                                else
+                                {
+                                    AddToSdInfo("Uploaded file content to file: " + fileName, true);
+                                }
+                            });
                             break;
 
                         case SdSubCommand.SD_CMD_LIST:

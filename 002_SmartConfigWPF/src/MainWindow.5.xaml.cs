@@ -473,12 +473,18 @@ namespace SmartConfig_WPF
                      cbTriggerRepeating.SelectedIndex = tempVal3;
                      pbTriggerInitial.Value = 100;
                      pbTriggerRepeating.Value = 100;
+                     // The start trigger and start type of the advanced page hold the same two bytes.
+                     cbStartTrigger.SelectedIndex = tempVal2;
+                     cbStartType.SelectedIndex = tempVal3;
+                     pbTrigger.Value = 100;
+                     pbStartType.Value = 100;
                      break;
 
                   case EEPROM_TABLE.EEPROM_RS485_CONFIG:
 
                      ApplyUShortToComboBoxes((ushort)_value, cbRS485Config);
                      pbSettingsRS485Config.Value = 100;
+                     pbSettingsRS485BaudRate.Value = 100;
                      break;
 
                   // Not used in current Sonde
@@ -486,24 +492,29 @@ namespace SmartConfig_WPF
 
                      ApplyUShortToComboBoxes((ushort)_value, cbRS232Config);
                      pbSettingsRS232Config.Value = 100;
+                     pbSettingsRS232BaudRate.Value = 100;
                      break;
 
                   case EEPROM_TABLE.EEPROM_RS232_SETTING:
 
                      ApplyUShortToComboBoxes((ushort)_value, cbRS232StringConfig);
                      pbSettingsR232StringConfig.Value = 100;
+                     pbSettingsSensorRS232Delimiter.Value = 100;
+                     pbSettingsSensorRS232StringConfig.Value = 100;
                      break;
 
                   case EEPROM_TABLE.EEPROM_UART1_CONFIG:
 
                      ApplyUShortToComboBoxes((ushort)_value, cbUart1Config);
                      pbSettingsUart1Config.Value = 100;
+                     pbSettingsUart1BaudRate.Value = 100;
                      break;
 
                   case EEPROM_TABLE.EEPROM_UART2_CONFIG:
 
                      ApplyUShortToComboBoxes((ushort)_value, cbUart2Config);
                      pbSettingsUart2Config.Value = 100;
+                     pbSettingsUart2BaudRate.Value = 100;
                      break;
 
                   case EEPROM_TABLE.EEPROM_UART3_CONFIG:

@@ -1266,12 +1266,12 @@ namespace SmartConfig_WPF
         internal HorizontalToggleSwitch tsAutocollapseSerialMonitor = new();
 
         /// <summary>
-        /// Wires every event handler to the controls declared above, and puts each button made
-        /// here without a field into its panel of BuildLayout (Place). Call it exactly once per
+        /// Wires every event handler to the controls declared above. Call it exactly once per
         /// window. C# events are multicast, so a second call would subscribe each handler again,
         /// and every click, key or text change would then run its handler twice. Several handlers
         /// below serve more than one control. Such a handler has to tell its controls apart by the
         /// sender argument, and changing it affects all of them.
+        /// Each button made here without a field is put into its panel of BuildLayout (Place).
         /// </summary>
         private void InitializeLayout()
         {
