@@ -338,6 +338,8 @@ namespace SmartConfig_WPF
 
         private void btnModuleSettings_Click(object sender, RoutedEventArgs e)
         {
+            tcMain.SelectedItem = tiSettingsBasics;
+            tcSettingsBasic.SelectedItem = tiSettingsBasicModule;
         }
 
         #endregion

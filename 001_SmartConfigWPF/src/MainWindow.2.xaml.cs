@@ -197,6 +197,11 @@ namespace SmartConfig_WPF
                         // btnSelectDevice_Click reads both at the same index.
                         Program.Alias.Add(tbTelemetryAlias.Text);
                         Program.Token.Add(tbTelemetryToken.Text);
+                        // The other three device lists stay in step; a two-field line reads back
+                        // with them empty.
+                        Program.MqttUserName.Add("");
+                        Program.MqttPassword.Add("");
+                        Program.MqttServer.Add("");
                         // Each entry is stored as one "alias,token" line. A comma inside the alias
                         // would add a field to that line.
                         File.AppendAllText(Program.filePath, tbTelemetryAlias.Text + "," + tbTelemetryToken.Text + "\n");

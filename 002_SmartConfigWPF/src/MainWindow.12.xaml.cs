@@ -108,6 +108,8 @@ namespace SmartConfig_WPF
             BusyIndicator.Width = 12;
             BusyIndicator.Height = 12;
             BusyIndicator.Fill = Brushes.Gray;
+            // The cellular signal replies run from 0 to 31.
+            pbHomeCellularSignal.Maximum = 31;
 
             Fill(menuMain,
                 Caption(miMainMenu, "Menu"),
@@ -125,7 +127,7 @@ namespace SmartConfig_WPF
             Box(gbMainRemote, "Remote",
                 Row(cbSubMenuRemote,
                     Overlay(Caption(btnsubMenuRemoteConnect, "Connect"), Caption(btnsubMenuRemoteDisconnect, "Disconnect"))),
-                Row(Caption(btnSelectDevice, "Select device"), btnSelectorLabel, Caption(btnTelemtryConnect, "Connect")));
+                Row(Caption(btnSelectDevice, "Select device"), btnSelectorLabel));
             var connection = Tabs(
                 Page(tiUsbConnect, "USB", gbMainUSB),
                 Page(tiRemoteConnect, "Remote", gbMainRemote));
@@ -140,7 +142,10 @@ namespace SmartConfig_WPF
                 Stack(lblHomeSamplerMode, lblHomeSamplerState),
                 gbHomeCellular,
                 Stack(lblComputerTime, lblSamplerTime),
-                Stack(lblVersion, Caption(btnAdmin, "Admin")));
+                Stack(lblVersion, Caption(btnAdmin, "Admin")),
+                // The window is borderless (Window_SizeChanged), so the bar minimises, maximises and
+                // closes it.
+                new UserControls.CommandBar());
         }
 
         private UIElement BuildSubMenu()
@@ -898,7 +903,7 @@ namespace SmartConfig_WPF
             Fill(btnRemoteUpdate, Row(Picture(imgUpdate2), Note("Remote update")));
             // The live data button's caption is its state: "enable" until the live view runs.
             Page(tiSettingsTelemetryWireless, "Wireless", Stack(
-                Row(Caption(btnTelemtryRequestState, "Request state"), lblUIonline, lblSamplerStateOnline),
+                Row(Caption(btnTelemtryConnect, "Connect"), Caption(btnTelemtryRequestState, "Request state"), lblUIonline, lblSamplerStateOnline),
                 Row(Caption(btnTelemtryLiveData, "enable"), btnRemoteUpdate)));
 
             Page(tiSettingsTelemetryDebug, "Debug", Scroll(Stack(

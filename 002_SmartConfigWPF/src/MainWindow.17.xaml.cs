@@ -383,8 +383,14 @@ namespace SmartConfig_WPF
         /// </summary>
         private string GetMqttTopic(string _topic)
         {
-            return Program.MqttToken[Program.selectedDevices] + "/" + _topic;
+            return Program.MqttToken[_remoteDevice] + "/" + _topic;
         }
+
+        /// <summary>
+        /// The device the remote session connected to. It stays fixed until the session ends, even
+        /// when another device is chosen meanwhile.
+        /// </summary>
+        private int _remoteDevice = -1;
 
         /// <summary>
         /// Publishes one value as the JSON message the device reads, {"variable": ..., "value":
@@ -470,14 +476,17 @@ namespace SmartConfig_WPF
             });
             mqttClient.ApplicationMessageReceivedAsync += MqttClient_RemoteMessageReceivedAsync;
 
-            // TLS on port 8883 with the device's own user name and password.
-            var mqttClientOptions = new MqttClientOptionsBuilder()
-                .WithTcpServer(Program.MqttServer[device], 8883)
-                .WithCredentials(Program.MqttUserName[device], Program.MqttPassword[device])
-                .WithTlsOptions(o => o.UseTls())
-                .Build();
             try
             {
+                // A blank server takes the default host that DeviceSelector gives such a device.
+                string server = string.IsNullOrWhiteSpace(Program.MqttServer[device]) ? "mqtt.devicehub.example" : Program.MqttServer[device];
+                // TLS on port 8883 with the device's own user name and password.
+                var mqttClientOptions = new MqttClientOptionsBuilder()
+                    .WithTcpServer(server, 8883)
+                    .WithCredentials(Program.MqttUserName[device], Program.MqttPassword[device])
+                    .WithTlsOptions(o => o.UseTls())
+                    .Build();
+                _remoteDevice = device;
                 await mqttClient.ConnectAsync(mqttClientOptions, token);
                 await mqttClient.SubscribeAsync(new MqttTopicFilterBuilder().WithTopic(GetMqttTopic("data")).Build(), token);
 
@@ -486,7 +495,7 @@ namespace SmartConfig_WPF
                 cbSubMenuRemote.IsEnabled = false;
                 EnableConnect(2);
                 AddRemoteDebug($"MQTT connected:\n" +
-                               $"Server: {Program.MqttServer[device]}\n" +
+                               $"Server: {server}\n" +
                                $"Topic: {GetMqttTopic("data")}");
             }
             catch (Exception)

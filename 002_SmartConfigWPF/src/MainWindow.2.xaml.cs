@@ -48,6 +48,8 @@ namespace SmartConfig_WPF
         private ToolTip toolTip = new ToolTip();
         private readonly List<byte> _inputBuffer = new List<byte>(65535);
         private readonly object _inputBufferLock = new object();
+        // The address the admin page's Load last read; -1 before any.
+        private int _adminEepromReadAddress = -1;
         // Text that arrived before a frame's start byte and has no line end yet.
         private readonly StringBuilder _textLines = new StringBuilder();
         private readonly object _serialWriteLock = new object();
@@ -112,6 +114,11 @@ namespace SmartConfig_WPF
             lbDataStorage.SelectedIndex = 0;
 
             Program.RequestToken();
+
+            // Before the first connect the buttons show what a disconnect leaves, and the GUI is
+            // disabled, as the licence check leaves it, until a valid key enables it.
+            EnableConnect(0);
+            EnableGUI(false);
 
             // The startup help and licence check run from a timer tick rather than the
             // constructor, so their modal dialogs open from the running dispatcher loop instead of
@@ -701,6 +708,14 @@ namespace SmartConfig_WPF
             UInt16 eepromAddress = UInt16.Parse(tbAdminEepromAddress.Text);
             UInt16 eepromValue = UInt16.Parse(tbAdminEepromValue.Text);
             MasterWriteEEprom(eepromAddress, eepromValue);
+        }
+
+        private void btnAdminEepromLoad_Click(object sender, RoutedEventArgs e)
+        {
+            // The READ reply shows the value in tbAdminEepromValue. UInt16.Parse throws as in the
+            // Save beside it.
+            _adminEepromReadAddress = UInt16.Parse(tbAdminEepromAddress.Text);
+            ReadEEprom((ushort)_adminEepromReadAddress);
         }
         /// <summary>
         /// Fills the remote-connect box with the aliases of Program's device list in list order and

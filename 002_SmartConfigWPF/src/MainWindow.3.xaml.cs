@@ -903,6 +903,7 @@ namespace SmartConfig_WPF
             {
                 lblFooterSerialNumber.Content = _value;
                 lblDeviceInfoSerialNumber.Content = _value;
+                lblSubMenuSerialNumber.Content = _value;
             }));
         }
         private void UpdateFirmware(string _value)
@@ -911,6 +912,7 @@ namespace SmartConfig_WPF
             {
                 lblFooterFirmware.Content = _value;
                 lblDeviceInfoFirmware.Content = _value;
+                lblSubMenuFirmware.Content = _value;
             }));
         }
         private void AddToSerial(string _message)

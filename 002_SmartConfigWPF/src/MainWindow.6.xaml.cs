@@ -542,6 +542,8 @@ namespace SmartConfig_WPF
             // The advanced section and the admin serial tab start hidden on every load.
             ShowHideAdvanced(Visibility.Collapsed);
             tiAdminSerial.Visibility = Visibility.Collapsed;
+            // The relay module page, like the admin tab, opens only with the admin password.
+            tiModuleRelay.Visibility = Visibility.Collapsed;
 
             this.LoadSettingsBasic();
             this.LoadSettingsBasicUserDef();

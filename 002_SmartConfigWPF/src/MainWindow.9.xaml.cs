@@ -2518,6 +2518,7 @@ namespace SmartConfig_WPF
             tbAdminEepromAddress.PreviewTextInput += NumberValidationTextBox;
             tbAdminEepromValue.PreviewTextInput += NumberValidationTextBox;
             btnAdminEepromSave.Click += btnAdminEepromSave_Click;
+            btnAdminEepromLoad.Click += btnAdminEepromLoad_Click;
             // btnSaveDOP is the only handler wired to the year, month and day boxes. Those boxes
             // have no number filter, so they accept any text.
             btnSaveDOP.Click += btnSaveDOP_Click;

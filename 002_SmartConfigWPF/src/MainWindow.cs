@@ -208,6 +208,9 @@ namespace SmartConfig_WPF
                     int Address = ExtractUShort(data, 2);
                     int Read = ExtractUShort(data, 4);
                     HandleEEPROM(Address, Read);
+                    // The admin page's Load asked for this address.
+                    if (eepromSubCmd == EepromSubCommand.EEPROM_CMD_READ && Address == _adminEepromReadAddress)
+                        tbAdminEepromValue.Text = Read.ToString();
                     break;
                 case EepromSubCommand.EEPROM_CMD_EXPORT:
                     WriteExportFile(data);  
@@ -253,6 +256,7 @@ namespace SmartConfig_WPF
                     // systems.
                     string formattedDateTime = dateTime.ToString("yyyy/MM/dd HH:mm:ss");
                     lblBasicsSamplerTime.Content = formattedDateTime;
+                    lblSamplerTime.Content = formattedDateTime;
                     break;
                 case ClockSubCommand.CLOCK_CMD_SET_START:
                     // The device confirms the start-time setting by this reply alone, so
