@@ -238,7 +238,7 @@ namespace SmartConfig_WPF
 
 					//Update chart
 					// Series 1 and 2 are scatter series over dataY1 and dataY2, which change with every packet.
-					if (Logger3.HasNewData || Logger4.HasNewData || true)
+					if (Logger3.HasNewData || Logger4.HasNewData)
 					{
 						spAnalogLiveView.Refresh();
 

@@ -183,9 +183,10 @@ namespace SmartConfig_WPF
         {
             btnSettingsSensorLoadSensor.Click += btnSettingsSensorLoadSensor_Click;
             btnSettingsSensorConfigLoad.Click += btnSettingsSensorConfigLoad_Click;
-            // Both analog toggles have their own handler.
-            HookToggle(tsSensorAnalog2, tsSensorAnalog2_Changed);
-            HookToggle(tsSensorAnalog1, tsSensorAnalog1_Changed);
+            // The analog toggles of the interface row enable the analog page, as the other
+            // interface toggles do.
+            HookToggle(tsSensorAnalog2, tsSensor_CheckedChanged);
+            HookToggle(tsSensorAnalog1, tsSensor_CheckedChanged);
 
             // RS232
             cbSettingsRS232BaudRate.SelectionChanged += cbSettingsBaudRate_SelectionChanged;

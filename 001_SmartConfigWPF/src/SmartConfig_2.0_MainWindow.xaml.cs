@@ -309,24 +309,26 @@ namespace SmartConfig_WPF
         }
 
         /// <summary>
-        /// This runs on both check and uncheck, so even unchecking UART 1 clears Analog 1 and its
-        /// sub-channels.
+        /// UART 1 shares channel 1 with analog and pulse: checking it unchecks both, as UART 3 does
+        /// on channel 3.
         /// </summary>
         private void tsSensor_UART1_CheckedChanged(object sender, RoutedEventArgs e)
         {
-            tsSensorAnalog1.IsChecked = false;
-            tsSettingsSensorAnalog1_1.IsChecked = false;
-            tsSettingsSensorAnalog1_2.IsChecked = false;
-            tsSettingsSensorAnalog1_3.IsChecked = false;
+            if (tsSensorUART1.IsChecked)
+            {
+                tsSettingsSensorAnalog1.IsChecked = false;
+                tsSettingsSensorPulse1.IsChecked = false;
+            }
             EnableSensorConfig();
         }
 
         private void tsSensor_UART2_CheckedChanged(object sender, RoutedEventArgs e)
         {
-            tsSensorAnalog2.IsChecked = false;
-            tsSettingsSensorAnalog2_1.IsChecked = false;
-            tsSettingsSensorAnalog2_2.IsChecked = false;
-            tsSettingsSensorAnalog2_3.IsChecked = false;
+            if (tsSensorUART2.IsChecked)
+            {
+                tsSettingsSensorAnalog2.IsChecked = false;
+                tsSettingsSensorPulse2.IsChecked = false;
+            }
             EnableSensorConfig();
         }
 
@@ -340,7 +342,8 @@ namespace SmartConfig_WPF
             pbSettingsSensorAnalog1.Value = 0;
             pbSettingsSensorAnalog2.Value = 0;
 
-            if ((bool)tsSensorAnalog1.IsChecked || (bool)tsSensorAnalog2.IsChecked)
+            // The Analog / UART interface is the one a settings load sets (EEPROM_ACTIVE_SENSOR_PORT).
+            if ((bool)tsSensorAnalog1.IsChecked || (bool)tsSensorAnalog2.IsChecked || tsSensorAnalogUart.IsChecked)
             {
                 tiSettingsSensorAnalog.IsEnabled = true;
             }

@@ -602,13 +602,6 @@ namespace SmartConfig_WPF
         {
             switch((SdSubCommand)data[1])
             {
-                // HandleFramedPayload shows the SD_CMD_LIST reply as text itself and hands only
-                // SD_CMD_LOAD on, so this file-by-file form of the list is not reached from there.
-                case SdSubCommand.SD_CMD_LIST:
-                    for (int i = 2; i < 64; i += 2)
-                        AddSDCardFile(data[i], ExtractUInt16(data, i + 1));
-                    break;
-
                 case SdSubCommand.SD_CMD_LOAD:
                     // The file selector is the low byte of the value at offset 2, and the
                     // file content starts at offset 4.

@@ -554,11 +554,13 @@ namespace SmartConfig_WPF
                         tsSettingsSensorsLiveViewAnalog2_1, tsSettingsSensorsLiveViewAnalog2_2, tsSettingsSensorsLiveViewAnalog2_3,
                         tsSettingsSensorsLiveViewAnalog3_1, tsSettingsSensorsLiveViewAnalog3_2, tsSettingsSensorsLiveViewAnalog3_3),
                     lblSettingsAnalogCalibrationReadingPort),
+                // A live data line holds a mV and a unit value for series 1 and 2
+                // (HandleLiveViewData); no reply holds the averages or series 3 and 4.
                 Table(4,
-                    Switch("Series 1", tsSettingsSensorsLiveViewSerie1), lblSettingsAnalogCalibrationSeries1, lblSensorAnalogLiveView1, lblSensorAnalogLiveViewUnit,
-                    Switch("Series 2", tsSettingsSensorsLiveViewSerie2), lblSettingsAnalogCalibrationSeries2, lblSensorAnalogLiveView2, lblSensorAnalogLiveViewUnitAvg,
-                    Switch("Series 3", tsSettingsSensorsLiveViewSerie3), lblSettingsAnalogCalibrationSeries3, null, lblSensorAnalogLiveViewMv,
-                    Switch("Series 4", tsSettingsSensorsLiveViewSerie4), lblSettingsAnalogCalibrationSeries4, null, lblSensorAnalogLiveViewMvAvg),
+                    Switch("Series 1", tsSettingsSensorsLiveViewSerie1), lblSettingsAnalogCalibrationSeries1, lblSensorAnalogLiveView1, lblSensorAnalogLiveViewMv,
+                    Switch("Series 2", tsSettingsSensorsLiveViewSerie2), lblSettingsAnalogCalibrationSeries2, lblSensorAnalogLiveView2, lblSensorAnalogLiveViewUnit,
+                    Switch("Series 3", tsSettingsSensorsLiveViewSerie3), null, null, null,
+                    Switch("Series 4", tsSettingsSensorsLiveViewSerie4), null, null, null),
                 spAnalogLiveView,
                 Row(Caption(btnSettingsAnalogCalibrationClear, "Clear"), spSensorAnalogLiveView));
 
@@ -1029,6 +1031,36 @@ namespace SmartConfig_WPF
             string[] baudRates = { "2400", "4800", "9600", "19200", "38400", "57600", "115200", "128000", "256000" };
             foreach (string rate in baudRates)
                 cbSettingsUart3BaudRate.Items.Add(rate);
+
+            // One entry per pulse channel: the index is added to CH_PULSE_1 for the live view and
+            // the counter reset.
+            PopulateComboBoxes(new[] { cbSettingsPulseChannelSelection }, new[] { "Pulse 1", "Pulse 2", "Pulse 3", "Pulse 4", "Pulse 5", "Pulse 6" });
+            // The UART test goes to USB_CMD_UART_1 to _3 by index (SelectedTestUart).
+            PopulateComboBoxes(new[] { cbSelectionTestUart }, new[] { "UART 1", "UART 2", "UART 3" });
+
+            // These boxes each take one nibble of their word (ConvertComboBoxesToUShort and
+            // ApplyUShortToComboBoxes), so each lists the values 0 to 15, which the code names
+            // nowhere: PWM strength, port configuration and terminator, and the values to save,
+            // start and X values of the string settings (EncodeSettings' fields after the
+            // delimiter).
+            string[] nibbles = Enumerable.Range(0, 16).Select(i => i.ToString()).ToArray();
+            PopulateComboBoxes(new[] {
+                cbSettingsOutputConifgPWM1, cbSettingsOutputConifgPWM2, cbSettingsOutputConifgPWM3, cbSettingsOutputConifgPWM4,
+                cbSettingsRS232Config, cbSettingsRS232Terminator, cbSettingsRS485Config,
+                cbSettingsUart1Config, cbSettingsUART1Terminator, cbSettingsUart2Config, cbSettingsUART2Terminator,
+                cbSettingsUart3Config, cbSettingsUART3Terminator,
+                cbSettingsSensorRS232_1, cbSettingsSensorRS232_2, cbSettingsSensorRS232_3,
+                cbSettingsSensorUart1_1, cbSettingsSensorUart1_2, cbSettingsSensorUart1_3,
+                cbSettingsSensorUart2_1, cbSettingsSensorUart2_2, cbSettingsSensorUart2_3,
+                cbSettingsSensorUart3_1, cbSettingsSensorUart3_2, cbSettingsSensorUart3_3 }, nibbles);
+            // The first string box is the delimiter: the codes AddDelimiter names, then the rest of
+            // its nibble.
+            foreach (ComboBox delimiter in new[] { cbSettingsSensorRS232_0, cbSettingsSensorUart1_0, cbSettingsSensorUart2_0, cbSettingsSensorUart3_0 })
+            {
+                AddDelimiter(delimiter);
+                for (int i = delimiter.Items.Count; i < 16; i++)
+                    delimiter.Items.Add(i.ToString());
+            }
 
             // The module amount and address boxes are filled by InitModule.
 

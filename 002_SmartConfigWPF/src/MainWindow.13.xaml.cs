@@ -145,14 +145,6 @@ namespace SmartConfig_WPF
         //sd and settings files
 
         /// <summary>
-        /// One entry of the SD file list: the file number and the value sent with it.
-        /// </summary>
-        private void AddSDCardFile(byte _file, ushort _size)
-        {
-            AddToSdInfo(((SdFiles)_file).ToString() + ": " + _size + "\n", false);
-        }
-
-        /// <summary>
         /// Saves the settings export that the device sends after EEPROM_CMD_EXPORT. The payload
         /// after the two header bytes is written unchanged to the file the user picked in
         /// showSaveDialog before the request went out.

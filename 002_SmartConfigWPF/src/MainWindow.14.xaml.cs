@@ -200,8 +200,9 @@ namespace SmartConfig_WPF
         /// <summary>
         /// Positions inside pbModuleTreeFluxPos (0 to 12) have a bar of their own. Position 13 is
         /// shown on the pbModuleTreeFluxPos8/9 pair, and the switch-on reply picks bar 8 or 9 by
-        /// _treeFluxSwitchInverted, so an on sets the flag before sending. Switching off is the
-        /// same for both directions.
+        /// _treeFluxSwitchInverted, so an on, inverted or not, sets the flag and sends
+        /// MODULE_CMD_SWITCH_ON, the reply that handles this module. Switching off is the same for
+        /// both directions.
         /// </summary>
         private void SwitchTreeFlux(int position, bool on, bool inverted)
         {
@@ -212,7 +213,7 @@ namespace SmartConfig_WPF
             if (on)
             {
                 _treeFluxSwitchInverted = inverted;
-                subCommand = inverted ? ModuleSubCommand.MODULE_CMD_SWITCH_INVERT : ModuleSubCommand.MODULE_CMD_SWITCH_ON;
+                subCommand = ModuleSubCommand.MODULE_CMD_SWITCH_ON;
             }
 
             if (position < pbModuleTreeFluxPos.Length)

@@ -1,9 +1,3 @@
-using Color = System.Windows.Media.Color;
-using ColorConverter = System.Windows.Media.ColorConverter;
-
-using ScottPlot;
-using SkiaSharp;
-
 namespace SmartConfig_WPF
 {
     public partial class MainWindow : Window

@@ -28,7 +28,6 @@ namespace SmartConfig_WPF
             cbI2CSensorSelection = new List<CheckBox> { cbSensorI2cSelection0, cbSensorI2cSelection1 };
 
             // Row i of the I2C live reading shows float i of a sensor data report.
-            _sensorReadingGrids = new List<Grid> { gSensorI2cLiveReading0, gSensorI2cLiveReading1, gSensorI2cLiveReading2, gSensorI2cLiveReading3, gSensorI2cLiveReading4, gSensorI2cLiveReading5, gSensorI2cLiveReading6 };
             _sensorReadingVarLabels = new List<Label> { lblSensorI2cLiveReadingVar0, lblSensorI2cLiveReadingVar1, lblSensorI2cLiveReadingVar2, lblSensorI2cLiveReadingVar3, lblSensorI2cLiveReadingVar4, lblSensorI2cLiveReadingVar5, lblSensorI2cLiveReadingVar6 };
             _sensorReadingValLabels = new List<Label> { lblSensorI2cLiveReadingVal0, lblSensorI2cLiveReadingVal1, lblSensorI2cLiveReadingVal2, lblSensorI2cLiveReadingVal3, lblSensorI2cLiveReadingVal4, lblSensorI2cLiveReadingVal5, lblSensorI2cLiveReadingVal6 };
 
@@ -118,6 +117,10 @@ namespace SmartConfig_WPF
             // MODULE_CMD_CALIBRATE_n_LOW/MID/HIG sub-commands.
             PopulateComboBoxes(new[] { cbModuleTreeFluxCalibrationVariable }, new[] { "1", "2", "3", "4" });
             PopulateComboBoxes(new[] { cbModuleTreeFluxCalibrationPoint }, new[] { "Low", "Mid", "High" });
+            // The manual switches send the selected address, so they start on the first one. (The
+            // calibration variable above already moved the TreeFlux addresses to it.)
+            cbRelayModuleManualAddress.SelectedIndex = 0;
+            cbModuleMultiPlexerManualAddress.SelectedIndex = 0;
         }
 
         /// <summary>

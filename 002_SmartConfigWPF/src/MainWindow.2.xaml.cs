@@ -95,6 +95,10 @@ namespace SmartConfig_WPF
             // Series 3 and 4 of the live view are data loggers beside the two scatter series.
             Logger3 = spAnalogLiveView.Plot.Add.DataLogger();
             Logger4 = spAnalogLiveView.Plot.Add.DataLogger();
+            // A data logger sets the axis limits on each render; left to that, the empty loggers
+            // make the limits NaN and the plot blank, so AddToChart keeps the limits.
+            Logger3.ManageAxisLimits = false;
+            Logger4.ManageAxisLimits = false;
             // The 200 ms delay lets the mouse cross from the preview to the popup without the
             // popup closing.
             _closeTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(200) };
@@ -103,9 +107,6 @@ namespace SmartConfig_WPF
             PreviewImage.MouseLeave += PreviewImage_MouseLeave;
             ZoomPopup.Child.MouseEnter += ZoomPopup_MouseEnter;
             ZoomPopup.Child.MouseLeave += ZoomPopup_MouseLeave;
-
-            PreviewImage.MouseEnter += (s, e) => ZoomPopup.IsOpen = true;
-            PreviewImage.MouseLeave += (s, e) => ZoomPopup.IsOpen = false;
 
             InitI2C();
 

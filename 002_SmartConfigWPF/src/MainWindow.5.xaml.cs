@@ -404,6 +404,12 @@ namespace SmartConfig_WPF
                         pbSettingsSensorAnalog1.Value = 100;
                         break;
 
+                    case EEPROM_TABLE.EEPROM_I2C_CONFIG:
+
+                        SetTogglesFromValue(tsI2C_Config, (uint)_value);
+                        pbSettingsSensorI2C.Value = 100;
+                        break;
+
                     case EEPROM_TABLE.EEPROM_PULSE_CONFIG:
 
                         SetTogglesFromValue(tsPulse_Config, (uint)_value);

@@ -615,6 +615,7 @@ namespace SmartConfig_WPF
                 // values. A line with one field, or with four or more, is dropped entirely.
                 if (vals > 1 && vals < 4)
                 {
+                    lblSettingsAnalogCalibrationReadingPort.Content = NewVal[0];
                     // Field 0 labels both legends. The first pass sets series 1 to the label plus
                     // " mv", and the second pass sets series 2 to the label plus " uint". With
                     // only two fields the second pass never runs, so series 2 keeps its old
@@ -628,12 +629,16 @@ namespace SmartConfig_WPF
                                 {
                                     Legend = NewVal[0] + " mv";
                                     Logger1.LegendText = Legend;
+                                    lblSettingsAnalogCalibrationSeries1.Content = Legend;
+                                    lblSensorAnalogLiveViewMv.Content = NewVal[i];
                                     break;
                                 }
                             case 2:
                                 {
                                     Legend = NewVal[0] + " uint";
                                     Logger2.LegendText = Legend;
+                                    lblSettingsAnalogCalibrationSeries2.Content = Legend;
+                                    lblSensorAnalogLiveViewUnit.Content = NewVal[i];
                                     break;
                                 }
                         }
