@@ -87,23 +87,19 @@ namespace SmartConfig_WPF
         }
         private void btnSettingsOutputSwitch1_Click(object sender, RoutedEventArgs e)
         {
-            // Outputs are numbered 1 to 4, as for the Off buttons; the ON reply fills the bar.
-            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_ON, 1);
+            SwitchOutputOn(1);
         }
         private void btnSettingsOutputSwitch2_Click(object sender, RoutedEventArgs e)
         {
-            // Outputs are numbered 1 to 4, as for the Off buttons; the ON reply fills the bar.
-            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_ON, 2);
+            SwitchOutputOn(2);
         }
         private void btnSettingsOutputSwitch3_Click(object sender, RoutedEventArgs e)
         {
-            // Outputs are numbered 1 to 4, as for the Off buttons; the ON reply fills the bar.
-            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_ON, 3);
+            SwitchOutputOn(3);
         }
         private void btnSettingsOutputSwitch4_Click(object sender, RoutedEventArgs e)
         {
-            // Outputs are numbered 1 to 4, as for the Off buttons; the ON reply fills the bar.
-            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_ON, 4);
+            SwitchOutputOn(4);
         }
         private int ValidateSwitch(byte _outputPos)
         {
@@ -735,7 +731,9 @@ namespace SmartConfig_WPF
                 MessageBoxResult messageBoxResult = MessageBox.Show("Applies MNO profile " + tbMnoProfile.Text + " to the module", "Please confirm!", System.Windows.MessageBoxButton.YesNo);
                 if (messageBoxResult == MessageBoxResult.Yes)
                 {
-                    UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT+UMNOPROF=" + tbMnoProfile.Text);
+                    string _command = "AT+UMNOPROF=";
+                    _command += tbMnoProfile.Text;
+                    UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _command);
                 }
             }
             else

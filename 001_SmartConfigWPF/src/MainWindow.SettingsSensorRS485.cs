@@ -117,7 +117,7 @@ namespace SmartConfig_WPF
             }
             else
             {
-                // This is the same off command the SDI-12 continuous-read toggle sends.
+                // 0 stops it, as on the SDI-12 continuous-read toggle.
                 UsbSendCommand(UsbCommands.USB_CMD_RS_485, (byte)SensorSubCommand.SENSOR_CMD_LIVE, 0);
             }
         }

@@ -409,6 +409,14 @@ namespace SmartConfig_WPF
             UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_OFF, (uint)_output);
         }
 
+        /// <summary>
+        /// The ON reply carries the same number and fills pbOutput of that output.
+        /// </summary>
+        private void SwitchOutputOn(int _output)
+        {
+            UsbSendCommand(UsbCommands.USB_CMD_OUTPUT, (byte)OutputSubCommand.OUTPUT_CMD_SWITCH_ON, (uint)_output);
+        }
+
         private void btnSettingsOutputSwitch1Off_Click(object sender, RoutedEventArgs e) { SwitchOutputOff(1); }
         private void btnSettingsOutputSwitch2Off_Click(object sender, RoutedEventArgs e) { SwitchOutputOff(2); }
         private void btnSettingsOutputSwitch3Off_Click(object sender, RoutedEventArgs e) { SwitchOutputOff(3); }
