@@ -110,6 +110,7 @@ namespace SmartConfig_WPF
 
         private void cbCellulaConfig_Changed(object sender, RoutedEventArgs e)
         {
+            pbCellularConfig.Value = 0.0;
         }
 
     

@@ -620,6 +620,7 @@ namespace SmartConfig_WPF
 
             dataOUT += tbTelemetryServer.Text;
             WriteSDFile((byte)SdFiles.SD_FILE_IOT, dataOUT);
+            LoadSDFile((byte)SdFiles.SD_FILE_IOT);
         }
         private void cbTelemtryProvider_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {

@@ -157,6 +157,7 @@ namespace SmartConfig_WPF
             dataOUT += ",";
             dataOUT += tbSettingsSensorRS232Variable_16.Text;
             WriteSDFile((byte)SdFiles.SD_FILE_RS_232, string.Join("\n", dataOUT, tbRS232Data.Text, tbRS232Wipe.Text, tbRS232Exclude.Text));
+            LoadSDFile((byte)SdFiles.SD_FILE_RS_232);
         }
 
         private void cbSettingsBaudRate_SelectionChanged(object sender, SelectionChangedEventArgs e)

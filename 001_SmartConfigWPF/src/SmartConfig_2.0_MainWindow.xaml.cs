@@ -388,7 +388,7 @@ namespace SmartConfig_WPF
                 tiSettingsSensorI2C.IsEnabled = false;
             }
 
-            if ((bool)tsSensorUART1.IsChecked || (bool)tsSensorUART2.IsChecked)
+            if ((bool)tsSensorUART1.IsChecked || (bool)tsSensorUART2.IsChecked || tsSensorUART3.IsChecked)
             {
                 tiSettingsSensorUart.IsEnabled = true;
             }

@@ -629,6 +629,15 @@ namespace SmartConfig_WPF
                             tbRS232Data.Text = arr3[1];
                             tbRS232Wipe.Text = arr3[2];
                             tbRS232Exclude.Text = arr3[3];
+                            // The header's fields are the 16 Exo variable names that the Exo Save
+                            // writes back; boxes past the last field are emptied.
+                            string[] exoNames = arr3[0].Split(',');
+                            TextBox[] exoBoxes = { tbSettingsSensorRS232Variable_1, tbSettingsSensorRS232Variable_2, tbSettingsSensorRS232Variable_3, tbSettingsSensorRS232Variable_4,
+                                                   tbSettingsSensorRS232Variable_5, tbSettingsSensorRS232Variable_6, tbSettingsSensorRS232Variable_7, tbSettingsSensorRS232Variable_8,
+                                                   tbSettingsSensorRS232Variable_9, tbSettingsSensorRS232Variable_10, tbSettingsSensorRS232Variable_11, tbSettingsSensorRS232Variable_12,
+                                                   tbSettingsSensorRS232Variable_13, tbSettingsSensorRS232Variable_14, tbSettingsSensorRS232Variable_15, tbSettingsSensorRS232Variable_16 };
+                            for (int i = 0; i < exoBoxes.Length; i++)
+                                exoBoxes[i].Text = i < exoNames.Length ? exoNames[i] : "";
                             pbSettingsRS232Variables.Value = 100;
                             pbSettingsRS232ExoVariables.Value = 100;
                             break;

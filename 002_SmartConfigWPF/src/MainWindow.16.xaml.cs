@@ -205,6 +205,7 @@ namespace SmartConfig_WPF
                 tsSettingsSensorPulse3.IsChecked = false;
             }
             AnalogConfigChanged();
+            EnableSensorConfig();
         }
 
         #endregion UART

@@ -789,10 +789,11 @@ namespace SmartConfig_WPF
                             break;
 
                         case SdSubCommand.SD_CMD_WRITE:
-                            // The list box is read on the UI thread, like the other cases' controls.
+                            // The list box is read on the UI thread, like the other cases' controls;
+                            // the entry is the file the last write named.
                             Dispatcher.BeginInvoke(() =>
                             {
-                                fileName = lbDataStorage.SelectedItem.ToString();
+                                fileName = lbDataStorage.Items[_writtenSdFile].ToString();
                                 fileName = fileName.Replace(' ', '_');
                                 fileName = fileName.Substring(37);
                                 if (ExtractUInt16(data, 2) == 0) //0 means no writes

@@ -339,6 +339,7 @@ namespace SmartConfig_WPF
                         string fileContent = File.ReadAllText(path);
 
                         int index = lbDataStorage.SelectedIndex;
+                        _writtenSdFile = index;
 
                         ClearSdResponse();
                         UsbSendCommand(UsbCommands.FC_RESET_AND_RETURN, (byte)REG_state.STATE_FILE_WRITE, (uint)index, fileContent);
@@ -499,9 +500,15 @@ namespace SmartConfig_WPF
             UsbSendCommand(UsbCommands.FC_RESET_AND_RETURN, (byte)StateSDCommands.SD_FILE_LOAD, _file);
 
         }
+        /// <summary>
+        /// The file number of the last SD write; its reply carries only the write count, so it
+        /// names this entry of the storage list (which is in SdFiles order).
+        /// </summary>
+        private int _writtenSdFile;
         private void WriteSDFile(byte _file, string _content)
         {
 
+            _writtenSdFile = _file;
             UsbSendCommand(UsbCommands.FC_RESET_AND_RETURN, (byte)StateSDCommands.SD_STATE_FILE_WRITE, _file, _content);
 
         }

@@ -647,7 +647,7 @@ namespace SmartConfig_WPF
                     // A point is plotted only when both values are present and both parse as
                     // double. A two-field line updates the legend but adds nothing to the chart,
                     // and an unparsable value drops the whole sample.
-                    if (vals > 2 && double.TryParse(NewVal[1], out double y_val_1) && double.TryParse(NewVal[2], out double y_val_2))
+                    if (vals > 2 && double.TryParse(NewVal[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double y_val_1) && double.TryParse(NewVal[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double y_val_2))
                     {
                         AddToChart(y_val_1, y_val_2);
                     }
