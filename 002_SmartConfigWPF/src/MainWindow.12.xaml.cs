@@ -211,8 +211,7 @@ namespace SmartConfig_WPF
             Box(gbBasicSettingsSesnor, "Sensor",
                 Setting("Read interval", tbBasicReadInterval, pBarBasicReadInterval, btnSettingsBasicReadInterval),
                 Setting("Save interval", tbBasicSaveInterval, pBarBasicSaveInterval, btnSettingsBasicSaveInterval),
-                gSensorReadTime,
-                Row(Note("Averaging", 180), tbSettingsBasicAveraging, pbSettingsBasicAveraging));
+                gSensorReadTime);
 
             Box(gbSettingsBasicUserDef, "User defined parameters",
                 Setting("Parameter 1", tbBasicUserDefParam1, pBarBasicUserDefParam1, btnSettingsBasicUserDefParam1),
@@ -228,7 +227,8 @@ namespace SmartConfig_WPF
                 Setting("Parameter 11", tbBasicUserDefParam11, pBarBasicUserDefParam11, btnSettingsBasicUserDefParam11),
                 Setting("Parameter 12", tbBasicUserDefParam12, pBarBasicUserDefParam12, btnSettingsBasicUserDefParam12));
 
-            // The five timing rows take their captions and units from lblBasicTime*.
+            // Of the v2.0 timing rows only four and five have an AquaMate word: the maximum fill
+            // time and the purge time (EEPROM_SETTINGS_TIME_FOR_HIGHRES / _LOWRES).
             Fill(gbSettingsBasicSampleNumber,
                 Setting("Sample number", tbSettingsBasicSampleNumber, pbAquaMateSampleNumber, btnSettingsBasicSamplerNumber));
             Fill(gbSettingsBasicSampleNumber1,
@@ -236,11 +236,8 @@ namespace SmartConfig_WPF
             Fill(gbBasicAquaMatePumpDelay,
                 Setting("Pump delay", tbBasicAquaMatePumpDelay, pbBasicAquaMatePumpDelay, btnBasicAquaMatePumpDelay));
             Box(gbSettingsBasicAquaMate, "AquaMate",
-                Row(lblBasicTimeOne, tbBasicTimeOne, lblBasicTimeOneUnit, pBarBasicTimeOne, Caption(btnSettingsBasicTimeOne, "Save")),
-                Row(lblBasicTimeTwo, tbBasicTimeTwo, lblBasicTimeTwoUnit, pBarBasicTimeTwo, Caption(btnSettingsBasicTimeTwo, "Save")),
-                Row(lblBasicTimeThree, tbBasicTimeThree, lblBasicTimeThreeUnit, pBarBasicTimeThree, Caption(btnSettingsBasicTimeThree, "Save")),
-                Row(lblBasicTimeFour, tbBasicTimeFour, lblBasicTimeFourUnit, pBarBasicTimeFour, Caption(btnSettingsBasicTimeFour, "Save")),
-                Row(lblBasicTimeFive, tbSettingsBasicTimeFive, lblBasicTimeFiveUnit, pBarBasicTimeFive, Caption(btnSettingsBasicTimeFive, "Save")),
+                Setting("Max fill time", tbBasicTimeFour, pBarBasicTimeFour, btnSettingsBasicTimeFour),
+                Setting("Purge time", tbSettingsBasicTimeFive, pBarBasicTimeFive, btnSettingsBasicTimeFive),
                 gbSettingsBasicSampleNumber,
                 gbSettingsBasicSampleNumber1,
                 gbBasicAquaMatePumpDelay);
@@ -424,13 +421,9 @@ namespace SmartConfig_WPF
                     Row(Note("Configuration", 120), cbSettingsRS232Config, Note("Terminator"), cbSettingsRS232Terminator,
                         pbSettingsRS232Config, spSettingsRS232Config)),
                 Group("String",
-                    Row(cbSettingsSensorRS232_0, cbSettingsSensorRS232_1, cbSettingsSensorRS232_2, cbSettingsSensorRS232_3,
-                        pbSettingsR232StringConfig, Caption(btnSettingsSensorRS232DelimiterSave, "Save")),
-                    Row(Note("Delimiter", 120), cbSettingsSensorRS232Delimiter, pbSettingsSensorRS232Delimiter,
-                        Caption(btnSettingsSensorRS232DelimiterLoad, "Load")),
-                    Row(Note("Values to save"), tbSettingsSensorRS232ValuesToSave, Note("Start"), tbSettingsSensorRS232ValuesStart,
-                        Note("X values"), tbSettingsSensorRS232ValuesXValues, pbSettingsSensorRS232StringConfig,
-                        Caption(btnSettingsSensorRS232StringConfigLoad, "Load"), Caption(btnSettingsSensorRS232StringConfigSave, "Save"))),
+                    StringConfigRow(cbSettingsSensorRS232_0, cbSettingsSensorRS232_1, cbSettingsSensorRS232_2, cbSettingsSensorRS232_3,
+                        pbSettingsR232StringConfig, Caption(btnSettingsSensorRS232DelimiterSave, "Save"),
+                        Caption(btnSettingsSensorRS232DelimiterLoad, "Load"))),
                 Group("Variables",
                     Row(Note("Header", 120), tbRS232VariableHeader),
                     Row(Note("Data", 120), tbRS232Data),
@@ -496,13 +489,6 @@ namespace SmartConfig_WPF
                 Note("4"), tsSettingsSensorAnalog4, null, tsSettingsSensorPulse4,
                 Note("5"), tsSettingsSensorAnalog5, null, tsSettingsSensorPulse5,
                 Note("6"), tsSettingsSensorAnalog6, null, tsSettingsSensorPulse6);
-            var modems = Stack(
-                Row(Note("Analog 1", 120), Switch("1-1", tsSettingsSensorAnalog1_1), Switch("1-2", tsSettingsSensorAnalog1_2),
-                    Switch("1-3", tsSettingsSensorAnalog1_3),
-                    Caption(btnSettingsSensorAnalog1Load, "Load"), Caption(btnSettingsSensorAnalog1Save, "Save")),
-                Row(Note("Analog 2", 120), Switch("2-1", tsSettingsSensorAnalog2_1), Switch("2-2", tsSettingsSensorAnalog2_2),
-                    Switch("2-3", tsSettingsSensorAnalog2_3), pbSettingsSensorAnalog2,
-                    Caption(btnSettingsSensorAnalog2Load, "Load"), Caption(btnSettingsSensorAnalog2Save, "Save")));
 
             // Only the calibration panel and live view switch of the selected entry are visible,
             // so each set shares one cell.
@@ -583,7 +569,9 @@ namespace SmartConfig_WPF
                 Note("USB"), tbSettingsAnalogVoltageAnalytics5, lblSettingsAnalogMultiplierAnalytics5, pbSettingsAnalogVoltageAnalytics5);
             Fill(tcAnalogCalibration,
                 Tab("Calibration", calibration),
-                Page(tiSettingsAnalogAdmin, "Admin", multipliers));
+                // A TabItem's content is not its visual child, so the group (which holds no button)
+                // is where Enter's button search stops and the boxes' own KeyDown saves.
+                Page(tiSettingsAnalogAdmin, "Admin", Group("Multipliers", multipliers)));
 
             var pulse = Stack(
                 Row(cbSettingsPulseChannelSelection, Switch("Live view", tsSettingsSensorsLiveViewPulse), lblCounts, spSettingsPulseCounter),
@@ -593,7 +581,6 @@ namespace SmartConfig_WPF
 
             Fill(tiSettingsSensorAnalog, Scroll(Stack(
                 Group("Channels", channels, Row(pbSettingsSensorAnalog1, spSettingsSensorAnalogConfig)),
-                Group("Analog modems", modems),
                 tcAnalogCalibration,
                 Group("Pulse", pulse))));
         }
@@ -609,10 +596,8 @@ namespace SmartConfig_WPF
                     Row(Note("Configuration", 120), cbSettingsUart1Config, Note("Terminator"), cbSettingsUART1Terminator,
                         pbSettingsUart1Config, spSettingsUart1Config)),
                 Group("String",
-                    Row(cbSettingsSensorUart1_0, cbSettingsSensorUart1_1, cbSettingsSensorUart1_2, cbSettingsSensorUart1_3,
-                        pbSettingsSensorUart1StringConfig, Caption(btnSettingsSensorUart1StringConfigSave, "Save")),
-                    Row(Note("Delimiter", 120), cbSettingsSensorUart1Delimiter, Note("Values to save"), tbSettingsSensorUart1ValuesToSave,
-                        Note("Start"), tbSettingsSensorUart1ValuesStart, Note("X values"), tbSettingsSensorUart1ValuesXValues,
+                    StringConfigRow(cbSettingsSensorUart1_0, cbSettingsSensorUart1_1, cbSettingsSensorUart1_2, cbSettingsSensorUart1_3,
+                        pbSettingsSensorUart1StringConfig, Caption(btnSettingsSensorUart1StringConfigSave, "Save"),
                         Caption(btnSettingsSensorUart1StringConfigLoad, "Load"))),
                 Group("Variables",
                     Row(Note("Header", 120), tbUart1VariableHeader),
@@ -649,10 +634,8 @@ namespace SmartConfig_WPF
                     Row(Note("Configuration", 120), cbSettingsUart2Config, Note("Terminator"), cbSettingsUART2Terminator,
                         pbSettingsUart2Config, spSettingsUart2Config)),
                 Group("String",
-                    Row(cbSettingsSensorUart2_0, cbSettingsSensorUart2_1, cbSettingsSensorUart2_2, cbSettingsSensorUart2_3,
-                        pbSettingsSensorUart2StringConfig, Caption(btnSettingsSensorUart2StringConfigSave, "Save")),
-                    Row(Note("Delimiter", 120), cbSettingsSensorUart2Delimiter, Note("Values to save"), tbSettingsSensorUart2ValuesToSave,
-                        Note("Start"), tbSettingsSensorUart2ValuesStart, Note("X values"), tbSettingsSensorUart2ValuesXValues,
+                    StringConfigRow(cbSettingsSensorUart2_0, cbSettingsSensorUart2_1, cbSettingsSensorUart2_2, cbSettingsSensorUart2_3,
+                        pbSettingsSensorUart2StringConfig, Caption(btnSettingsSensorUart2StringConfigSave, "Save"),
                         Caption(btnSettingsSensorUart2StringConfigLoad, "Load"))),
                 Group("Variables",
                     Row(Note("Header", 120), tbUart2VariableHeader),
@@ -666,7 +649,7 @@ namespace SmartConfig_WPF
                     Row(Note("Baud rate", 120), cbSettingsUart3BaudRate, Note("Configuration"), cbSettingsUart3Config,
                         Note("Terminator"), cbSettingsUART3Terminator, pbSettingsUart3Config, spSettingsUart3Config)),
                 Group("String",
-                    Row(cbSettingsSensorUart3_0, cbSettingsSensorUart3_1, cbSettingsSensorUart3_2, cbSettingsSensorUart3_3,
+                    StringConfigRow(cbSettingsSensorUart3_0, cbSettingsSensorUart3_1, cbSettingsSensorUart3_2, cbSettingsSensorUart3_3,
                         pbSettingsSensorUart3StringConfig, Caption(btnSettingsSensorUart3StringConfigSave, "Save"))),
                 Group("Variables",
                     Row(Note("Header", 120), tbUart3VariableHeader),
@@ -826,8 +809,8 @@ namespace SmartConfig_WPF
                     Note("Output 3"), Caption(btnSettingsOutputSwitch3, "On"), Caption(btnSettingsOutputSwitch3Off, "Off"), pbarSettingsOutputSwitch3,
                     Note("Output 4"), Caption(btnSettingsOutputSwitch4, "On"), Caption(btnSettingsOutputSwitch4Off, "Off"), pbarSettingsOutputSwitch4)),
                 Tab("PWM", Stack(
-                    Row(cbSettingsOutputConifgPWM1, cbSettingsOutputConifgPWM2, cbSettingsOutputConifgPWM3, cbSettingsOutputConifgPWM4),
-                    Row(tbSettingsOutputConifgPWM1, tbSettingsOutputConifgPWM2, tbSettingsOutputConifgPWM3, tbSettingsOutputConifgPWM4),
+                    Row(Note("PWM 1"), cbSettingsOutputConifgPWM1, Note("PWM 2"), cbSettingsOutputConifgPWM2,
+                        Note("PWM 3"), cbSettingsOutputConifgPWM3, Note("PWM 4"), cbSettingsOutputConifgPWM4),
                     Row(pbSettingsOutputConifgPWM, Caption(btnSettingsOutputConifgPWMLoad, "Load"), Caption(btnSettingsOutputConifgPWMSave, "Save")))),
                 Tab("Configuration", Stack(
                     Row(Note("Device", 120), cbSettingsOutputDevices),
@@ -885,7 +868,8 @@ namespace SmartConfig_WPF
                         Caption(cbCellularConfig_3, "Config 3"), Caption(cbCellularConfig_4, "Config 4"), Caption(cbCellularConfig_5, "Config 5"),
                         Caption(cbCellularConfig_6, "Config 6"), Caption(cbCellularConfig_7, "Config 7"), Caption(cbCellularConfig_8, "Config 8"),
                         Caption(cbCellularConfig_9, "Config 9"), Caption(cbCellularConfig_10, "Config 10")),
-                    Row(pbCellularConfig, Caption(btnCellularConfigLoad, "Load"), Caption(btnCellularConfigSave, "Save"))),
+                    Row(pbCellularConfig, Caption(btnCellularConfigLoad, "Load"), Caption(btnCellularConfigSave, "Save")),
+                    Row(Caption(btnSettingsTelemetryDeleteCertificates, "Delete certificates"))),
                 Group("Provider",
                     Row(Note("Provider", 120), cbTelemtryProvider),
                     Row(Note("APN", 120), tbTelemetryAPN),
@@ -899,8 +883,7 @@ namespace SmartConfig_WPF
                     Row(Note("Token", 120), tbTelemetryToken),
                     Row(Note("ID", 120), tbTelemetryID),
                     Row(Note("Topic", 120), tbTelemetryTopic),
-                    Row(Caption(btnSettingsTelemetryLoad, "Load"), Caption(btnSettingsTelemetryAdd, "Add"),
-                        Caption(btnSettingsTelemetryDeleteCertificates, "Delete certificates")))));
+                    Row(Caption(btnSettingsTelemetryLoad, "Load"), Caption(btnSettingsTelemetryAdd, "Add")))));
 
             Fill(btnRemoteUpdate, Row(Picture(imgUpdate2), Note("Remote update")));
             // The live data button's caption is its state: "enable" until the live view runs.
@@ -934,9 +917,6 @@ namespace SmartConfig_WPF
         private void BuildAdvanced()
         {
             var settings = Scroll(Stack(
-                Group("Start",
-                    Row(Note("Start type", 120), cbStartType, pbStartType, Caption(btnStartTypeLoad, "Load"), Caption(btnStartTypeSave, "Save")),
-                    Row(Note("Start trigger", 120), cbStartTrigger, pbTrigger, Caption(btnTriggerLoad, "Load"), Caption(btnTriggerSave, "Save"))),
                 Group("System configuration",
                     Wrap(Caption(cbSystemConfig_0, "Config 0"), Caption(cbSystemConfig_1, "Config 1"), Caption(cbSystemConfig_2, "Config 2"),
                         Caption(cbSystemConfig_3, "Config 3"), Caption(cbSystemConfig_4, "Config 4"), Caption(cbSystemConfig_5, "Config 5")),
@@ -947,7 +927,7 @@ namespace SmartConfig_WPF
                     Row(pbDisablePowerDown, Caption(btnDisablePowerDownLoad, "Load"), Caption(btnDisablePowerDownSave, "Save"))),
                 Setting("Telemetry update frequency", tbBasicTelemetryUpdateFrequency, pBarBasicTelemetryUpdateFrequency,
                     btnSettingsBasicTelemetryUpdateFrequency),
-                Row(Note("Low voltage", 180), tbLowVoltage, pbLowVoltage, Caption(btnLowVoltageLoad, "Load"), Caption(btnLowVoltageSave, "Save")),
+                Row(Note("Low voltage", 180), tbLowVoltage, pbLowVoltage, Caption(btnLowVoltageSave, "Save"), Caption(btnLowVoltageLoad, "Load")),
                 Group("Settings file",
                     Row(Caption(btnSettingsImport, "Import"), Caption(btnSettingsExport, "Export"), Caption(btnSettingsReset, "Reset"),
                         spSettingsAdvancedFile)),
@@ -981,7 +961,7 @@ namespace SmartConfig_WPF
         {
             Fill(tiAdminSerial, Stack(
                 Row(Note("EEPROM address", 120), tbAdminEepromAddress, Note("Value"), tbAdminEepromValue,
-                    Caption(btnAdminEepromLoad, "Load"), Caption(btnAdminEepromSave, "Save")),
+                    Caption(btnAdminEepromSave, "Save"), Caption(btnAdminEepromLoad, "Load")),
                 Row(Note("Production date", 120), tbYear, tbMonth, tbDay, Caption(btnSaveDOP, "Save")),
                 Switch("Collapse serial monitor", tsAutocollapseSerialMonitor)));
         }
@@ -1241,6 +1221,17 @@ namespace SmartConfig_WPF
         private static StackPanel Setting(string caption, Control input, ProgressBar bar, Button save)
         {
             return Row(Note(caption, 180), input, bar, Caption(save, "Save"));
+        }
+
+        /// <summary>
+        /// The four string combos of a port, captioned in the order FillListItems fills them,
+        /// then the bar and buttons.
+        /// </summary>
+        private static StackPanel StringConfigRow(ComboBox delimiter, ComboBox valuesToSave, ComboBox start, ComboBox xValues,
+            params UIElement[] barAndButtons)
+        {
+            UIElement[] captioned = { Note("Delimiter"), delimiter, Note("Values to save"), valuesToSave, Note("Start"), start, Note("X values"), xValues };
+            return Row(captioned.Concat(barAndButtons).ToArray());
         }
 
         private static StackPanel Switch(string caption, HorizontalToggleSwitch toggle)

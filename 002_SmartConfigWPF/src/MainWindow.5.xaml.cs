@@ -479,11 +479,6 @@ namespace SmartConfig_WPF
                      cbTriggerRepeating.SelectedIndex = tempVal3;
                      pbTriggerInitial.Value = 100;
                      pbTriggerRepeating.Value = 100;
-                     // The start trigger and start type of the advanced page hold the same two bytes.
-                     cbStartTrigger.SelectedIndex = tempVal2;
-                     cbStartType.SelectedIndex = tempVal3;
-                     pbTrigger.Value = 100;
-                     pbStartType.Value = 100;
                      break;
 
                   case EEPROM_TABLE.EEPROM_RS485_CONFIG:
