@@ -55,6 +55,10 @@ namespace SmartConfig_WPF
                         // Whatever follows the header line in this chunk is already file content,
                         // so it starts both the file and the byte count.
                         dataIN = dataIN.Substring(dataIN.IndexOf("\n") + 1);
+                        // The end marker of a short file can arrive in this chunk too. It and
+                        // anything after it are dropped, as in state 1.
+                        bool _finished = dataIN.Contains("finished");
+                        if (_finished) dataIN = dataIN.Substring(0, dataIN.IndexOf("finished"));
                         // Counts characters, not bytes. The size checks assume one character per
                         // byte received.
                         receivedFileSize = (uint)dataIN.Length;
@@ -90,16 +94,26 @@ namespace SmartConfig_WPF
                             // The handler is detached so the port event does not re-enter
                             // HandleData while this loop polls the port itself on the event
                             // thread. It is reattached only after the expected size has been
-                            // reached.
+                            // reached, or once nothing has arrived for five seconds.
                             Program.SerialPortCommunicator.SerialPort.DataReceived -= DataReceivedHandler;
+                            // The end of the read that is not yet a whole line waits in _textLines;
+                            // it is file content too, so it goes to the file before the rest.
+                            File.AppendAllText(path, _textLines.ToString());
+                            receivedFileSize += (uint)_textLines.Length;
+                            _textLines.Clear();
+                            DateTime _lastInput = DateTime.Now;
                             do
                             {
                                 string _input = Program.SerialPortCommunicator.SerialPort.ReadExisting();
                                 File.AppendAllText(path, _input);
 
                                 // Counts characters, not bytes. The loop ends only once this count
-                                // reaches fileSize.
+                                // reaches fileSize or the link stalls; FinishSD reports what is missing.
                                 receivedFileSize += (uint)_input.Length;
+                                if (_input.Length != 0)
+                                    _lastInput = DateTime.Now;
+                                else if (DateTime.Now - _lastInput > TimeSpan.FromSeconds(5))
+                                    break;
 
                             } while (receivedFileSize < fileSize);
                             FinishSD();
@@ -112,7 +126,7 @@ namespace SmartConfig_WPF
                             // DataReceived event.
                             serialState = 1;
                             // A short file can arrive together with its header in a single chunk.
-                            if (dataIN.Contains("finished"))
+                            if (_finished)
                             {
                                 FinishSD();
                             }
@@ -127,6 +141,9 @@ namespace SmartConfig_WPF
                         // 11 is the length of "loadConfig,".
                         dataIN = dataIN.Substring(dataIN.IndexOf("loadConfig,") + 11);
                         serialState = 2;
+                        // Definition data that followed the header in this chunk is handled in
+                        // state 2 like any later chunk.
+                        HandleData();
                     }
                     
                     //---------------------: Add to serial monitor :---------------------

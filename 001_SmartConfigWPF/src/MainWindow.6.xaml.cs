@@ -59,9 +59,15 @@ namespace SmartConfig_WPF
 		/// <summary>
 		/// Clears every toggle except the given one, so at most one of the six stays on. Numbers
 		/// 7..9 match none of them, so all six are cleared.
+		/// While the given one is off nothing is cleared, so the toggle cleared for a newly checked
+		/// one does not clear that one in turn.
 		/// </summary>
 		private void uncheckCalibration(int _whichOne)
 		{
+			var _toggles = new[] { tsSettingsSensorsLiveViewAnalog1_1, tsSettingsSensorsLiveViewAnalog1_2, tsSettingsSensorsLiveViewAnalog1_3,
+				tsSettingsSensorsLiveViewAnalog2_1, tsSettingsSensorsLiveViewAnalog2_2, tsSettingsSensorsLiveViewAnalog2_3 };
+			if (_whichOne <= _toggles.Length && !_toggles[_whichOne - 1].IsChecked)
+				return;
 			if (_whichOne != 1)
 				tsSettingsSensorsLiveViewAnalog1_1.IsChecked = false;
 			if (_whichOne != 2)
@@ -276,9 +282,8 @@ namespace SmartConfig_WPF
 		private void AddToChart(byte Axis, double Position, string SeriesName, string value)
 		{
 			double IntValue = Double.NaN;
-			// Double.TryParse uses the current culture, so the decimal separator it accepts
-			// follows the PC's regional settings.
-			bool parsed = Double.TryParse(value, out IntValue);
+			// The sampler sends a dot as the decimal separator, whatever the PC's regional settings.
+			bool parsed = Double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out IntValue);
 			// Concat plus ToArray copies the whole array on every call, so each value costs time
 			// that grows with the length of the recording.
 			dataX = dataX.Concat(new double[] { IntValue }).ToArray();

@@ -382,6 +382,9 @@ namespace SmartConfig_WPF
                     }
                     catch (Exception)
                     {
+                        // Cancelling disposes the client that did not connect; a retry makes new ones.
+                        cts.Cancel();
+                        cts.Dispose();
                         MessageBox.Show("No internet access or it has been blocked by the firewall.\nCouldn't connect to the service", "Information", MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 }
@@ -412,8 +415,9 @@ namespace SmartConfig_WPF
             }
             else
             {
-                // An unquoted value must be followed by another field, otherwise IndexOf returns
-                // -1 and Substring throws.
+                // An unquoted value ends at the next comma, or at the closing brace when it is
+                // the last field.
+                _value = _value.Replace("}", ",");
                 _value = _value.Substring(0, _value.IndexOf(","));
             }
             // "liveData" must be tested before "live" because IndexOf matches substrings.

@@ -87,22 +87,22 @@ namespace SmartConfig_WPF
                       // take the default and set all 16.
                       switch (dataLength)
                       {
-                        case 0: lblSettingsSensorRS232Value_1.Content = data[0]; break;
-                        case 1: lblSettingsSensorRS232Value_2.Content = data[1]; goto case 0;
-                        case 2: lblSettingsSensorRS232Value_3.Content = data[2]; goto case 1;
-                        case 3: lblSettingsSensorRS232Value_4.Content = data[3]; goto case 2;
-                        case 4: lblSettingsSensorRS232Value_5.Content = data[4]; goto case 3;
-                        case 5: lblSettingsSensorRS232Value_6.Content = data[5]; goto case 4;
-                        case 6: lblSettingsSensorRS232Value_7.Content = data[6]; goto case 5;
-                        case 7: lblSettingsSensorRS232Value_8.Content = data[7]; goto case 6;
-                        case 8: lblSettingsSensorRS232Value_9.Content = data[8]; goto case 7;
-                        case 9: lblSettingsSensorRS232Value_10.Content = data[9]; goto case 8;
-                        case 10: lblSettingsSensorRS232Value_11.Content = data[10]; goto case 9;
-                        case 11: lblSettingsSensorRS232Value_12.Content = data[11]; goto case 10;
-                        case 12: lblSettingsSensorRS232Value_13.Content = data[12]; goto case 11;
-                        case 13: lblSettingsSensorRS232Value_14.Content = data[13]; goto case 12;
-                        case 14: lblSettingsSensorRS232Value_15.Content = data[14]; goto case 13;
-                        default: lblSettingsSensorRS232Value_16.Content = data[15]; goto case 14;
+                        case 0: lblSettingsSensorRS485Value_1.Content = data[0]; break;
+                        case 1: lblSettingsSensorRS485Value_2.Content = data[1]; goto case 0;
+                        case 2: lblSettingsSensorRS485Value_3.Content = data[2]; goto case 1;
+                        case 3: lblSettingsSensorRS485Value_4.Content = data[3]; goto case 2;
+                        case 4: lblSettingsSensorRS485Value_5.Content = data[4]; goto case 3;
+                        case 5: lblSettingsSensorRS485Value_6.Content = data[5]; goto case 4;
+                        case 6: lblSettingsSensorRS485Value_7.Content = data[6]; goto case 5;
+                        case 7: lblSettingsSensorRS485Value_8.Content = data[7]; goto case 6;
+                        case 8: lblSettingsSensorRS485Value_9.Content = data[8]; goto case 7;
+                        case 9: lblSettingsSensorRS485Value_10.Content = data[9]; goto case 8;
+                        case 10: lblSettingsSensorRS485Value_11.Content = data[10]; goto case 9;
+                        case 11: lblSettingsSensorRS485Value_12.Content = data[11]; goto case 10;
+                        case 12: lblSettingsSensorRS485Value_13.Content = data[12]; goto case 11;
+                        case 13: lblSettingsSensorRS485Value_14.Content = data[13]; goto case 12;
+                        case 14: lblSettingsSensorRS485Value_15.Content = data[14]; goto case 13;
+                        default: lblSettingsSensorRS485Value_16.Content = data[15]; goto case 14;
                       }
                     }
         }

@@ -169,6 +169,8 @@ internal static class Program
                 // Each line must contain a comma. "lab,abc123" gives alias "lab" and token
                 // "abc123"; user name, password and server follow where DeviceSelector wrote them.
                 var li = l.Trim().Split(new[] { ',' } );
+                // A line without one, such as an empty line, holds no device and is skipped.
+                if (li.Length < 2) continue;
                 Alias.Add(li[0]);
                 Token.Add(li[1]);
                 MqttUserName.Add(li.Length > 2 ? li[2] : "");
@@ -193,6 +195,7 @@ internal static class Program
             foreach (string l in File.ReadAllLines(filePath))
             {
                 var li = l.Trim().Split(new[] { ',' });
+                if (li.Length < 2) continue;
                 Alias.Add(li[0]);
                 Token.Add(li[1]);
                 MqttUserName.Add(li.Length > 2 ? li[2] : "");

@@ -71,8 +71,10 @@ namespace SmartConfig_WPF
 
             //func
             string selStr = cbUserDefFunction.Text;
-            // Each function item must contain a space. The word before the first space becomes the
+            // With a space appended, the word before the first space becomes the
             // command keyword at the start of the line.
+            // An entry without a space, or no entry at all, is then taken whole.
+            selStr += " ";
             selStr = selStr.Substring(0, selStr.IndexOf(" "));
             string addStrDef = selStr;
 

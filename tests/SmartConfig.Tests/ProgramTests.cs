@@ -55,6 +55,20 @@ public class ProgramTests : IDisposable
     }
 
     [Fact]
+    public void RequestToken_and_AddToken_skip_empty_lines_and_lines_without_a_comma()
+    {
+        Program.RequestToken();
+        File.WriteAllLines(Program.filePath, new[] { "", "lab,abc123", "loose" });
+        Program.Alias.Clear();
+
+        Program.RequestToken();
+        Program.AddToken();
+
+        Assert.Equal(new[] { "lab", "lab" }, Program.Alias);
+        Assert.Equal(new[] { "abc123", "abc123" }, Program.Token);
+    }
+
+    [Fact]
     public void AddToken_appends_the_file_of_the_last_RequestToken_to_the_lists()
     {
         Program.RequestToken();
