@@ -11,6 +11,7 @@ internal class AppTheme
         // Clearing first drops every application-level resource, so only keys from the new theme
         // remain.
         Application.Current.Resources.Clear();
+        Application.Current.Resources.MergedDictionaries.Clear();
         Application.Current.Resources.MergedDictionaries.Add(d);
     }
 }

@@ -85,7 +85,7 @@ internal static class EnterToSendBehavior
         {
             DependencyObject child = VisualTreeHelper.GetChild(root, i);
             // Recursion still goes into every child, including the content inside a button.
-            if (child is Button button && button.Visibility == Visibility.Visible && button.IsEnabled)
+            if (child is Button button && button.IsVisible && button.IsEnabled)
             {
                 yield return button;
             }

@@ -654,6 +654,9 @@ namespace SmartConfig_WPF
             // this window is built.
             Program.watcher = new TeensyWatcher(SynchronizationContext.Current);//Make watcher
             Program.watcher.ConnectedTeensies.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(this.ConnectedTeensiesChanged);
+            // A closed window no longer follows the boards, so the watcher does not keep it alive.
+            var watcher = Program.watcher;
+            Closed += (s, e) => watcher.ConnectedTeensies.CollectionChanged -= this.ConnectedTeensiesChanged;
             UpdateComPort();
         }
 

@@ -217,6 +217,20 @@ namespace SmartConfig_WPF
             SendFramedMessage(payload);
         }
 
+        /// <summary>
+        /// Sends the bytes of param2 unchanged, so a file that is not text keeps its content.
+        /// </summary>
+        public void UsbSendCommand(UsbCommands command, byte subCommand, uint param1, byte[] param2)
+        {
+            byte[] payload = new byte[4 + param2.Length];
+            payload[0] = (byte)command;
+            payload[1] = subCommand;
+            payload[2] = (byte)(param1 >> 8);
+            payload[3] = (byte)(param1);
+            Array.Copy(param2, 0, payload, 4, param2.Length);
+            SendFramedMessage(payload);
+        }
+
         public void UsbSendCommand(UsbCommands command, byte subCommand, uint param1, string param2)
         {
             byte[] dataBytes = Encoding.UTF8.GetBytes(param2);

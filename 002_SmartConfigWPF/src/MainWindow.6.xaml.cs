@@ -303,6 +303,9 @@ namespace SmartConfig_WPF
 
         private void btnUpload_Click(object sender, RoutedEventArgs e)
         {
+            // With no list entry selected there is no file to overwrite.
+            if (lbDataStorage.SelectedIndex < 0)
+                return;
             MessageBoxResult result = MessageBox.Show("This operation will overwrite the selected file.\n\n⚠️ This process is irreversible.\n\nAre you sure you want to continue?", "Confirm Delete", MessageBoxButton.YesNoCancel, MessageBoxImage.Warning);
 
             // Only Yes proceeds; No and Cancel both abort.
@@ -336,7 +339,7 @@ namespace SmartConfig_WPF
                     if (File.Exists(path))
                     {
                         // Open the file
-                        string fileContent = File.ReadAllText(path);
+                        byte[] fileContent = File.ReadAllBytes(path);
 
                         int index = lbDataStorage.SelectedIndex;
                         _writtenSdFile = index;
@@ -350,6 +353,9 @@ namespace SmartConfig_WPF
 
         private void btnDownload_Click(object sender, RoutedEventArgs e)
         {
+            // With no list entry selected there is no file to download.
+            if (lbDataStorage.SelectedItem == null)
+                return;
             ClearSdResponse();
 
             string _serial = lblFooterSerialNumber.Content.ToString();
@@ -411,6 +417,7 @@ namespace SmartConfig_WPF
             
             // Any previous stream is closed whether or not the user confirmed the dialog.
             globalFile?.Close(); // Close previous file if any
+            globalFile = null;
 
             if (result1 == true)
             {

@@ -61,6 +61,8 @@ namespace SmartConfig_WPF
             tb.SizeChanged -= Tb_SizeChanged;
             tb.SizeChanged += Tb_SizeChanged;
 
+            // A hint already shown keeps the text it was made with, so it gives way to the new one.
+            if (GetExistingAdorner(tb) is WatermarkAdorner shown) AdornerLayer.GetAdornerLayer(tb).Remove(shown);
             // Runs now for boxes already in the tree; before load the layer is null and Tb_Loaded
             // retries.
             UpdateAdorner(tb);
