@@ -670,6 +670,10 @@ namespace SmartConfig_WPF
                 }
                 else
                 {
+                    // The switch goes back off without sending the exit of a mode never entered.
+                    tsCellularCustomMode.Unchecked -= tsCellularCustomMode_CheckedChanged;
+                    tsCellularCustomMode.IsChecked = false;
+                    tsCellularCustomMode.Unchecked += tsCellularCustomMode_CheckedChanged;
                     return;
                 }
             }

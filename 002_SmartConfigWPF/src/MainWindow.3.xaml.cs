@@ -788,7 +788,9 @@ namespace SmartConfig_WPF
                             break;
 
                         case SdSubCommand.SD_CMD_DOWNLOAD_END:
-                            globalFile.Flush();
+                            // No file is open when the save dialog was cancelled during the download.
+                            if (globalFile != null)
+                                globalFile.Flush();
                             globalFile?.Close();
                             globalFile = null;
                             Dispatcher.BeginInvoke(async () => await ShowDownloadedFilePreview(data));
