@@ -46,8 +46,7 @@ namespace SmartConfig_WPF
                 {
                     // Mode 1 selects the operator by hand and format 2 gives it as a numeric ID.
                     // The text is sent as typed; the only check is that it is not empty.
-                    string _textline = $"AT+COPS=1,2,{tbCellularProviderID.Text}";
-                    UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
+                    UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, $"AT+COPS=1,2,{tbCellularProviderID.Text}");
                 }
             }
             else
@@ -61,51 +60,44 @@ namespace SmartConfig_WPF
             MessageBoxResult _ret = MessageBox.Show($"Set operator selection to automatic ", "Please confirm!", MessageBoxButton.YesNoCancel);
             if (_ret == MessageBoxResult.Yes)
             {
-                string _textline = $"AT+COPS=0";
-                UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
+                UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT+COPS=0");
             }
         }
 
            private void btnCheckConnectedProvider_Click(object sender, RoutedEventArgs e)
         {
-                string _textline = $"AT+COPS?";
-                UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
+                UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT+COPS?");
         }
 
         private void btnCellularApplyAPN_Click(object sender, RoutedEventArgs e)
         {
             // Sets PDP context 1 to type IP with the APN from the text box. It is sent as typed,
             // even when empty.
-            string _textline = $"AT+CGDCONT=1,IP,{tbTempAPN.Text}";
-            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, $"AT+CGDCONT=1,IP,{tbTempAPN.Text}");
         }
 
         private void btnCellularSetFlightMode_Click(object sender, RoutedEventArgs e)
         {
             // AT+CFUN=4 turns the radio off while the module stays powered. AT+CFUN=1 turns it
             // back on.
-            string _textline = $"AT+CFUN=4";
-            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT+CFUN=4");
         }
 
         private void btnCellularSetFullFunctionallity_Click(object sender, RoutedEventArgs e)
         {
-            string _textline = $"AT+CFUN=1";
-            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT+CFUN=1");
         }
 
         private void btnCellularCheckConnection_Click(object sender, RoutedEventArgs e)
         {
             // Asks for the EPS network registration status.
-            string _textline = $"AT+CEREG?";
-            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT+CEREG?");
         }
 
         private void btnCellularCheckSignal_Click(object sender, RoutedEventArgs e)
         {
             // Asks for signal strength and bit error rate.
-            string _textline = $"AT+CSQ";
-            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, _textline);
+            UsbSendCommand(UsbCommands.USB_CMD_CELLULAR, (byte)CellSubCommand.CELL_CMD_COMMAND, "AT+CSQ");
         }
 
         private void cbCellulaConfig_Changed(object sender, RoutedEventArgs e)

@@ -206,7 +206,6 @@ namespace SmartConfig_WPF
         /// </summary>
         private void SwitchTreeFlux(int position, bool on, bool inverted)
         {
-            int moduleID = 3;
             int address = cbTreeFluxManualAddress.SelectedIndex;
             ModuleSubCommand subCommand = ModuleSubCommand.MODULE_CMD_SWITCH_OFF;
 
@@ -224,26 +223,24 @@ namespace SmartConfig_WPF
                 pbModuleTreeFluxPos9.Value = 0;
             }
 
-            UsbSendCommand(UsbCommands.USB_CMD_MODULE, (byte)subCommand, (ushort)moduleID, (ushort)address, (uint)position);
+            UsbSendCommand(UsbCommands.USB_CMD_MODULE, (byte)subCommand, (uint)ModuleAddress.ADDR_AUTO_SAMPLER8, (ushort)address, (uint)position);
         }
 
         private void btnModuleTreeFluxRequestData_Click(object sender, RoutedEventArgs e)
         {
-            int moduleID = 3;
             int address = cbTreeFluxDataRequestAddress.SelectedIndex;
 
             // The reply shows the raw and converted pressure and adds them to the module monitor.
-            UsbSendCommand(UsbCommands.USB_CMD_MODULE, (byte)ModuleSubCommand.MODULE_CMD_REQUEST_DATA_1, (ushort)moduleID, (ushort)address);
+            UsbSendCommand(UsbCommands.USB_CMD_MODULE, (byte)ModuleSubCommand.MODULE_CMD_REQUEST_DATA_1, (uint)ModuleAddress.ADDR_AUTO_SAMPLER8, (ushort)address);
         }
 
         private void tsModuleTreeFluxLiveReading_Changed(object sender, RoutedEventArgs e)
         {
-            int moduleID = 3;
             int address = cbTreeFluxDataRequestAddress.SelectedIndex;
 
             // Runs for Checked and Unchecked: 1 starts the live reading, 0 stops it.
             uint state = tsModuleTreeFluxLiveReading.IsChecked ? 1u : 0u;
-            UsbSendCommand(UsbCommands.USB_CMD_MODULE, (byte)ModuleSubCommand.MODULE_CMD_LIVE, (ushort)moduleID, (ushort)address, state);
+            UsbSendCommand(UsbCommands.USB_CMD_MODULE, (byte)ModuleSubCommand.MODULE_CMD_LIVE, (uint)ModuleAddress.ADDR_AUTO_SAMPLER8, (ushort)address, state);
         }
 
         /// <summary>
@@ -253,7 +250,6 @@ namespace SmartConfig_WPF
         /// </summary>
         private void btnModuleCalibrationTreeFluxSave_Click(object sender, RoutedEventArgs e)
         {
-            int moduleID = 3;
             int address = cbTreeFluxAdvancedAddress.SelectedIndex;
             int variable = cbModuleTreeFluxCalibrationVariable.SelectedIndex;
             int point = cbModuleTreeFluxCalibrationPoint.SelectedIndex;
@@ -272,7 +268,7 @@ namespace SmartConfig_WPF
             }
 
             byte subCommand = (byte)((int)ModuleSubCommand.MODULE_CMD_CALIBRATE_1_LOW + variable * 3 + point);
-            UsbSendCommand(UsbCommands.USB_CMD_MODULE, subCommand, (ushort)moduleID, (ushort)address, BitConverter.SingleToUInt32Bits(value), true);
+            UsbSendCommand(UsbCommands.USB_CMD_MODULE, subCommand, (uint)ModuleAddress.ADDR_AUTO_SAMPLER8, (ushort)address, BitConverter.SingleToUInt32Bits(value), true);
         }
 
         /// <summary>
@@ -281,7 +277,6 @@ namespace SmartConfig_WPF
         /// </summary>
         private void btnModuleCalibrationTreeFluxApply_Click(object sender, RoutedEventArgs e)
         {
-            int moduleID = 3;
             int address = cbTreeFluxAdvancedAddress.SelectedIndex;
             int variable = cbModuleTreeFluxCalibrationVariable.SelectedIndex;
 
@@ -292,7 +287,7 @@ namespace SmartConfig_WPF
             }
 
             byte subCommand = (byte)((int)ModuleSubCommand.MODULE_CMD_CALIBRATE_1_APL + variable);
-            UsbSendCommand(UsbCommands.USB_CMD_MODULE, subCommand, (ushort)moduleID, (ushort)address);
+            UsbSendCommand(UsbCommands.USB_CMD_MODULE, subCommand, (uint)ModuleAddress.ADDR_AUTO_SAMPLER8, (ushort)address);
         }
 
         #endregion

@@ -345,7 +345,7 @@ namespace SmartConfig_WPF
             pbSettingsSensorAnalog2.Value = 0;
 
             // The Analog / UART interface is the one a settings load sets (EEPROM_ACTIVE_SENSOR_PORT).
-            if ((bool)tsSensorAnalog1.IsChecked || (bool)tsSensorAnalog2.IsChecked || tsSensorAnalogUart.IsChecked)
+            if (tsSensorAnalog1.IsChecked || tsSensorAnalog2.IsChecked || tsSensorAnalogUart.IsChecked)
             {
                 tiSettingsSensorAnalog.IsEnabled = true;
             }
@@ -390,7 +390,7 @@ namespace SmartConfig_WPF
                 tiSettingsSensorI2C.IsEnabled = false;
             }
 
-            if ((bool)tsSensorUART1.IsChecked || (bool)tsSensorUART2.IsChecked || tsSensorUART3.IsChecked)
+            if (tsSensorUART1.IsChecked || tsSensorUART2.IsChecked || tsSensorUART3.IsChecked)
             {
                 tiSettingsSensorUart.IsEnabled = true;
             }
