@@ -227,7 +227,7 @@ namespace SmartConfig_WPF
                 Setting("Parameter 11", tbBasicUserDefParam11, pBarBasicUserDefParam11, btnSettingsBasicUserDefParam11),
                 Setting("Parameter 12", tbBasicUserDefParam12, pBarBasicUserDefParam12, btnSettingsBasicUserDefParam12));
 
-            // Of the v2.0 timing rows only four and five have an AquaMate word: the maximum fill
+            // Of the five basic timing rows only four and five have an AquaMate word: the maximum fill
             // time and the purge time (EEPROM_SETTINGS_TIME_FOR_HIGHRES / _LOWRES).
             Fill(gbSettingsBasicSampleNumber,
                 Setting("Sample number", tbSettingsBasicSampleNumber, pbAquaMateSampleNumber, btnSettingsBasicSamplerNumber));
