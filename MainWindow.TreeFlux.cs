@@ -71,6 +71,7 @@ namespace SmartConfig_WPF
 
         private void treeFluxAdresses_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (sender == cbModuleTreeFluxCalibrationVariable) return;
             // Setting SelectedIndex below raises SelectionChanged again, so this flag makes the
             // nested calls return at once instead of re-entering.
             if (_treeFluxAdressSynced) return;
